@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum EnviormentAudioType
+{
+    OneShot,
+    LoopEnd
+}
+
+public enum EnviormentAudioOutput
+{
+    TwoD,
+    ThreeD
+}

@@ -1,0 +1,82 @@
+/*
+ * Plays every audio group once when the tagged collider enters, each after its own delay, with
+ * volumes fading up. OnEnter resets the timer and counters and calls Play(false). Update starts
+ * groups whose delay has passed, marks them used, and counts the sources that are silent.
+ */
+using UnityEngine;
+
+public class EnviormentOneshotTrigger : EnviormentAudioTrigger {
+	
+	[SerializeField]
+	private float m_Time;
+    private float m_LerpT;
+    private int m_PlayCnt;
+
+	#region MonoBehaviours
+	private void Update () {
+		if (EnviormentAudio.IsPlaying){
+			m_Time += Time.deltaTime;
+			int endAudioCount = 0;
+			for(int i = 0; i < EnviormentAudio.EnviormentAudioGroupList.Count; i++){
+				EnviormentAudioGroup audioGroup = EnviormentAudio.EnviormentAudioGroupList[i];
+				if (!audioGroup.use){
+					if (m_Time > audioGroup.delay){
+						audioGroup.audioSourceCache.Play();
+						audioGroup.use = true;
+                        m_PlayCnt++;
+					}
+				}
+                if (m_LerpT < 1.2f)
+                {
+                    if (audioGroup.fadeTime > 0f)
+                    {
+                        // One shared m_LerpT is advanced once per fading group each frame; with
+                        // two groups of fadeTime 1 it gains 2 * deltaTime per frame.
+                        m_LerpT += Time.deltaTime / audioGroup.fadeTime;
+                        float t = Mathf.Lerp(0f, audioGroup.maxVolume, m_LerpT);
+                        audioGroup.audioSourceCache.volume = t;
+                    }
+                }
+				if(!audioGroup.audioSourceCache.isPlaying){
+					++endAudioCount;
+				}
+			}
+			// Groups still waiting for their delay are silent but not counted in m_PlayCnt, so
+			// Stop waits until every group has started and finished.
+			if(m_PlayCnt == endAudioCount && endAudioCount == EnviormentAudio.EnviormentAudioGroupList.Count){
+				EnviormentAudio.Stop();
+			}
+		}
+	}
+	#endregion
+	
+	#region EnviormentAudioTrigger Abstracts
+	/// <summary>
+	/// Entering again while playing is ignored, so a running sequence isn't restarted.
+	/// </summary>
+	protected override void OnEnter () {
+		if (EnviormentAudio.IsPlaying){
+			return;
+		}
+		m_Time = 0f;
+        m_LerpT = 0f;
+        m_PlayCnt = 0;
+		for(int i = 0; i < EnviormentAudio.EnviormentAudioGroupList.Count; i++){
+			EnviormentAudioGroup audioGroup = EnviormentAudio.EnviormentAudioGroupList[i];
+                if (audioGroup.fadeTime > 0f)
+                {
+                    audioGroup.audioSourceCache.volume = 0f;
+                }
+		}
+		EnviormentAudio.Play(false);	// 출력
+	}
+
+	protected override void OnExit () {}
+	
+	public override void OnInit(){
+		m_Time = 0f;
+        m_LerpT = 0f;
+        m_PlayCnt = 0;
+	}
+	#endregion
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[AddComponentMenu("Utilities/HUDFPS")]
+public class FPSCounter : MonoBehaviour {
+
+}

@@ -1,0 +1,11 @@
+namespace HTTP
+{
+    public delegate void ContentsChangedDelegate();
+
+    public enum RequestState
+    {
+        Waiting,
+        Reading,
+        Done,
+    }
+}

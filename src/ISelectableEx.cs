@@ -1,0 +1,4 @@
+public interface ISelectableEx
+{
+	void SetAudioMute();
+}

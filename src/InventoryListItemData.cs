@@ -1,0 +1,4 @@
+public class InventoryListItemData
+{
+	public int itemIndex = 0;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MailListItemData : InventoryListItemData
+{
+	public string timeText;
+	public Sprite icon;
+}

@@ -1,0 +1,4 @@
+public class MapListItemData : InventoryListItemData
+{
+	public string mapName;
+}

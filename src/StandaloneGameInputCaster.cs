@@ -1,0 +1,51 @@
+using UnityEngine;
+
+public class StandaloneGameInputCaster : MonoBehaviour {
+  private static readonly string eventMethodName = "OnInputEvent";
+
+  private StandaloneGameInputModule module;
+  public int sortingOrder = -1;
+  
+  void Start() {
+    module = GameObject.FindObjectOfType<StandaloneGameInputModule>();
+    if (!module) {
+      Utils.WDLogger.LogError("Cannot find StandaloneGameInputModule");
+      return;
+    }
+
+    int sortOrder = sortingOrder;
+    if (sortingOrder < 0) {
+      Canvas canvas = GetComponent<Canvas>();
+      sortOrder = (canvas) ? canvas.sortingOrder : 0;
+    }
+
+    module.AddCaster(this, sortOrder);
+  }
+
+  void OnDestroy() {
+    if (module) {
+      module.RemoveCaster(this);
+    }
+  }
+
+  void OnSendEvent(InputEventMessage message) {
+    SendEventRecursively(gameObject.transform, message);
+  }
+
+  private void SendEventRecursively(Transform parent, InputEventMessage message) {
+    int count = parent.childCount;
+    if (count > 0) {
+      for (int i = count - 1; i >= 0; i--) {
+        var child = parent.GetChild(i);
+        if (child.gameObject.activeSelf) {
+          SendEventRecursively(child, message);
+          if (message.proceed) {
+            return;
+          }
+        }
+      }
+    }
+
+    parent.gameObject.SendMessage(eventMethodName, message, SendMessageOptions.DontRequireReceiver);
+  }
+}

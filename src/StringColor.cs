@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum StringColor
+{
+    Aqua = 0xFFFFFF,
+    Cyan = 0xFFFFFF,
+    Black = 0xFF,
+    Blue = 0xFFFF,
+    lime = 0xFF00FF,
+    Red = 0xFF0000
+}

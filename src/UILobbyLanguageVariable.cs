@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UILobbyLanguageVariable : MonoBehaviour,UIVariable
+{
+	public WSelectButton V_Language;
+	public WSelectButton V_VoiceLanguage;
+}

@@ -1,0 +1,14 @@
+/*
+ * Lens flare styles: ghosting, anamorphic, or both combined.
+ */
+using UnityEngine;
+
+namespace UnityStandardAssets.ImageEffects
+{
+    public enum LensflareStyle34
+    {
+        Ghosting = 0,
+        Anamorphic = 1,
+        Combined = 2
+    }
+}

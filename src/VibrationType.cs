@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum VibrationType
+{
+	Start,
+	End,
+	StartById,
+
+	Max
+}

@@ -1,0 +1,5 @@
+public enum eBgmType
+{
+    Stack,
+    Repalce
+}
