@@ -1,0 +1,21 @@
+/* Stand-in for UnityEngine.Ray (engine): origin and normalized direction, GetPoint. */
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public struct Ray
+	{
+		Vector3 m_Origin;
+		Vector3 m_Direction;
+
+		public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
+
+		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
+		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
+		public Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
+
+		public override string ToString() => string.Format("Origin: {0}, Dir: {1}", m_Origin, m_Direction);
+		public string ToString(string format) => string.Format("Origin: {0}, Dir: {1}", m_Origin.ToString(format), m_Direction.ToString(format));
+	}
+}
