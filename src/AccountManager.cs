@@ -13,7 +13,6 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using AnimationOrTween;
 
 public class AccountManager : Singleton<AccountManager>
 {

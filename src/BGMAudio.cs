@@ -144,7 +144,7 @@ public class BGMAudio : MonoBehaviour
             FadeTimeComponent.LerpTime = 1.0f;
         }
 
-        if (m_BgmType != eBgmType.eBT_PLAYING)
+        if (m_BgmType != eBgmType.Repalce)
         {
             BgmManager.AddStackBgm(this);
         }
@@ -187,7 +187,7 @@ public class BGMAudio : MonoBehaviour
             }
         }
 
-        if (m_BgmType != eBgmType.eBT_PLAYING)
+        if (m_BgmType != eBgmType.Repalce)
         {
             BgmManager.RemovePlayStackBgm(this);
         }

@@ -368,6 +368,10 @@ public class CommonUtil
         return System.Text.Encoding.Default.GetString(bytes);
     }
 
+    // 통신 암호화 암호 (CryptoFactory.createCryptoForWeb 이 EncryptDecrypt(x, 4, false) 로 풀어 쓴다)
+    public static readonly string KEY_WEB = EncryptDecrypt(WDVersion.ENC_PWD, 4);
+    public static readonly string IV_WEB = EncryptDecrypt(WDVersion.DEC_PWD, 4);
+
     /// <summary>
     /// 문자열의 암호화 및 복호화
     /// </summary>

@@ -246,7 +246,7 @@ public class Config
 			case Language.English:
 			break;
 		case Language.German:
-			return Voice.German;
+			return Voice.English;
 
 		}
 

@@ -1,10 +1,10 @@
 public class CryptoFactory {
-    public static CryptoBase createCryptoForAssetBundle(string key = "<ASSET_BUNDLE_KEY_BASE64>", string iv = "<ASSET_BUNDLE_IV>")
+    public static CryptoBase createCryptoForAssetBundle(string key = "1Jf679BRomzbEO/Mu8y6NSKdROW1wCS1N/zCnDxP/c0=", string iv = "XL2wlbr6LcY4t5Bvc5jbMftcYNdAlXlU")
 	{
 		return new CryptoAssetBundle(key, iv);
     }
 
-    public static CryptoBase createCryptoForPlayerPrefs(string key = "<PLAYER_PREFS_KEY_BASE64>", string iv = "<PLAYER_PREFS_IV>")
+    public static CryptoBase createCryptoForPlayerPrefs(string key = "cdXaUZ4vgh41+rniegdRrsA2CO2ZAW9bzTn769QGpSQ=", string iv = "dalBVUzT3K3haIZldC6Byr5e6E0GYmuR")
     {
         return new CryptoPlayerPrefs(key, iv);
     }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using Plugins;
+using static Plugins;
 using Native;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,8 +42,16 @@ public static class Global {
 
 	/// <summary> 게임 전역 변수 인스턴스 생성. </summary>
 	public static void Create () {
-		IEnumerator ret = CreateAsync();
-		while (ret.MoveNext()) ;
+		// Steps into each nested enumerator, as a coroutine would, so CreateCommon really runs.
+		Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		stack.Push(CreateAsync());
+		while (stack.Count > 0) {
+			IEnumerator ret = stack.Peek();
+			if (!ret.MoveNext())
+				stack.Pop();
+			else if (ret.Current is IEnumerator)
+				stack.Push((IEnumerator)ret.Current);
+		}
 	}
 	/// <summary> 게임 전역 변수 인스턴스 생성. </summary>
 	public static IEnumerator CreateAsync () {

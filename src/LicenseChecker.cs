@@ -1,4 +1,4 @@
-using Plugins;
+using static Plugins;
 using Platform;
 using System;
 using UnityEngine;

@@ -50,7 +50,7 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
             int version = info.version;
             switch (version)
             {
-            case SaveDataFormat3000.VersionNum:	// 3000
+            case SaveDataFormat3000.version:	// 3000
                 {
                     SaveAndLoadManager.LoadDelegate cb = new SaveAndLoadManager.LoadDelegate(Save_LoadCallback);
                     SaveDataFormat3000.Load(info.filename, ref bufDic, false, null, cb);
@@ -140,7 +140,7 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
         int version = info.version;
         switch (version)
         {
-        case SaveDataFormat3000.VersionNum:	// 3000
+        case SaveDataFormat3000.version:	// 3000
             {
                 SaveAndLoadManager.LoadDelegate cb = new SaveAndLoadManager.LoadDelegate(LoadGetSaveDataInfoCallback_LoadCallback);
                 SaveDataFormat3000.Load(info.filename, ref bufDic, true, null, cb);
@@ -270,7 +270,7 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
         int version = info.version;
         switch (version)
         {
-        case SaveDataFormat3000.VersionNum:	// 3000
+        case SaveDataFormat3000.version:	// 3000
             {
                 SaveAndLoadManager.SaveDelegate cb = new SaveAndLoadManager.SaveDelegate(IsAutoSaveContinuousGetSaveDataInfoCallback_IsSaveDataContinuousCallback);
                 SaveDataFormat3000.IsSaveDataContinuous(info.filename, cb);
@@ -316,7 +316,7 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
         int version = info.version;
         switch (version)
         {
-        case SaveDataFormat3000.VersionNum:	// 3000
+        case SaveDataFormat3000.version:	// 3000
             {
                 SaveAndLoadManager.SaveDelegate cb = new SaveAndLoadManager.SaveDelegate(ContinueAutoSaveGetSaveDataInfoCallback_ContinueAutoSaveCallback);
                 SaveDataFormat3000.ContinuedAutoSave(info.filename, cb);

@@ -60,7 +60,7 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
 
         if (info != null) {
             switch (info.version) {
-            case SaveDataFormat3000.VERSION:
+            case SaveDataFormat3000.version:
                 SaveAndLoadManager.LoadDelegate _Callback3000 = this.SaveGetSaveDataInfoCallback_LoadCallback;
                 // The write happens later, in SaveGetSaveDataInfoCallback_LoadCallback, once this
                 // load completes.
@@ -166,7 +166,7 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
 
         switch (info.version) {
 
-            case SaveDataFormat3000.VERSION:
+            case SaveDataFormat3000.version:
             SaveAndLoadManager.LoadDelegate _Callback3000 = this.LoadGetSaveDataInfoCallbackLoadCallback;
             // Finishes in LoadGetSaveDataInfoCallbackLoadCallback, which applies the data and
             // reports to Load_SecondCallback.
@@ -326,7 +326,7 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
         
         switch (info.version) {
 
-            case SaveDataFormat3000.VERSION:
+            case SaveDataFormat3000.version:
             SaveAndLoadManager.SaveDelegate _Callback3000 = this.IsAutoSaveContinuousGetSaveDataInfoCallback_IsSaveDataContinuousCallback;
             SaveDataFormat3000.IsSaveDataContinuous (info.filename, _Callback3000);
             
@@ -378,7 +378,7 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
 
         switch (info.version) {
 
-            case SaveDataFormat3000.VERSION:
+            case SaveDataFormat3000.version:
             SaveAndLoadManager.SaveDelegate _ContinueAutoSave = this.ContinueAutoSaveGetSaveDataInfoCallback_ContinueAutoSaveCallback;
             SaveDataFormat3000.ContinuedAutoSave (info.filename, _ContinueAutoSave);
             break;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Plugins;
+using static Plugins;
 
 public class ReactionAnimEventListener : MonoBehaviour
 {

@@ -105,7 +105,7 @@ public class SystemManager
     }
 
     public void SetResolutionBySystem() {
-        Resolution[] resolutions = Screen.resolutions;
+        UnityEngine.Resolution[] resolutions = Screen.resolutions;
         if (resolutions.Length <= Global.config.resolutionIndex) {
             Global.config.resolutionIndex = resolutions.Length - 1;
         }

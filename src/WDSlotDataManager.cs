@@ -60,8 +60,8 @@ public class WDSlotDataManager
     }
 
     public CryptoBase	mCrypto				= CryptoFactory.createCryptoForPlayerPrefs(
-														"<PLAYERPREFS_CRYPTO_KEY>",
-														"<PLAYERPREFS_CRYPTO_SALT>" );
+														"AqrV5th26JosnbqWQ3nhp/r3Nqb7EFN7hWxsoym1Zm0=",
+														"BSyDPIm7Phat58jm9mmlIXsQRCaEyoI6" );
 
     //saved Slot data key/value
     private	static	Dictionary<string, string>		_slotDataDic;

@@ -10,8 +10,8 @@ public class WDVersion
     public const string SAVEDATA_AES_KEY = "SAVEDATA_AES_KEY_PLACEHOLDER";
 
 	// 통신 암호화 w/keystore	
-	public const string ENC_PWD = "ENC_PWD_PLACEHOLDER";
-	public const string DEC_PWD = "DEC_PWD_PLACEHOLDER";
+	public const string ENC_PWD = "SPpslae7ho8N5F63xO/wWRoqLUiK11OK";
+	public const string DEC_PWD = "xVgg9H87aZDt/DZ2mKToA2EXLj/+j4DO";
 
 	public const int PLATFORM = 1;
 	public const int MAJOR = 1;

@@ -159,14 +159,14 @@ public class WScrollView : Selectable
 
 		// The label counts as highlighted when the panel is focused or hovered. The state argument
 		// is not read; both styles come only from the two flags.
-		WGUI.State currentState = (isFocused || isMouseOver) ? WGUI.State.Highlighted : WGUI.State.Normal;
+		WGUI.State currentState = (isFocused || isMouseOver) ? WGUI.State.Highlight : WGUI.State.Normal;
 
 		if (textTransition == WGUI.Transition.ColorTint)
 			WGUI.TransitionColorTint(text, currentState, colors, instant);
 
 		// The target graphic shows PressedOrSelected only when the panel is focused and hovered at
 		// once, Highlighted when it is only hovered, and Normal otherwise.
-		currentState = (isFocused && isMouseOver) ? WGUI.State.PressedOrSelected : (isMouseOver ? WGUI.State.Highlighted : WGUI.State.Normal);
+		currentState = (isFocused && isMouseOver) ? WGUI.State.Pressed : (isMouseOver ? WGUI.State.Highlight : WGUI.State.Normal);
 
 		switch (transition)
 		{

@@ -159,14 +159,14 @@ public class WSlider : Slider
 
 		// Disabled overrides everything; otherwise the label is highlighted when the slider is
 		// focused or hovered.
-		WGUI.State currentState = (state == SelectionState.Disabled) ? WGUI.State.Disabled : ((isFocused || isMouseOver) ? WGUI.State.Highlighted : WGUI.State.Normal);
+		WGUI.State currentState = (state == SelectionState.Disabled) ? WGUI.State.Disabled : ((isFocused || isMouseOver) ? WGUI.State.Highlight : WGUI.State.Normal);
 
 		if (textTransition == WGUI.Transition.ColorTint)
 			WGUI.TransitionColorTint(text, currentState, colors, instant);
 
 		// For the graphics, a press that began in sliderRect shows PressedOrSelected ahead of the
 		// focus and hover highlight.
-		currentState = (state == SelectionState.Disabled) ? WGUI.State.Disabled : ((isSliderRectDown) ? WGUI.State.PressedOrSelected : ((isFocused || isMouseOver) ? WGUI.State.Highlighted : WGUI.State.Normal));
+		currentState = (state == SelectionState.Disabled) ? WGUI.State.Disabled : ((isSliderRectDown) ? WGUI.State.Pressed : ((isFocused || isMouseOver) ? WGUI.State.Highlight : WGUI.State.Normal));
 
 		switch (transition)
 		{

@@ -124,9 +124,9 @@ public class WToggle : Toggle {
     if ( !interactable || ( state == SelectionState.Disabled ) ) {
       transitionState = WGUI.State.Disabled;
     } else if ( isOn ) {
-      transitionState = WGUI.State.Highlighted;
+      transitionState = WGUI.State.Highlight;
     } else if ( isFocused || isMouseOver ) {
-      transitionState = WGUI.State.Hover;
+      transitionState = WGUI.State.Highlight;
     } else {
       transitionState = WGUI.State.Normal;
     }

@@ -20,7 +20,9 @@ public class WebClient
 {
 	public static string ASSET_VERSION;   // 에셋 버전
 	public static string CS_URL;
-    public static string SCHOOR_URL;
+    // School server address, without a trailing slash (requests go to SCHOOR_URL + "/" + api): the
+    // SCHOOL_SERVER_URL setting (environment variable), else the stand-in server on this machine.
+    public static string SCHOOR_URL = (Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/');
     public static string SCHOOR_YEAR;
     public static SecureRandom secureRandom;
 	

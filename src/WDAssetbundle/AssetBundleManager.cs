@@ -50,7 +50,7 @@ namespace WDAssetbundle
         Dictionary<string, AssetBundleCreateRequest> mLoadingAssetBundles = new Dictionary<string, AssetBundleCreateRequest>();
         Dictionary<string, string[]> mDependencies = new Dictionary<string, string[]>();
 
-        CryptoBase mCrypto = CryptoFactory.createCryptoForAssetBundle("ASSETBUNDLE_KEY_PLACEHOLDER", "ASSETBUNDLE_IV_PLACEHOLDER");
+        CryptoBase mCrypto = CryptoFactory.createCryptoForAssetBundle("eO0VaEcEoBb35uDETCt8wL/V1bshV5F4TwEPGtfliWY=", "bb9fU07yg1kDgm5fM5e2J8mFFn6GQMuW");
 
         string[] dontClearAsssetbundleNames = { "datas.unity3d", "companion.unity3d","items.unity3d",   "sound0.unity3d",  "costume_"  };
 

@@ -5,7 +5,8 @@
  * text of the bundle folder's path and opens that folder. As in Unity, a bundle already loaded and not unloaded can't
  * be loaded again (null and an error). LoadAsset(name) matches a file by name without extension, or by path ending
  * ("assets/x/y/name.prefab" matches "name.prefab" or "y/name.prefab" in the folder), case-insensitive; the same asset
- * is returned on each load until Unload(true) destroys the loaded objects. Async requests complete on the next frame.
+ * is returned on each load until Unload(true) destroys the loaded objects. Async requests are done at once (a bundle is a
+ * local folder), so a coroutine that waits on one goes on without a frame and a synchronous caller sees it loaded.
  * The manifest bundle ("Windows.unity3d/") holds AssetBundleManifest.json = {"bundles":{"a.unity3d":["dep.unity3d"]}}. */
 using System;
 using System.Collections.Generic;
@@ -68,7 +69,7 @@ namespace UnityEngine
 		static AssetBundleCreateRequest Request(AssetBundle bundle)
 		{
 			var request = new AssetBundleCreateRequest { m_Bundle = bundle };
-			LoadQueue.CompleteNextFrame(request);
+			request.Complete();
 			return request;
 		}
 
@@ -148,7 +149,7 @@ namespace UnityEngine
 		static AssetBundleRequest Request(params Object[] assets)
 		{
 			var request = new AssetBundleRequest { m_Assets = assets.Where(a => a != null).ToArray() };
-			LoadQueue.CompleteNextFrame(request);
+			request.Complete();
 			return request;
 		}
 

@@ -22,6 +22,7 @@ namespace UnityEngine.UI
 	public interface IMaterialModifier { Material GetModifiedMaterial(Material baseMaterial); }
 
 	[DisallowMultipleComponent]
+	[RequireComponent(typeof(RectTransform))]
 	[RequireComponent(typeof(CanvasRenderer))]
 	public abstract class Graphic : UIBehaviour, ICanvasElement
 	{
