@@ -9,7 +9,7 @@ using System;
 using System.IO;
 using StandIn;
 using UnityEngine;
-using UnityEngine.SceneManagement;
+using Scenes = UnityEngine.SceneManagement.SceneManager;
 using UnityEngine.UI;
 
 static class Program
@@ -68,7 +68,7 @@ static class Program
 		else
 			Console.WriteLine("config.dat found: brightness screen skipped");
 
-		bool loaded = Host.Until(() => SceneManager.GetSceneByName("SceneSchoolBack").isLoaded, 600);
+		bool loaded = Host.Until(() => Scenes.GetSceneByName("SceneSchoolBack").isLoaded, 600);
 		Console.WriteLine(loaded ? "SceneSchoolBack loaded after " + Time.frameCount + " frames" : "SceneSchoolBack was not loaded");
 		return loaded ? 0 : 1;
 	}

@@ -24,7 +24,7 @@ public class DebugStartScene : MonoBehaviour
 
         if (Input.anyKeyDown)
         {
-            SceneManager.LoadSceneAsync("SceneStartUp", LoadSceneMode.Single);
+            UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("SceneStartUp", LoadSceneMode.Single);
             bIsInput = true;
         }
     }

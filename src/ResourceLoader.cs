@@ -155,7 +155,7 @@ public class ResourceLoader : Utils.SingletonAsComponent<ResourceLoader>
     }
 
 	bool bLoading = false;
-    public IEnumerator LoadLevelAsync(string strSceneName, bool isAdditive)
+    public IEnumerator LoadLevelAsync(string strSceneName, bool isAdditive = false)
     {
 		while (m_bReady == false)
 		{
