@@ -40,6 +40,10 @@ public class PluginsSaveAndLoadForEditor : PluginsSaveAndLoad
                 SaveAndLoadManager.LoadDelegate loadcallback = new SaveAndLoadManager.LoadDelegate(SaveGetSaveDataInfoCallback_LoadCallback);
                 SaveDataFormat3000.Load(saveslotInfo.filename, ref dicSaveData, false, null, loadcallback);
             }
+            else if (Save_SecondCallback != null)
+            {
+                Save_SecondCallback(false, null);
+            }
         }
         else
         {
@@ -80,9 +84,9 @@ public class PluginsSaveAndLoadForEditor : PluginsSaveAndLoad
         if (!isSuccess)
         {
             Utils.WDLogger.LogError("ERROR : Cannot save data");
-            if (Load_SecondCallback != null)
+            if (Save_SecondCallback != null)
             {
-                Load_SecondCallback(isSuccess, null);
+                Save_SecondCallback(isSuccess, null);
             }
         }
         else

@@ -309,7 +309,8 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
         SaveSlotInfo info = GetSaveDataInfo(int.MaxValue);
         if( info == null ){
             list[5] =  "ContinueAutoSaveGetSaveDataInfoCallback SaveSlotInfo null";
-            Save_SecondCallback(false, list);
+            if (Save_SecondCallback != null)
+                Save_SecondCallback(false, list);
             return;
         }
 

@@ -36,8 +36,23 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
     {
     }
 
+    /// <summary>
+    /// Reads the slot files an earlier run wrote into WDSlotDataManager's cache, which lives only
+    /// in memory and is what Load, Save and the slot infos read; a file that cannot be decrypted
+    /// stays out of the cache.
+    /// </summary>
     public override void Init ()
     {
+        foreach (int slotIndex in System.Enum.GetValues (typeof (WDSlotDataManager.slotstate))) {
+            FirstGetSaveDataInfo (new object[] { null, slotIndex, null }, this.InitFirstGetSaveDataInfoCallback);
+        }
+    }
+
+    private void InitFirstGetSaveDataInfoCallback (bool isSuccess, params object[] list)
+    {
+        if (!isSuccess && list [3] != null) {
+            WDLogger.LogError ("ERROR : Cannot read saved data " + GetFileName ((int)list [1]));
+        }
     }
 
     /// <summary>
@@ -65,6 +80,11 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
                 // The write happens later, in SaveGetSaveDataInfoCallback_LoadCallback, once this
                 // load completes.
                 SaveDataFormat3000.Load (info.filename, ref dic, false, null, _Callback3000);
+                return;
+            default:
+                if (this.Save_SecondCallback != null) {
+                    this.Save_SecondCallback (false, null);
+                }
                 return;
             }
         } else {
@@ -371,7 +391,9 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
             // Index 5 carries a text reason on this failure path.
             list [5] = "ContinueAutoSaveGetSaveDataInfoCallback SaveSlotInfo null";
 
-            this.Save_SecondCallback (false, list);
+            if (this.Save_SecondCallback != null) {
+                this.Save_SecondCallback (false, list);
+            }
         
             return;
         }
