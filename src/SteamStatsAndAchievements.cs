@@ -21,6 +21,7 @@ namespace RalteLin.Steam
 				return 0;
 			}
 
+			SteamStatsAndAchievementsTestUI ui = FindObjectOfType<SteamStatsAndAchievementsTestUI>();
 			int installed = 0;
 			int count = SteamApps.GetDLCCount();
 			for (int i = 0; i < count; i++)
@@ -35,8 +36,17 @@ namespace RalteLin.Steam
 					{
 						installed++;
 					}
-					WDLogger.Log(string.Format("DLC ({0}) {1} {2} available={3} installed={4}", i, name, appID, available, isInstalled));
+					string line = string.Format("DLC ({0}) {1} {2} available={3} installed={4}", i, name, appID, available, isInstalled);
+					WDLogger.Log(line);
+					if (ui != null)
+					{
+						ui.SetText(line, i);
+					}
 				}
+			}
+			if (ui != null)
+			{
+				ui.SetTextMsg(string.Format("DLC installed {0}/{1}", installed, count));
 			}
 			return installed;
 		}

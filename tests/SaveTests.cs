@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,12 +23,11 @@ public class SaveTests
 	static object[] result;
 	static void Done(bool isSuccess, params object[] list) { ok = isSuccess; result = list; }
 
-	// A new launch on the same persistent-data folder: world, Global and the in-memory slot cache start empty.
+	// A new launch on the same persistent-data folder.
 	static void Restart(string dir)
 	{
 		Stage.Fresh();
 		Environment.SetEnvironmentVariable("STANDIN_PERSISTENT_DATA_PATH", dir);
-		typeof(WDSlotDataManager).GetField("_slotDataDic", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		Global.Create();
 	}
 

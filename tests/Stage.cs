@@ -22,6 +22,9 @@ static class Stage
 			if (!f.IsLiteral && !f.IsInitOnly && f.Name != "version")
 				f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 		Global.lobbyAttenuationAudioValue = 1f;
+		// Other statics a new launch starts without: the account's init flag and the save-slot cache.
+		typeof(AccountManager).GetField("mInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		typeof(WDSlotDataManager).GetField("_slotDataDic", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		return dir;
 	}
 
