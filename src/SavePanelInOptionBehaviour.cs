@@ -154,6 +154,7 @@ public class SavePanelInOptionBehaviour : MonoBehaviour
     }
     
 	void SaveSlot(int index) {		
+		Global.playerInfo.RemoveItem(40040, 1);
 		SaveAndLoadManager.SaveDelegate resultCallback = delegate(bool isSuccess, object[] list){
 			if(isSuccess) {
 				UpdateSaveSlot();
