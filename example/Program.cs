@@ -12,7 +12,7 @@ using UnityEngine;
 using Scenes = UnityEngine.SceneManagement.SceneManager;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
 	static GameObject Blank(string name, Transform parent)
 	{
@@ -21,13 +21,9 @@ static class Program
 		return go;
 	}
 
-	static int Main(string[] args)
+	/// The first scene's objects as the engine would load them: UIStartUpBehaviour's fields are set before it wakes.
+	public static UIStartUpBehaviour StartUpScreen()
 	{
-		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("STANDIN_PERSISTENT_DATA_PATH")))
-			Environment.SetEnvironmentVariable("STANDIN_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "startup-" + Guid.NewGuid().ToString("N")));
-		Host.Echo = Array.IndexOf(args, "-v") >= 0;
-		Console.WriteLine("persistent data: " + Application.persistentDataPath);
-
 		// The first scene: a canvas holding the fader, the maze backdrop and the brightness panel.
 		GameObject canvas = new GameObject("Canvas");
 		canvas.AddComponent<Canvas>();
@@ -51,6 +47,17 @@ static class Program
 		startUp.levels = camera.AddComponent<CC_Levels>();
 		new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
 		canvas.SetActive(true);
+		return startUp;
+	}
+
+	static int Main(string[] args)
+	{
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("STANDIN_PERSISTENT_DATA_PATH")))
+			Environment.SetEnvironmentVariable("STANDIN_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "startup-" + Guid.NewGuid().ToString("N")));
+		Host.Echo = Array.IndexOf(args, "-v") >= 0;
+		Console.WriteLine("persistent data: " + Application.persistentDataPath);
+
+		UIStartUpBehaviour startUp = StartUpScreen();
 
 		Host.Until(() => Global.IsInitialized, 600);
 		Console.WriteLine("Global created: " + Global.IsInitialized + ", language " + (Language)Global.config.language + ", " + Global.stringManager.strings.Count + " strings, " + Global.itemManager.itemInfos.Count + " items");

@@ -15,7 +15,7 @@ public class StartUpTests
 	public void FirstLaunchShowsBrightnessSavesConfigAndLoadsSchoolBack()
 	{
 		string dir = Stage.Fresh();
-		UIStartUpBehaviour startUp = Stage.StartUpScreen();
+		UIStartUpBehaviour startUp = Program.StartUpScreen();
 
 		Assert.True(Host.Until(() => startUp.GamMaUI.activeSelf, 600));
 		Assert.True(Global.IsInitialized);
@@ -37,7 +37,7 @@ public class StartUpTests
 	{
 		Stage.Fresh();
 		new Config().Save();
-		UIStartUpBehaviour startUp = Stage.StartUpScreen();
+		UIStartUpBehaviour startUp = Program.StartUpScreen();
 
 		Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneSchoolBack").isLoaded, 600));
 		Assert.False(startUp.GamMaUI.activeSelf);
