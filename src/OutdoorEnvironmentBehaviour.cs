@@ -56,6 +56,7 @@ public class OutdoorEnvironmentBehaviour : MonoBehaviour
 
     void OnEnable()
     {
+        EventDispatcher.AddEventListener("rain_state_change_event", new EventDispatcher.OnEventListener(OnRainStateChange));
     }
 
     public void OnRainStateChange(EventObject e)
