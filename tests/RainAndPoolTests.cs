@@ -1,0 +1,194 @@
+/*
+ * J49: "rain_state_change_event" flashes thunder on the outdoor environment and streams the window
+ * glass toward the new rain; rain effects turn on by distance. J50: pooled spawn and recycle by
+ * prefab, and EffectLinker making and removing its children.
+ */
+using System.Collections.Generic;
+using System.Reflection;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class RainAndPoolTests
+{
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+	}
+
+	static Material Glass(float rainPower, float rainSpeed)
+	{
+		Material mat = new Material(Shader.Find("Standard"));
+		mat.SetFloat("_RainPower", rainPower);
+		mat.SetFloat("_RainSpeed", rainSpeed);
+		return mat;
+	}
+
+	static void Rain(ERainState state)
+	{
+		EventDispatcher.Dispatch(new EventObject("rain_state_change_event", state));
+	}
+
+	[Fact]
+	public void RainStateChangeFlashesThunderAndStreamsTheWindowGlass()
+	{
+		Stage.Fresh();
+		EventDispatcher.AllClearEventListener();
+		Material sky = new Material(Shader.Find("Skybox/Cubemap"));
+		sky.SetFloat("_Exposure", 1f);
+		RenderSettings.skybox = sky;
+		Material lightning = new Material(Shader.Find("Standard"));
+
+		GameObject outdoor = new GameObject("Outdoor");
+		outdoor.SetActive(false);
+		OutdoorEnvironmentBehaviour env = outdoor.AddComponent<OutdoorEnvironmentBehaviour>();
+		env.materials = new[] { lightning };
+		env.trees = new GameObject[0];
+		env.enabledThunderEffect = true;
+		env.thunderIntervalMin = env.thunderIntervalMax = 0.2f;
+		env.thunderIntensityMin = env.thunderIntensityMax = 0.4f;
+		env.skyboxExposureMin = env.skyboxExposureMax = 0.3f;
+		GameObject window = new GameObject("Window");
+		window.SetActive(false);
+		WindowGlass glass = window.AddComponent<WindowGlass>();
+		Material shared = Glass(0f, 0f);
+		Set(glass, "m_DefaultSharedMaterial", shared);
+		Set(glass, "m_DefaultMat", Glass(0f, 0f));
+		Set(glass, "m_DrizzleRainMat", Glass(1f, 0.5f));
+		Set(glass, "m_HeavyRainMat", Glass(2f, 1f));
+		outdoor.SetActive(true);
+		window.SetActive(true);
+
+		Rain(ERainState.Heavy);
+		Assert.True(Host.Until(() => lightning.GetFloat("_Intensity") > 0f, 60));
+		Assert.Equal(0.3f, sky.GetFloat("_Exposure"));
+		Host.Seconds(5.1f);
+		Assert.Equal(2f, shared.GetFloat("_RainPower"), 3);
+		Assert.True(shared.GetFloat("_RunTime") > 0f);
+
+		Rain(ERainState.None);
+		Assert.Equal(0f, lightning.GetFloat("_Intensity"));
+		Assert.False(Host.Until(() => lightning.GetFloat("_Intensity") > 0f, 60));
+		Host.Seconds(5.1f);
+		Assert.Equal(0f, shared.GetFloat("_RainPower"), 3);
+
+		// Disabled, the environment restores the sky and stops listening.
+		outdoor.SetActive(false);
+		Assert.Equal(1f, sky.GetFloat("_Exposure"));
+		Rain(ERainState.Normal);
+		Assert.False(Host.Until(() => lightning.GetFloat("_Intensity") > 0f, 60));
+	}
+
+	[Fact]
+	public void RainEffectTurnsOnByDistanceAndIndoorsOnlyOnItsFloor()
+	{
+		Stage.Fresh();
+		GameObject rain = new GameObject("Rain");
+		rain.SetActive(false);
+		rain.transform.position = new Vector3(0f, 3.5f, 0f);
+		RainEffectBehaviour effect = rain.AddComponent<RainEffectBehaviour>();
+		effect.particle = new GameObject("Drops").AddComponent<ParticleSystem>();
+		rain.SetActive(true);
+		GameObject drops = effect.particle.gameObject;
+		Assert.False(drops.activeSelf);
+		Transform target = new GameObject("Player").transform;
+
+		// Same floor, 4.5 away across but 2.4 below: within 5 only when height is ignored indoors.
+		target.position = new Vector3(4.5f, 5.9f, 0f);
+		effect.OnUpdate(target, true);
+		Assert.False(drops.activeSelf);
+		effect.OnUpdate(target, false);
+		Assert.True(drops.activeSelf);
+
+		// Close by but a floor below: on in the open, off indoors.
+		target.position = new Vector3(1f, 1f, 0f);
+		effect.OnUpdate(target, false);
+		Assert.False(drops.activeSelf);
+		effect.OnUpdate(target, true);
+		Assert.True(drops.activeSelf);
+	}
+
+	[Fact]
+	public void PooledObjectsSpawnAndRecycleToTheirPrefab()
+	{
+		Stage.Fresh();
+		GameObject prefab = new GameObject("Bullet");
+		BoxCollider prefabCollider = prefab.AddComponent<BoxCollider>();
+		prefab.create_pool(2);
+		Assert.Equal(2, prefab.count_pooled());
+		Transform gun = new GameObject("Gun").transform;
+		gun.position = new Vector3(10f, 0f, 0f);
+
+		BoxCollider shot = prefabCollider.spawn(gun, new Vector3(1f, 0f, 0f));
+		Assert.True(shot.gameObject.activeSelf);
+		Assert.Same(gun, shot.transform.parent);
+		Assert.Equal(new Vector3(11f, 0f, 0f), shot.transform.position);
+		prefab.spawn();
+		prefab.spawn();
+		Assert.Equal(0, prefab.count_pooled());
+		Assert.Equal(3, prefabCollider.count_spawned());
+		Assert.Contains(shot, prefabCollider.get_spawned());
+
+		shot.recycle();
+		Assert.False(shot.gameObject.activeSelf);
+		Assert.Equal(new[] { shot.gameObject }, prefab.get_pooled());
+		Assert.Equal(2, prefab.count_spawned());
+		Assert.Same(shot.gameObject, prefab.spawn());
+
+		prefab.recycle_all();
+		Assert.Equal(3, prefab.count_pooled());
+		Assert.Equal(0, prefab.count_spawned());
+		prefabCollider.destroy_all();
+		Host.Frame();
+		Assert.Equal(0, prefab.count_pooled());
+		Assert.True(shot == null);
+	}
+
+	[Fact]
+	public void UnpooledPrefabsInstantiateAndUnknownObjectsAreDestroyedOnRecycle()
+	{
+		Stage.Fresh();
+		GameObject prefab = new GameObject("Spark");
+		GameObject spark = prefab.spawn(new Vector3(0f, 2f, 0f));
+		Assert.Equal(new Vector3(0f, 2f, 0f), spark.transform.position);
+		Assert.Equal(0, prefab.count_spawned());
+		spark.recycle();
+		Host.Frame();
+		Assert.True(spark == null);
+
+		// GameObjectPool makes a new object when empty and hands back the last pushed one.
+		GameObjectPool<object> pool = new GameObjectPool<object>(1, () => new object());
+		object first = pool.pop();
+		Assert.NotSame(first, pool.pop());
+		pool.push(first);
+		Assert.Same(first, pool.pop());
+	}
+
+	[Fact]
+	public void EffectLinkerMakesChildrenUnderTheirParentsAndRemovesThemOnDisable()
+	{
+		Stage.Fresh();
+		GameObject ghost = new GameObject("Ghost");
+		ghost.SetActive(false);
+		Transform hand = new GameObject("Hand").transform;
+		hand.SetParent(ghost.transform, false);
+		EffectLinker linker = ghost.AddComponent<EffectLinker>();
+		Set(linker, "m_LinkInfoList", new List<LinkInfo> {
+			new LinkInfo { parentName = "Hand", prefab = new GameObject("Fire") },
+			new LinkInfo { parentName = "Head", prefab = new GameObject("Smoke") } });
+		ghost.SetActive(true);
+		Host.Frame();
+		Assert.Equal("Fire(Clone)", hand.GetChild(0).name);
+
+		// A parent that appears later gets its effect then.
+		Transform head = new GameObject("Head").transform;
+		head.SetParent(ghost.transform, false);
+		Host.Frames(2);
+		Assert.Equal(1, head.childCount);
+		Assert.Equal(1, hand.childCount);
+
+		ghost.SetActive(false);
+		Host.Frame();
+		Assert.Equal(0, hand.childCount + head.childCount);
+	}
+}
