@@ -36,7 +36,9 @@ public class MarketDataManager
 
 	public MarketData GetData(string id)
 	{
-		return mDataDic[id];
+		MarketData data;
+		mDataDic.TryGetValue(id, out data);
+		return data;
 	}
 
 	public Dictionary<string, MarketData> GetAllMarketData()

@@ -71,6 +71,11 @@ namespace WDAssetbundle
             string strDownloadPath = string.Format("{0}/{1}", GetDownloadPath(), assetBundleName);
 
             var bundle = AssetBundle.LoadFromFile(strDownloadPath);
+            if (bundle == null)
+            {
+                Utils.WDLogger.LogError("LoadAssetbundleManifest assetBundle is null: path {0}", strDownloadPath);
+                return;
+            }
             mAssetBundleManifest = bundle.LoadAsset<AssetBundleManifest>(assetName);
             bundle.Unload(false);
         }
@@ -139,6 +144,10 @@ namespace WDAssetbundle
  
         public IEnumerator LoadAssetBundleAsync(string assetBundleName, bool withDependencies = true, System.Action<float> progressCallback = null)
         {
+            while (mLoadingAssetBundles.ContainsKey(assetBundleName))
+            {
+                yield return null;
+            }
             if (!mLoadingAssetBundles.ContainsKey(assetBundleName) && !mLoadedAssetBundles.ContainsKey(assetBundleName))
             {
                 string path = string.Format("{0}/{1}", GetDownloadPath(), assetBundleName);
@@ -188,11 +197,16 @@ namespace WDAssetbundle
                         }
                         yield return null;
                     }
+                    mLoadingAssetBundles.Remove(assetBundleName);
+                    if (request.assetBundle == null)
+                    {
+                        Utils.WDLogger.LogError("LoadAssetBundleAsync assetBundle is null: assetBundleName {0}, path {1}", assetBundleName, path);
+                        yield break;
+                    }
                     AssetBundleReference bundle = new AssetBundleReference();
                     bundle.AssetBundle = request.assetBundle;
                     bundle.RefCount = 0;
                     mLoadedAssetBundles.Add(assetBundleName, bundle);
-                    mLoadingAssetBundles.Remove(assetBundleName);
 
                     if (withDependencies)
                     {
@@ -215,7 +229,7 @@ namespace WDAssetbundle
             if (!mLoadedAssetBundles.TryGetValue(assetBundleName, out kAssetBundleReference))
             {
                 yield return StartCoroutine(LoadAssetBundleAsync(assetBundleName));
-                kAssetBundleReference = mLoadedAssetBundles[assetBundleName];
+                mLoadedAssetBundles.TryGetValue(assetBundleName, out kAssetBundleReference);
             }
             if (kAssetBundleReference == null)
             {
@@ -241,7 +255,7 @@ namespace WDAssetbundle
             if (!mLoadedAssetBundles.TryGetValue(assetBundleName, out kAssetBundleReference))
             {
                 LoadAssetBundle(assetBundleName);
-                kAssetBundleReference = mLoadedAssetBundles[assetBundleName];
+                mLoadedAssetBundles.TryGetValue(assetBundleName, out kAssetBundleReference);
             }
             T asset = null;
             if (kAssetBundleReference != null)
@@ -261,7 +275,7 @@ namespace WDAssetbundle
             if (!mLoadedAssetBundles.TryGetValue(assetBundleName, out kAssetBundleReference))
             {
                 LoadAssetBundle(assetBundleName, withDependencies);
-                kAssetBundleReference = mLoadedAssetBundles[assetBundleName];
+                mLoadedAssetBundles.TryGetValue(assetBundleName, out kAssetBundleReference);
             }
             if (kAssetBundleReference != null)
             {
@@ -283,7 +297,7 @@ namespace WDAssetbundle
                 if (!mLoadedAssetBundles.TryGetValue(assetBundleName, out kAssetBundleReference))
                 {
                     yield return StartCoroutine(LoadAssetBundleAsync(assetBundleName, withDependencies));
-                    kAssetBundleReference = mLoadedAssetBundles[assetBundleName];
+                    mLoadedAssetBundles.TryGetValue(assetBundleName, out kAssetBundleReference);
                 }
                 if (progressCallback != null)
                 {
@@ -403,9 +417,9 @@ namespace WDAssetbundle
                 AssetBundleReference kAssetBundleReference = keyValuePairEnumerator.Current.Value;
                 kAssetBundleReference.AssetBundle.Unload(true);
                 kAssetBundleReference.AssetBundle = null;
-                UnloadDependencies(keyValuePairEnumerator.Current.Key);
             }
             mLoadedAssetBundles.Clear();
+            mDependencies.Clear();
         }
  
         void OnApplicationQuit()
