@@ -261,6 +261,9 @@ public class GameManager : SceneManager
 	public void SkipCurrentCinemaTake()
 	{
 		if (isCinemaPlaying)
+		{
+			GOCinemaTimeline.Stop();
 			EndCinemaTake(EventTriggerMessage.ResultOK);
+		}
 	}
 }
