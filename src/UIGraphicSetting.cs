@@ -4,7 +4,6 @@
  * the config is saved on disable only if something changed. OnSubmitGraphicSetting and a Cancel
  * input switch an adjusting state on and off, and settingCallback reports each switch.
  */
-using InputExt.Interfaces;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -7,7 +7,6 @@
  * the page or pressing Cancel during capture also goes through CancelEdit, so config is not left
  * zeroed.
  */
-using InputExt.Interfaces;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -181,7 +181,7 @@ public class UILanguageSetting : MonoBehaviour {
                     menuListGroup.Init();
                     msg.proceed = true;
                     if (settingCallback != null) {
-                        settingCallback(false);
+                        settingCallback.Invoke(false);
                     }
                 }
                 break;
@@ -192,7 +192,7 @@ public class UILanguageSetting : MonoBehaviour {
     public void OnSubmitLanguageSetting() {
         mIsSetting = true;
         if (settingCallback != null) {
-            settingCallback(true);
+            settingCallback.Invoke(true);
         }
     }
 }

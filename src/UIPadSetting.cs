@@ -131,7 +131,7 @@ public class UIPadSetting : MonoBehaviour {
                     menuListGroup.Init();
                     msg.proceed = true;
                     if (settingCallback != null) {
-                        settingCallback(false);
+                        settingCallback.Invoke(false);
                     }
                 }
                 break;
@@ -142,7 +142,7 @@ public class UIPadSetting : MonoBehaviour {
     public void OnSubmitPadSetting() {
         mIsSetting = true;
         if (settingCallback != null) {
-            settingCallback(true);
+            settingCallback.Invoke(true);
         }
     }
 }

@@ -117,7 +117,7 @@ public class UISoundSetting : UILobbyMonobehaviour {
                     menuListGroup.Init();
                     msg.proceed = true;
                     if (settingCallback != null) {
-                        settingCallback(false);
+                        settingCallback.Invoke(false);
                     }
                 }
                 break;
@@ -128,7 +128,7 @@ public class UISoundSetting : UILobbyMonobehaviour {
     public void OnSubmitSoundSetting() {
         mIsSetting = true;
         if (settingCallback != null) {
-            settingCallback(true);
+            settingCallback.Invoke(true);
         }
     }
 }

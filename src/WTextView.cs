@@ -233,7 +233,7 @@ public class WTextView : Selectable
                         scrollRect.velocity = new Vector2(0, scrollRect.scrollSensitivity*10);
                     }
                 }
-                if(textviewdir == TEXTVIER_DIRECTION.TEXTVIER_DIRECTION_HORIZON){
+                if(textviewdir == TEXTVIER_DIRECTION.TEXTVIRE_DIRECTION_HORIZONTAL){
                     if(Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A)){
                         scrollRect.velocity = new Vector2(scrollRect.scrollSensitivity*10, 0);
                     }else if(Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D)){
