@@ -116,7 +116,7 @@ public class CollectionFigureManager
 
 	public bool CheckCollectionComplete()
 	{
-		return CollectionCount () == System.Enum.GetValues (typeof(FigureID)).Length;
+		return mSaveData.figureList.Count == System.Enum.GetValues (typeof(FigureID)).Length;
 	}
 
 	public bool CheckCollectionReward()

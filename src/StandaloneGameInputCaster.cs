@@ -18,6 +18,7 @@ public class StandaloneGameInputCaster : MonoBehaviour {
       Canvas canvas = GetComponent<Canvas>();
       sortOrder = (canvas) ? canvas.sortingOrder : 0;
     }
+    sortingOrder = sortOrder;
 
     module.AddCaster(this, sortOrder);
   }
@@ -33,6 +34,7 @@ public class StandaloneGameInputCaster : MonoBehaviour {
   }
 
   private void SendEventRecursively(Transform parent, InputEventMessage message) {
+    if (message.proceed) return;
     int count = parent.childCount;
     if (count > 0) {
       for (int i = count - 1; i >= 0; i--) {

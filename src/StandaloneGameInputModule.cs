@@ -206,6 +206,7 @@ public class StandaloneGameInputModule : MonoBehaviour {
 		for ( int i = 0; i < casters.Count; i++ ) {
 			if ( casters[i].gameObject.activeInHierarchy ) {
 				casters[i].SendMessage( eventMethodName, message, SendMessageOptions.DontRequireReceiver );
+				if ( message.proceed ) break;
 			}
 		}
 	}

@@ -138,6 +138,7 @@ public class UIIntro : MonoBehaviour
              
                 isActiveNextScene = false;
                 OnNextScene();
+                return;
             }
         }
 

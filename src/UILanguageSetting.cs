@@ -94,7 +94,7 @@ public class UILanguageSetting : MonoBehaviour {
         int voice = (this.menuListGroup.GetSelectable(2) as LeftRightSelectable).GetSelectData().index;
         if (Global.config.voice != voice) {
             mModify = true;
-            Global.config.voice = (this.menuListGroup.GetSelectable(2) as LeftRightSelectable).SelectIndex;
+            Global.config.voice = voice;
             Global.LoadDataFiles();
         }
     }
@@ -135,7 +135,7 @@ public class UILanguageSetting : MonoBehaviour {
         mModify = true;
         if (Global.config.resolutionIndex != resolutionIndex) {
             mModify = true;
-            Global.config.resolutionIndex = (this.menuListGroup.GetSelectable(8) as LeftRightSelectable).SelectIndex;
+            Global.config.resolutionIndex = resolutionIndex;
             Global.UpdatePlayerSettings();
         }
     }

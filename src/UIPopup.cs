@@ -69,7 +69,6 @@ public class UIPopup : MonoBehaviour {
 		if (msg.type == InputEventType.Cancel){
             WGUI.PlaySound("button_click2");
             ClosePopupForBackButton();
-            ClosePopup();
 			msg.proceed = true;
         }
 	}
