@@ -1,0 +1,230 @@
+/*
+ * J12-J18: the lobby's new-game page (VeryHard locked until a hard clear, the chosen difficulty
+ * starts the game), the settings shell, the sound and language pages changing Config, keyboard
+ * rebinding, the support page and a collection view.
+ */
+using System.IO;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using StandIn;
+using Xunit;
+
+public class LobbyTests
+{
+	static T UI<T>(string name, Transform parent = null) where T : Component { return WidgetTests.UI<T>(name, parent); }
+
+	static WCanvasGroupCrossFader Fader(string name, Transform parent = null)
+	{
+		WCanvasGroupCrossFader fader = UI<CanvasGroup>(name, parent).gameObject.AddComponent<WCanvasGroupCrossFader>();
+		return fader;
+	}
+
+	static LobbyBehaviour Lobby()
+	{
+		Stage.Fresh();
+		UI<EventSystem>("EventSystem");
+		ScreenFaderBehaviour screenFader = UI<Image>("ScreenFader").gameObject.AddComponent<ScreenFaderBehaviour>();
+		screenFader.image = screenFader.GetComponent<Image>();
+		LobbyBehaviour lobby = new GameObject("Lobby").AddComponent<LobbyBehaviour>();
+		lobby.panelBackgroundFader = Fader("Background", lobby.transform);
+		lobby.mainMenuFader = Fader("MainMenu", lobby.transform);
+		Host.Frame();
+		return lobby;
+	}
+
+	static void Submit(SelectableEx row)
+	{
+		row.OnSubmit(new BaseEventData(EventSystem.current));
+	}
+
+	[Fact]
+	public void NewGameLocksVeryHardAndStartsAtTheChosenDifficulty()
+	{
+		LobbyBehaviour lobby = Lobby();
+		MenuListGroup group = WidgetTests.Rows(6);
+		LobbyNewGameBehaviour page = group.gameObject.AddComponent<LobbyNewGameBehaviour>();
+		page.lobby = lobby;
+		page.menuListGroup = group;
+		page.fader = Fader("Fader", group.transform);
+		page.difficultySelectPanel = Fader("Detail", group.transform);
+		page.difficultyNameText = UI<Text>("Name", group.transform);
+		page.ContinueDeleteDesc = UI<Text>("Continue", group.transform);
+		page.Locker = new GameObject("Locker");
+		// The collection tables come with the account job (J9); the account itself is made before they are read.
+		try { Singleton<AccountManager>.Instance.Init(1); } catch (System.NullReferenceException) { }
+		group.gameObject.SetActive(true);
+		Host.Frame();
+
+		Assert.True(page.Locker.activeSelf);
+		Assert.False(group.selectAbles[4].IsInteractable());
+		group.SetInteractive(4, true);
+		Submit(group.selectAbles[4]);
+		page.OnEnterGame();
+		Assert.Equal(LevelofDifficulty.Normal, Global.playerInfo.difficulty);
+		Singleton<AccountManager>.Instance.HardLevelClear();
+		group.gameObject.SetActive(false);
+		group.gameObject.SetActive(true);
+		Assert.False(page.Locker.activeSelf);
+		Assert.True(group.selectAbles[4].IsInteractable());
+
+		page.OnSelectLevel(3);
+		Assert.False(page.ContinueDeleteDesc.gameObject.activeSelf);
+		group.SetInteractive(true);
+		group.Init();
+		Submit(group.selectAbles[3]);
+		page.OnEnterGame();
+		Assert.Equal(LevelofDifficulty.Hard, Global.playerInfo.difficulty);
+		Assert.True(Global.soundManager.dontPlayAnySound);
+		Assert.Equal(MapType.MainBuilding1, Global.playerInfo.mapID);
+	}
+
+	[Fact]
+	public void SettingsCancelClosesTheOpenPanelThenReturnsToTheMainMenu()
+	{
+		LobbyBehaviour lobby = Lobby();
+		GameObject go = new GameObject("Settings");
+		go.SetActive(false);
+		LobbySettingsBehaviour settings = go.AddComponent<LobbySettingsBehaviour>();
+		settings.lobby = lobby;
+		settings.menuListGroup = WidgetTests.Rows(2);
+		settings.lobbySettingDetails = new[] { new GameObject("Sound"), new GameObject("Language") };
+		settings.fader = Fader("Fader", go.transform);
+		go.SetActive(true);
+		LobbyBehaviour.CurrentPage = settings;
+
+		settings.OnSelectSetting(1);
+		Assert.False(settings.lobbySettingDetails[0].activeSelf);
+		Assert.True(settings.lobbySettingDetails[1].activeSelf);
+		EventDispatcher.Dispatch(new EventObject("setting_content_active", true));
+		go.SendMessage("OnInputEvent", new InputEventMessage { type = InputEventType.Cancel });
+		Assert.False(settings.lobbySettingDetails[1].activeSelf);
+		Assert.Same(settings, LobbyBehaviour.CurrentPage);
+		EventDispatcher.Dispatch(new EventObject("setting_content_active", false));
+
+		go.SendMessage("OnInputEvent", new InputEventMessage { type = InputEventType.Cancel });
+		Assert.Same(lobby, LobbyBehaviour.CurrentPage);
+	}
+
+	[Fact]
+	public void SoundPageChangesConfigAppliesAndSavesOnClose()
+	{
+		string dir = Lobby() == null ? null : System.Environment.GetEnvironmentVariable("STANDIN_PERSISTENT_DATA_PATH");
+		GameObject go = new GameObject("Sound");
+		go.SetActive(false);
+		UILobbySoundSettingVariable v = go.AddComponent<UILobbySoundSettingVariable>();
+		v.V_EnableMaster = UI<WSelectButton>("Master", go.transform);
+		v.V_EnableEffect = UI<WSelectButton>("Effect", go.transform);
+		v.V_EnableBGM = UI<WSelectButton>("BGM", go.transform);
+		foreach (WSelectButton b in new[] { v.V_EnableMaster, v.V_EnableEffect, v.V_EnableBGM })
+			b.values = new[] { new WSelectButton.Value { userData = 0 }, new WSelectButton.Value { userData = 1 } };
+		v.V_MasterVolume = UI<WSlider>("MasterVolume", go.transform);
+		v.V_EffectVolume = UI<WSlider>("EffectVolume", go.transform);
+		v.V_BGMVolume = UI<WSlider>("BGMVolume", go.transform);
+		foreach (WSlider s in go.GetComponentsInChildren<WSlider>(true)) s.transition = Selectable.Transition.None;
+		go.AddComponent<UILobbySoundSetting>();
+		go.SetActive(true);
+
+		v.V_EnableBGM.selected = 0;
+		v.V_MasterVolume.value = 0.5f;
+		Assert.False(Global.config.enableBGM);
+		Assert.Equal(0.5f, Global.config.masterVolume);
+		float db;
+		Global.soundManager.audioMixer[(int)Sound.MixerType.MT_BGM].audioMixer.GetFloat("BGMVolume", out db);
+		Assert.Equal(Global.MUTE_VOLUME, db);
+		Assert.False(File.Exists(Path.Combine(dir, "config.dat")));
+
+		go.SetActive(false);
+		Config saved = new Config();
+		saved.Load();
+		Assert.False(saved.enableBGM);
+		Assert.Equal(0.5f, saved.masterVolume);
+	}
+
+	[Fact]
+	public void LanguagePageStoresTheChosenValuesAndAppliesThem()
+	{
+		Lobby();
+		MenuListGroup group = WidgetTests.Rows(11, "a", "b");
+		UILanguageSetting page = group.gameObject.AddComponent<UILanguageSetting>();
+		page.menuListGroup = group;
+		page.settingCallback = new SettingEvent();
+		Global.config.voice = (int)Voice.English;
+		group.gameObject.SetActive(true);
+		var voice = (LeftRightSelectable)group.selectAbles[2];
+		var frame = (LeftRightSelectable)group.selectAbles[9];
+		Assert.Equal("English", voice.label.text);
+
+		voice.SelectIndexByDataIndex = (int)Voice.Chinese;
+		page.OnChangeVoice();
+		Assert.Equal((int)Voice.Chinese, Global.config.voice);
+		frame.SelectIndex = 0;
+		page.OnValueChangeFrame();
+		Assert.Equal(30, Application.targetFrameRate);
+
+		bool adjusting = false;
+		page.settingCallback.AddListener(on => adjusting = on);
+		page.OnSubmitLanguageSetting();
+		Assert.True(adjusting);
+		group.SendMessage("OnInputEvent", new InputEventMessage { type = InputEventType.Cancel });
+		Assert.False(adjusting);
+	}
+
+	[Fact]
+	public void KeyboardRebindTakesTheNextKeyClearsItsOldSlotAndSaves()
+	{
+		string dir = Lobby() == null ? null : System.Environment.GetEnvironmentVariable("STANDIN_PERSISTENT_DATA_PATH");
+		GameObject go = new GameObject("Keyboard");
+		go.SetActive(false);
+		UILobbyKeyboard keyboard = go.AddComponent<UILobbyKeyboard>();
+		keyboard.buttons = new Button[8];
+		for (int i = 0; i < 8; i++)
+		{
+			keyboard.buttons[i] = UI<Button>("Key" + i, go.transform);
+			UI<Text>("Text", keyboard.buttons[i].transform);
+		}
+		go.SetActive(true);
+		Global.config.keyForward = (int)KeyCode.W;
+		Global.config.keyRun = (int)KeyCode.LeftShift;
+
+		keyboard.buttons[0].Select();
+		keyboard.OnClickButton((int)UILobbyKeyboard.ControlKey.Forward);
+		Assert.Equal(0, Global.config.keyForward);
+		Host.SetKey(KeyCode.LeftShift, true);
+		Host.Frame();
+		Host.SetKey(KeyCode.LeftShift, false);
+
+		Assert.Equal((int)KeyCode.LeftShift, Global.config.keyForward);
+		Assert.Equal(0, Global.config.keyRun);
+		Assert.Equal("LeftShift", keyboard.buttons[0].transform.Find("Text").GetComponent<Text>().text);
+		Config saved = new Config();
+		saved.Load();
+		Assert.Equal((int)KeyCode.LeftShift, saved.keyForward);
+	}
+
+	[Fact]
+	public void SupportPageAndNumberViewShowTheirValues()
+	{
+		Lobby();
+		GameObject go = new GameObject("Support");
+		go.SetActive(false);
+		UILobbySurpportVariable v = go.AddComponent<UILobbySurpportVariable>();
+		v.V_Text_userid = UI<Text>("Id", UI<RectTransform>("Box", go.transform));
+		v.V_Text_clientVersion = UI<Text>("Version", go.transform);
+		v.V_Button_inquire = UI<Button>("Inquire", go.transform);
+		go.AddComponent<UILobbySurpport>();
+		go.SetActive(true);
+		Assert.Contains(WDVersion.CLIENT_VERSION + "." + WebClient.ASSET_VERSION, v.V_Text_clientVersion.text);
+		Assert.Contains(v.V_Text_userid.fontSize, new[] { 26, 32 });
+
+		UIImageNumbers numbers = UI<UIImageNumbers>("Numbers");
+		numbers.imageNumbers = new[] { UI<Image>("D0", numbers.transform), UI<Image>("D1", numbers.transform), UI<Image>("D2", numbers.transform) };
+		numbers.space = 30f;
+		numbers.SetValue(42);
+		Assert.False(numbers.imageNumbers[2].gameObject.activeSelf);
+		Assert.Equal(-15f, numbers.imageNumbers[0].rectTransform.anchoredPosition.x, 3);
+		Assert.Equal(15f, numbers.imageNumbers[1].rectTransform.anchoredPosition.x, 3);
+		numbers.SetValue(1234);
+		Assert.False(numbers.imageNumbers[0].gameObject.activeSelf);
+	}
+}
