@@ -70,7 +70,7 @@ public class CranePuzzleBehaviour : MonoBehaviour
     {
         if (isClear)
         {
-            message.result = (int)MessageResult.FAIL;
+            message.result = EventTriggerMessage.ResultError;
             return;
         }
         
@@ -91,11 +91,11 @@ public class CranePuzzleBehaviour : MonoBehaviour
 
         if (visibleCrane < craneItemCount)
         {
-            message.result = (int)MessageResult.SUCCEED;
+            message.result = EventTriggerMessage.ResultOK;
             return;
         }
 
-        message.result = (int)MessageResult.FAIL;
+        message.result = EventTriggerMessage.ResultError;
     }
 
     IEnumerator CoroutineUpdate()

@@ -77,7 +77,7 @@ public class DialLockBehaviour : MonoBehaviour
             }
         }
 
-        message.result = valid ? (int)MessageResult.SUCCEED : (int)MessageResult.FAIL;
+        message.result = valid ? EventTriggerMessage.ResultOK : EventTriggerMessage.ResultError;
     }
 
     IEnumerator CoroutineUpdate()

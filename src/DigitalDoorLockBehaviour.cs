@@ -66,6 +66,6 @@ public class DigitalDoorLockBehaviour : MonoBehaviour
 
     public void CheckValidKeyNumber(EventTriggerMessage message)
     {
-        message.result = (this.compositeKey == key) ? (int)MessageResult.SUCCEED : (int)MessageResult.FAIL;
+        message.result = (this.compositeKey == key) ? EventTriggerMessage.ResultOK : EventTriggerMessage.ResultError;
     }
 }

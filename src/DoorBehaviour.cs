@@ -1910,7 +1910,7 @@ public class DoorBehaviour : MonoBehaviour
 
     public void TRG_IsOpened(EventTriggerMessage message)
     {
-        message.result = isOpened ? EventTriggerResult.Positive : EventTriggerResult.Negative; 
+        message.result = isOpened ? EventTriggerMessage.ResultOK : EventTriggerMessage.ResultError; 
     }
 
 	void Save(LevelInfoArgs args)

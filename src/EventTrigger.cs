@@ -36,7 +36,7 @@ public class EventTrigger : MonoBehaviour {
     isBusy = false;
 
     for (int i = 0; i < nodes.Length; ++i) {
-      if (nodes[i].enabled && nodes[i].nodeType == EventNodeType.EVENT && nodes[i].intParam1 == (int)EventHandleType.OnCollision && !string.IsNullOrEmpty(nodes[i].stringParam1) && !collidableTags.ContainsKey(nodes[i].stringParam1)) {
+      if (nodes[i].enabled && nodes[i].nodeType == EventNodeType.None && nodes[i].intParam1 == (int)EventHandleType.OnCollision && !string.IsNullOrEmpty(nodes[i].stringParam1) && !collidableTags.ContainsKey(nodes[i].stringParam1)) {
         collidableTags.Add(nodes[i].stringParam1, false);
       }
     }
@@ -47,7 +47,7 @@ public class EventTrigger : MonoBehaviour {
 
   void Start() {
     for (int i = 0; i < nodes.Length; ++i) {
-      if (nodes[i].enabled && nodes[i].nodeType == EventNodeType.EVENT && nodes[i].intParam1 == (int)EventHandleType.OnAwake) {
+      if (nodes[i].enabled && nodes[i].nodeType == EventNodeType.None && nodes[i].intParam1 == (int)EventHandleType.OnAwake) {
         StartCoroutine(CoroutineTriggerEventCaller(EventHandleType.OnAwake));
         break;
       }
@@ -177,7 +177,7 @@ public class EventTrigger : MonoBehaviour {
 
     isBreaked = true;
     for (int i = 0; i < nodes.Length; ++i) {
-      if (nodes[i].enabled && nodes[i].nodeType == EventNodeType.EVENT && nodes[i].intParam1 == (int)handle) {
+      if (nodes[i].enabled && nodes[i].nodeType == EventNodeType.None && nodes[i].intParam1 == (int)handle) {
         // 충돌이면
         if (handle == EventHandleType.OnCollision) {
           if (this.collisionTag != nodes[i].stringParam1)

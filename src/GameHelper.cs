@@ -164,12 +164,12 @@ public static class GameHelper {
 	/// Wraps eventAction in a new Entry and appends it; existing entries stay, so calling this
 	/// twice for the same event makes it fire twice.
 	/// </summary>
-	public static void AddEventTriggerListener(EventTrigger eventTrigger, EventTriggerType eventTriggerType, UnityEngine.Events.UnityAction<BaseEventData> eventAction) {
-		EventTrigger.TriggerEvent triggerEvent = new EventTrigger.TriggerEvent();
+	public static void AddEventTriggerListener(UnityEngine.EventSystems.EventTrigger eventTrigger, UnityEngine.EventSystems.EventTriggerType eventTriggerType, UnityEngine.Events.UnityAction<BaseEventData> eventAction) {
+		UnityEngine.EventSystems.EventTrigger.TriggerEvent triggerEvent = new UnityEngine.EventSystems.EventTrigger.TriggerEvent();
 		triggerEvent.AddListener ((eventData) => {eventAction.Invoke(eventData); });
 
-		EventTrigger.Entry entry = new EventTrigger.Entry() {
-			callback = (EventTrigger.TriggerEvent)triggerEvent,
+		UnityEngine.EventSystems.EventTrigger.Entry entry = new UnityEngine.EventSystems.EventTrigger.Entry() {
+			callback = (UnityEngine.EventSystems.EventTrigger.TriggerEvent)triggerEvent,
 			eventID = eventTriggerType
 		};
 

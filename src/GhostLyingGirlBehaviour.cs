@@ -90,7 +90,7 @@ public class GhostLyingGirlBehaviour : MonoBehaviour {
 			bool visible = true;
 			
 			// The first failing check hides the ghost; every check must pass for it to appear.
-			if(Global.playerInfo.difficulty < Difficulty.Hard) {
+			if(Global.playerInfo.difficulty < LevelofDifficulty.Hard) {
 				visible = false;
 			}
 			else if(activedObject != null && !activedObject.activeSelf) {

@@ -15,7 +15,7 @@ public class InventoryBackpackBehaviour : MonoBehaviour
 	
 	public string selectAudioName = "SFX_UI_Select";
 	
-	public EventTrigger dragBox;
+	public UnityEngine.EventSystems.EventTrigger dragBox;
 	private bool isShowLastItem = false;
 	private bool pointerClick = false;
 	private bool mUsedItem = false;
@@ -31,9 +31,9 @@ public class InventoryBackpackBehaviour : MonoBehaviour
 
 		if(dragBox != null)
 		{
-			GameHelper.AddEventTriggerListener(dragBox, EventTriggerType.Drag, OnDrag);
-			GameHelper.AddEventTriggerListener(dragBox, EventTriggerType.PointerDown, OnPointerDown);
-			GameHelper.AddEventTriggerListener(dragBox, EventTriggerType.PointerUp, OnPointerUp);
+			GameHelper.AddEventTriggerListener(dragBox, UnityEngine.EventSystems.EventTriggerType.Drag, OnDrag);
+			GameHelper.AddEventTriggerListener(dragBox, UnityEngine.EventSystems.EventTriggerType.PointerDown, OnPointerDown);
+			GameHelper.AddEventTriggerListener(dragBox, UnityEngine.EventSystems.EventTriggerType.PointerUp, OnPointerUp);
 		}
 
 		tabMenu.selectCallback.AddListener((int index) => {
