@@ -479,7 +479,7 @@ public class AISecureGuard : CharacterBehaviour {
 			
 			// The aim point sits 0.8 above the player's feet when standing and 0.4 in any other
 			// stance.
-			targetPos2 = GameManager.instance.player.transform.position + ( GameManager.instance.player.standingState == CharacterControl.StandingState.Stand ? Vector3.up * 0.8f : Vector3.up * 0.4f);
+			targetPos2 = GameManager.instance.player.transform.position + ( GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing ? Vector3.up * 0.8f : Vector3.up * 0.4f);
 			
 			targetDir2 = targetPos2 - headTransform.position;
 

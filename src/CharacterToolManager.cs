@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Character.HeadTrace;
-
 public class CharacterToolManager : MonoBehaviour {
 	private enum Mode {Model, Effect}
 

@@ -211,7 +211,7 @@ public class CrazyEunMiBehaviour : AICharacterBehaviour {
             else
                 footDir = FootDir.Right;
 
-            if (zoneTrigger != null && zoneTrigger.zoneMaterial != ZoneTrigger.ZoneMaterial.None) {
+            if (zoneTrigger != null && zoneTrigger.zoneMaterial != ZoneTriggerBehaviour.ZoneMaterial.None) {
                 footAudioType = CommonUtil.GetFootAudioTypeAtZoneMaterial(zoneTrigger.zoneMaterial);
             }
             else {

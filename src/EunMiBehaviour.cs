@@ -111,7 +111,7 @@ public class EunMiBehaviour : AICharacterBehaviour {
             else
                 footDir = FootDir.Right;
 
-            if(zoneTrigger != null && zoneTrigger.zoneMaterial != ZoneTrigger.ZoneMaterial.None)
+            if(zoneTrigger != null && zoneTrigger.zoneMaterial != ZoneTriggerBehaviour.ZoneMaterial.None)
             {
                 footAudioType = CommonUtil.GetFootAudioTypeAtZoneMaterial(zoneTrigger.zoneMaterial);
             }

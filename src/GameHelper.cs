@@ -70,7 +70,7 @@ public static class GameHelper {
 	/// Same walk as above, starting from an object reference instead of a name lookup; iterating a
 	/// Transform also visits inactive children.
 	/// </summary>
-	public static GameObject HardFindGameObject(GameObject parent, string name, bool findInChildren) {
+	public static GameObject HardFindGameObject(GameObject parent, string name, bool findInChildren = true) {
 		if (parent == null) return null;
 
 		foreach (Transform childTransform in parent.transform) {

@@ -214,7 +214,7 @@ public class GhostEunMiBehaviour : AICharacterBehaviour {
 					footDir = FootDir.Right;
 				}
 				
-				if ( zoneTrigger != null && zoneTrigger.zoneMaterial != ZoneMaterialType.None ) {
+				if ( zoneTrigger != null && zoneTrigger.zoneMaterial != ZoneTriggerBehaviour.ZoneMaterial.None ) {
 					type = CommonUtil.GetFootAudioTypeAtZoneMaterial( zoneTrigger.zoneMaterial );
 				} else {
 					type = CommonUtil.GetFootAudioTypeAtMapType( Global.playerInfo.mapID );

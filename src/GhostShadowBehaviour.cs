@@ -190,7 +190,7 @@ public class GhostShadowBehaviour : MonoBehaviour {
 			lookDir = headTransform != null ? headTransform.up : transform.forward;
 			lookDir.y = 0.0f;
 
-			targetPos = GameManager.instance.player.transform.position + (GameManager.instance.player.standingState == Character.StandingState.STATE_STAND ? Vector3.up * 0.8f : Vector3.up * 0.4f);
+			targetPos = GameManager.instance.player.transform.position + (GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing ? Vector3.up * 0.8f : Vector3.up * 0.4f);
 			targetDir = targetPos - headTransform.position;
 
 			RaycastHit hitInfo;
@@ -200,7 +200,7 @@ public class GhostShadowBehaviour : MonoBehaviour {
                 {
 					if (Vector3.Angle(lookDir, targetDir) < sightAngleMin * 0.5f)
 					{
-						if(GameManager.instance.player.standingState == Character.StandingState.STATE_STAND)
+						if(GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing)
 						{
 							if(eMovePath == MovePath.Line)
 							{
@@ -422,7 +422,7 @@ public class GhostShadowBehaviour : MonoBehaviour {
             }
 
 
-			if(GameManager.instance.player.standingState != Character.StandingState.STATE_STAND)
+			if(GameManager.instance.player.standingState != PlayerBehaviour.StandingState.Standing)
             {
 				StartCoroutine("CoroutineSightphase");
 				yield return null;
@@ -552,7 +552,7 @@ public class GhostShadowBehaviour : MonoBehaviour {
 			lookDir = headTransform != null ? headTransform.up : transform.forward;
 			lookDir.y = 0.0f;
 
-			targetPos = GameManager.instance.player.transform.position + (GameManager.instance.player.standingState == Character.StandingState.STATE_STAND ? Vector3.up * 0.8f : Vector3.up * 0.4f);
+			targetPos = GameManager.instance.player.transform.position + (GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing ? Vector3.up * 0.8f : Vector3.up * 0.4f);
 			targetDir = targetPos - headTransform.position;
 
 			RaycastHit hitInfo;

@@ -80,7 +80,7 @@ public class LighterBehaviour : MonoBehaviour
     /// 라이터를 토글 시키다.
     /// </summary>
     /// <param name="silence">소리를 끌지여부이다.</param>
-    public void Toggle(bool silence)
+    public void Toggle(bool silence = false)
     {
         if (!isOn)
         {
@@ -96,7 +96,7 @@ public class LighterBehaviour : MonoBehaviour
     /// 라이터를 온 시키다.
     /// </summary>
     /// <param name="silence">소리를 끌지여부이다.</param>
-    public void TurnOn(bool silence)
+    public void TurnOn(bool silence = false)
     {
         // These two activity checks make sure StartCoroutine is only called on an active object.
         if (!gameObject.activeSelf)
@@ -167,7 +167,7 @@ public class LighterBehaviour : MonoBehaviour
     /// 라이터를 오프 시키다.
     /// </summary>
     /// <param name="silence">소리를 끌지여부이다.</param>
-    public void TurnOff(bool silence)
+    public void TurnOff(bool silence = false)
     {
         if (!gameObject.activeSelf)
         {

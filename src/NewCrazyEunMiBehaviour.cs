@@ -535,7 +535,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
         if (sqrMagnitude < HalfsightRangeSqr)
         {
             if (GameManager.instance.player.isRun) return true;
-            if (casted && GameManager.instance.player.isMoving && GameManager.instance.player.standingState == PlayerBehaviour.StandingState.STAND) return true;
+            if (casted && GameManager.instance.player.isMoving && GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing) return true;
         }
         if (sqrMagnitude < sightRangeSqr)
         {
@@ -590,7 +590,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
                     dir = FootDir.Left;
                 else
                     dir = FootDir.Right;
-                if (null != zoneTrigger && zoneTrigger.zoneMaterial != ZoneType.FLOOR)
+                if (null != zoneTrigger && zoneTrigger.zoneMaterial != ZoneTriggerBehaviour.ZoneMaterial.None)
                 {
                     type = CommonUtil.GetFootAudioTypeAtZoneMaterial(zoneTrigger.zoneMaterial);
                 }

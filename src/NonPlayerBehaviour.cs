@@ -136,7 +136,7 @@ public class NonPlayerBehaviour : AICharacterBehaviour
 
         // Only states above None resume a move. The rotation overload is used when the saved flag
         // asked the character to face destRotation on arrival.
-        if (moveState > AICharacterBehaviour.MoveState.None)
+        if (moveState > AICharacterBehaviour.MoveState.Stop)
         {
             if (isRotateAtDestination)
             {

@@ -270,7 +270,7 @@ public class PlayerBehaviour : CharacterBehaviour
 			}
 			if (standingState == StandingState.Hiding && running)
 			{
-				standingState = StandingState.Standing;
+				SetStandingState(StandingState.Standing);
 			}
 			if (standingState != 0)
 			{
@@ -626,7 +626,7 @@ public class PlayerBehaviour : CharacterBehaviour
 
 	public override GameObject OnLoadMesh()
 	{
-		AccountManager.Character character = ((!Global.playerInfo.isSubScenario) ? AccountManager.Character.MainChrYoon : AccountManager.Character.MainChrMinji);
+		AccountManager.Character character = ((!Global.playerInfo.isSubScenario) ? AccountManager.Character.LeeHeeMin : AccountManager.Character.YooMinJi);
 		int clothedCostumeIndex = Singleton<AccountManager>.Instance.GetClothedCostumeIndex(character);
 		if (!Global.costumeDataManager.CheckResource(Global.costumeDataManager.GetCostumeDataList(character).Find((CostumeData x) => x.ID == clothedCostumeIndex)))
 		{

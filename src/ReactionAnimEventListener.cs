@@ -6,7 +6,7 @@ public class ReactionAnimEventListener : MonoBehaviour
 {
     public void OnAttack()
     {
-        Scene currScene = SceneManager.GetActiveScene();
+        Scene currScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
 
         if (!currScene.name.Contains("Ceramic"))
         {

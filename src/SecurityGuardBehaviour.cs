@@ -1666,7 +1666,7 @@ public class SecurityGuardBehaviour : AISecureGuard
 		while(fsm.IsMaintainState())
 		{
 			CurrentClose = targetDir2.x * targetDir2.x + targetDir2.z * targetDir2.z;
-			if(this.moveState == MoveState.Pause || this.moveState == MoveState.Start)
+			if(this.moveState == MoveState.Pause || this.moveState == MoveState.Stop)
 			{
 				IgronPosMove(ambushPoint, walkSpeed);
 			}

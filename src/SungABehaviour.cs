@@ -860,7 +860,7 @@ public class SungABehaviour : CharacterAICom
 			
 			// 플레이어와 같은 공간의 라이트가 꺼져 있고 플레이어의 라이터가 켜져 있으면 AI가 플레이어를 인식한다.
 			if(this.zoneTrigger != null 
-			   && this.zoneTrigger.zone != ZoneTriggerBehaviour.Zone.Indoor
+			   && this.zoneTrigger.zone != ZoneType.None
 			   && this.zoneTrigger.lightController != null
 			   && this.zoneTrigger.lightController.isTurnOn == false
 			   && this.zoneTrigger == GameManager.instance.player.zoneTrigger // 1. 플레이어의 zoneTrigger와 순찰 AI이 참조하는 zoneTrigger가 같아야 한다. 
@@ -885,7 +885,7 @@ public class SungABehaviour : CharacterAICom
 					lookDir = headTransform != null ? headTransform.up : transform.forward;
 					lookDir.y = 0.0f;
 					targetPos = GameManager.instance.player.transform.position + 
-						(GameManager.instance.player.standingState == Player.StandingState.Standing ?
+						(GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing ?
 					 Vector3.up * 0.8f : Vector3.up * 0.4f);
 					targetDir = targetPos - headTransform.position;
 					if (Physics.SphereCast(lookPos, 0.03f, targetDir, out hitInfo,
@@ -900,7 +900,7 @@ public class SungABehaviour : CharacterAICom
 					lookDir = headTransform != null ? headTransform.up : transform.forward;
 					lookDir.y = 0.0f;
 					targetPos = GameManager.instance.player.transform.position + 
-						(GameManager.instance.player.standingState == Player.StandingState.Standing ?
+						(GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing ?
 					 Vector3.up * 0.8f : Vector3.up * 0.4f);
 					targetDir = targetPos - headTransform.position;
 					float distance = targetDir.sqrMagnitude;
@@ -913,7 +913,7 @@ public class SungABehaviour : CharacterAICom
 							bool isClose = targetDir.x * targetDir.x + targetDir.z * targetDir.z < 
 								GameHelper.Pow2(Constants.securityGuardCloseDistance[(int)Global.playerInfo.difficulty - 1]);
 							if (isClose || (GameManager.instance.player.isMoving && 
-							                GameManager.instance.player.standingState == Player.StandingState.Standing) ||
+							                GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing) ||
 							    Vector3.Angle(lookDir, targetDir) < (isMoving ? sightAngleMin : sightAngleMax) * 0.5f) {
 								visible = true;
 							}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.EventSystems;
 
-public class TouchPanelBehaviour : EventTrigger
+public class TouchPanelBehaviour : UnityEngine.EventSystems.EventTrigger
 {
 	// public
 	public bool enableDragObject = false;

@@ -127,7 +127,7 @@ namespace Sound
 			}
 		}
 		
-		public void Play(bool fadeIn)
+		public void Play(bool fadeIn = false)
 		{
 			if (!this.used)
 			{
