@@ -1,7 +1,7 @@
 /*
  * The base of every character: the player, the NPCs, the security guard and the ghosts.
  * Awake takes the CharacterController and calls OnAwake; Start loads the mesh (the prefab that
- * OnLoadMesh names, as a child at the character's origin) unless one is already loaded, then calls
+ * OnLoadMesh names, if any, as a child at the character's origin) unless one is already loaded, then calls
  * OnStart, so a subclass's OnStart finds its mesh. OnEnable and OnDisable call OnEnabled and
  * OnDisabled. Update calls OnUpdate, then OnUpdateAnimatorParam when there is an animator and
  * OnUpdateHeadTracer when there is a head tracer. OnLoadedMesh picks up the mesh's Animator, head
@@ -106,9 +106,9 @@ public class CharacterBehaviour : MonoBehaviour, ZoneTriggerBehaviour.IOccupant
 
 	public void ReloadMesh(GameObject prefab)
 	{
+		// A character without a mesh prefab keeps whatever it has.
 		if (prefab == null)
 		{
-			Utils.WDLogger.LogError("Invalid mesh prefab", gameObject);
 			return;
 		}
 		if (mesh != null)
@@ -122,6 +122,11 @@ public class CharacterBehaviour : MonoBehaviour, ZoneTriggerBehaviour.IOccupant
 		rootNode = null;
 
 		GameObject meshObject = Instantiate(prefab) as GameObject;
+		if (meshObject == null)
+		{
+			Utils.WDLogger.LogError("Invalid mesh prefab", gameObject);
+			return;
+		}
 		meshObject.SetActive(true);
 		meshObject.transform.parent = transform;
 		meshObject.transform.localPosition = Vector3.zero;
