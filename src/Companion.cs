@@ -265,6 +265,7 @@ public partial class Companion : MonoBehaviour
 	}
 
 	public virtual void SetRemainWaypoint (int iCnt ) { }
+	public virtual int GetRemainWaypoint() { return 0; }
 
 	private void OnDestroy()
 	{
@@ -471,31 +472,31 @@ public partial class Companion : MonoBehaviour
 	{
 		List<int> slctAni = new List<int>();
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_FINISH) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_FINISH) != 0)
 			slctAni.Add(ANI_PARAM_FINISH);
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_SPEAK_0) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_SPEAK_0) != 0)
 			slctAni.Add(ANI_PARAM_SPEAK_0);
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_SPEAK_1) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_SPEAK_1) != 0)
 			slctAni.Add(ANI_PARAM_SPEAK_1);
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_ANNOYED_0) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_ANNOYED_0) != 0)
 			slctAni.Add(ANI_PARAM_ANNOYED_0);
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_ANNOYED_1) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_ANNOYED_1) != 0)
 			slctAni.Add(ANI_PARAM_ANNOYED_1);
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_ANNOYED_2) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_ANNOYED_2) != 0)
 			slctAni.Add(ANI_PARAM_ANNOYED_2);
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_ANNOYED_3) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_ANNOYED_3) != 0)
 			slctAni.Add(ANI_PARAM_ANNOYED_3);
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_ANGRY) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_ANGRY) != 0)
 			slctAni.Add(ANI_PARAM_ANGRY);
 
-		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTriggerList.ANI_TRIGGER_ATTACK) != 0)
+		if((uiAnimationTrigger & (uint)NS_Companion.AnimationTrigger.AT_ATTACK) != 0)
 			slctAni.Add(ANI_PARAM_ATTACK);
 
 		if(slctAni.Count > 0)

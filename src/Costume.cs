@@ -114,6 +114,14 @@ public class CostumeData
 		set { collection = value; }
 	}
 	/// <summary>
+	/// The locomotion set a costume's wearer uses (the Animator's locomotion parameter); Normal
+	/// is the plain one.
+	/// </summary>
+	public enum AniType
+	{
+		Normal = 0,
+	}
+	/// <summary>
 	/// Animation is stored as an integer, like Character and Bundle.
 	/// </summary>
 	[SerializeField]
