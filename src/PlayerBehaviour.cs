@@ -270,7 +270,7 @@ public class PlayerBehaviour : CharacterBehaviour
 			}
 			if (standingState == StandingState.Hiding && running)
 			{
-				standingState = StandingState.Standing;
+				SetStandingState(StandingState.Standing);
 			}
 			if (standingState != 0)
 			{
