@@ -62,6 +62,7 @@ public class LetterBoxBehaviour : MonoBehaviour
 
     public void SetVisibleSkipButton(bool state)
     {
+        _skip_button.gameObject.SetActive(state);
     }
 
     public void show_ending_info(string ending)

@@ -33,7 +33,7 @@ public class QteDragBehaviour : MonoBehaviour, IBeginDragHandler, IDragHandler, 
 
     public void OnBeginDrag(PointerEventData eventData)
     {
-        var canvas = FindInParents<Canvas>(gameObject);
+        var canvas = gameObject.FindInParents<Canvas>();
 
         // Without a Canvas ancestor no copy is made and the own image stays shown. OnDrag and
         // OnEndDrag then do nothing, because the icon field stays null.
@@ -113,27 +113,6 @@ public class QteDragBehaviour : MonoBehaviour, IBeginDragHandler, IDragHandler, 
         {
             Destroy(m_DraggingIcon);
         }
-    }
-
-    /// <summary>
-    /// Checks go itself first, then each parent up to the root, and returns the first T found, or
-    /// null.
-    /// </summary>
-    static public T FindInParents<T>(GameObject go) where T : Component
-    {
-        if (go == null) return null;
-        var comp = go.GetComponent<T>();
-
-        if (comp != null)
-            return comp;
-        
-        Transform t = go.transform.parent;
-        while (t != null && comp == null)
-        {
-            comp = t.gameObject.GetComponent<T>();
-            t = t.parent;
-        }
-        return comp;
     }
 
     
