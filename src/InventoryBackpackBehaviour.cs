@@ -96,7 +96,7 @@ public class InventoryBackpackBehaviour : MonoBehaviour
                 OnJoyStickMove();
 
                 // Joystick Button Select
-                if (Input.GetKey(Global.config.joypadSelect) || Input.GetMouseButtonDown(0))
+                if (Input.GetKey((KeyCode)Global.config.joypadSelect) || Input.GetMouseButtonDown(0))
                 {
                     OnJoySticSelect();
                 }

@@ -67,7 +67,7 @@ public class InventoryBottomMenusBehaviour : MonoBehaviour {
 		Textcamera.gameObject.SetActive (true);
 		spritecamera.gameObject.SetActive (true);
 
-        if (direction == ARRAY_DIRECTION.DIRECTION_LEFT)
+        if (direction == ARRAY_DIRECTION.DIRECTION_CENTERDOWN)
         {
             // Each label goes right of the previous one by that label's preferred width, plus the
             // icon width, plus IntervalX. For example, a camera label at x 0 with width 80 and a
@@ -105,9 +105,9 @@ public class InventoryBottomMenusBehaviour : MonoBehaviour {
             spritecamera.gameObject.SetActive(false);
         }
 
-        // Only DIRECTION_LEFT re-centres the row; other directions keep its current position.
+        // Only DIRECTION_CENTERDOWN re-centres the row; other directions keep its current position.
         switch (direction) {
-		case ARRAY_DIRECTION.DIRECTION_LEFT:
+		case ARRAY_DIRECTION.DIRECTION_CENTERDOWN:
 			{
 				
 				// Midpoint of the first visible label and the cancel label. For example, with the

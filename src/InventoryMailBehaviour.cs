@@ -77,6 +77,7 @@ public class InventoryMailBehaviour : MonoBehaviour
 				tabMenu.SelectIndex = 0;
 			}
 		}
+		isShowLastItem = false;
 
 		if (description != null) {
 			description.text = string.Empty;

@@ -318,7 +318,7 @@ public class MainCameraBehaviour : MonoBehaviour
         Vector3 headPosition = GameManager.instance.player.nodeHeadCamera.transform.position;
         // Recoil is pitch divided by 90, so a pitch of -45 degrees gives -0.5.
         float recoil = lerpLocalRotation.x / 90.0f;
-        if (lerpLocalRotation.x < 0.0f && GameManager.instance.player.standingState != State.Standing)
+        if (lerpLocalRotation.x < 0.0f && GameManager.instance.player.standingState != PlayerBehaviour.StandingState.Standing)
         {
             // For negative pitch when not standing, the offset is (0, -recoil times 0.13, |recoil|
             // times 0.17) in head-node space. For example, recoil -0.5 gives (0, 0.065, 0.085).

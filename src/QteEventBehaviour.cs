@@ -106,7 +106,7 @@ public class QteEventBehaviour : MonoBehaviour
 		{
 			base.StopAllCoroutines();
 			this.isRun = false;
-			type = QteEventBehaviour.Type.None;
+			this.type = QteEventBehaviour.Type.None;
 			this.result = false;
 			base.gameObject.SetActive(false);
 			return;

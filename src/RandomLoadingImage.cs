@@ -99,12 +99,12 @@ public class RandomLoadingImage : MonoBehaviour
             // Checked once per frame, so the swap happens on the first frame past ten seconds.
             if ( loadingTime > 10.0f )
             {
-                StartCoroutine( FadeTextToZeroAlpha( 0.5f, _texts[1] ) );
+                Coroutine fadeOut = StartCoroutine( FadeTextToZeroAlpha( 0.5f, _texts[1] ) );
 
                 int text_random = Random.Range( 1, 30 );
                 _texts[1].text = Global.stringManager.GetString("UI_LOADING_COMMENT_" + text_random.ToString());
 
-                StopCoroutine("FadeTextToZeroAlpha");
+                StopCoroutine(fadeOut);
 
                 StartCoroutine(FadeTextToFullAlpha(0.5f, _texts[1]));
                

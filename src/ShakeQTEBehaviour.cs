@@ -4,6 +4,7 @@ using System.Collections;
 public class ShakeQTEBehaviour : MonoBehaviour
 {
     int _shake_amout = 15;
+    int _shake_count;
     float _shake_offset;
     Vector3 _cached_position;
     public bool shake;
@@ -18,6 +19,7 @@ public class ShakeQTEBehaviour : MonoBehaviour
     {
         shake = true;
         _is_success = false;
+        _shake_count = 0;
         StartCoroutine("check_shake_count");
     }
 
@@ -40,8 +42,8 @@ public class ShakeQTEBehaviour : MonoBehaviour
 
             if (Input.acceleration.sqrMagnitude > 10)
             {
-                _shake_amout++;
-                if (_shake_amout > 10)
+                _shake_count++;
+                if (_shake_count > 10)
                 {
                     _is_success = true;
                     Singleton<QuickTimeEventManager>.Instance.complete_shake_event();
