@@ -1,6 +1,7 @@
 /*
  * A room's trigger volume. It names the room (zone), its floor material for footsteps and whether
- * it is an open space. A character whose own collider
+ * it is an open space, the light controller that lights it and the way points a searcher walks to in
+ * it. A character whose own collider
  * enters the volume takes it as its current zoneTrigger; on leaving, the character lets it go only
  * if it is still its current zone, so walking from one room straight into the next keeps the new
  * one. While a character without a zone stays inside, it takes this one (nested or overlapping
@@ -30,6 +31,8 @@ public class ZoneTriggerBehaviour : MonoBehaviour
 	public ZoneType zone;
 	public ZoneMaterial zoneMaterial;
 	public bool isOpenSpace;
+	public LightControllerBehaviour lightController;
+	public WayPointBehaviour[] wayPoints;
 
 	void OnTriggerEnter(Collider other)
 	{
