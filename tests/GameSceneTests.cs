@@ -42,4 +42,54 @@ public class GameSceneTests
 		Host.Frame();
 		Assert.True(loader == null, "loader destroyed");
 	}
+
+	// A loaded game scene with its player (body mesh, controller), main camera and virtual pad,
+	// input released as the opening cut scene's end releases it.
+	static PlayerBehaviour Player(GameManager gm)
+	{
+		GameObject go = new GameObject("Player");
+		go.SetActive(false);
+		go.AddComponent<CharacterController>();
+		GameObject body = new GameObject("HeeMin_Body");
+		body.transform.SetParent(go.transform, false);
+		body.AddComponent<SkinnedMeshRenderer>();
+		PlayerBehaviour player = go.AddComponent<PlayerBehaviour>();
+		player.lighter = new GameObject("Lighter").AddComponent<LighterBehaviour>();
+		player.lighter.transform.SetParent(go.transform, false);
+		player.nodeHeadCamera = new GameObject("Head").transform;
+		player.nodeHeadCamera.SetParent(go.transform, false);
+		gm.player = player;
+		gm.mainCamera = new GameObject("MainCamera").AddComponent<MainCameraBehaviour>();
+		gm.mainCamera.camera = gm.mainCamera.gameObject.AddComponent<Camera>();
+		gm.UI.virtualPad = new GameObject("VirtualPad").AddComponent<VirtualPadBehaviour>();
+		go.SetActive(true);
+		gm.OnLoadingCompleted();
+		Cursor.visible = false;
+		Host.Frame();
+		player.ignoreInput = false;
+		return player;
+	}
+
+	[Fact]
+	public void PlayerWalksAndRunsWithKeys()
+	{
+		Stage.Fresh();
+		Global.Create();
+		PlayerBehaviour player = Player(Game());
+		Host.SetKey(KeyCode.W, true);
+		Host.Seconds(1f);
+		float walked = player.transform.position.z;
+		Assert.InRange(walked, 1.3f, 1.7f);
+		Assert.True(player.isMoving);
+		Host.SetKey(KeyCode.LeftShift, true);
+		Host.Seconds(1f);
+		Assert.True(player.isRun);
+		Assert.True(player.transform.position.z - walked > walked + 0.5f, "runs faster");
+		Host.SetKey(KeyCode.W, false);
+		Host.SetKey(KeyCode.LeftShift, false);
+		float x = player.transform.position.x;
+		Host.SetKey(KeyCode.A, true);
+		Host.Seconds(0.5f);
+		Assert.True(player.transform.position.x < x - 0.5f, "strafes left");
+	}
 }
