@@ -92,4 +92,42 @@ public class GameSceneTests
 		Host.Seconds(0.5f);
 		Assert.True(player.transform.position.x < x - 0.5f, "strafes left");
 	}
+
+	static EventNode Node(string id, EventNodeType type, int param, string next0 = null, string next1 = null)
+	{
+		EventNode node = new EventNode { id = id, nodeType = type, intParam1 = param };
+		node.nextNode = new[] { next0, next1, null };
+		return node;
+	}
+
+	[Fact]
+	public void EventChainTogglesThroughItsBranchesAndBreakKeepsState()
+	{
+		Stage.Fresh();
+		GameObject lamp = new GameObject("Lamp");
+		lamp.SetActive(false);
+		EventTrigger trigger = new GameObject("Trigger").AddComponent<EventTrigger>();
+		EventNode on = Node("on", EventNodeType.Activate, (int)EventActiveType.Active, "wait");
+		EventNode wait = Node("wait", EventNodeType.Delay, 0);
+		wait.floatParam = 0.5f;
+		EventNode off = Node("off", EventNodeType.Activate, (int)EventActiveType.Disabled, "break");
+		on.targetObjectType = off.targetObjectType = EventTargetObjectType.GameObject;
+		on.objectParam = off.objectParam = lamp;
+		trigger.nodes = new[] { Node("entry", EventNodeType.None, (int)EventHandleType.OnTrigger, "on", "off"), on, wait, off, Node("break", EventNodeType.None, (int)EventHandleType.Break) };
+
+		trigger.Trigger();
+		Host.Frames(5);
+		Assert.True(lamp.activeSelf);
+		Assert.True(trigger.isBusy, "waits on the delay");
+		Host.Seconds(0.6f);
+		Assert.False(trigger.isBusy);
+		Assert.True(trigger.isTriggered);
+
+		// Triggered, the entry takes its second branch, which ends on a Break: the state stays.
+		trigger.Trigger();
+		Host.Frames(10);
+		Assert.False(lamp.activeSelf);
+		Assert.False(trigger.isBusy);
+		Assert.True(trigger.isTriggered);
+	}
 }
