@@ -130,4 +130,60 @@ public class GameSceneTests
 		Assert.False(trigger.isBusy);
 		Assert.True(trigger.isTriggered);
 	}
+
+	static GameObject Child(string name, Transform parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	// Input as the game's input module hands it to a caster.
+	static void Send(Component caster, InputEventType type)
+	{
+		caster.SendMessage("OnSendEvent", new InputEventMessage { type = type });
+	}
+
+	[Fact]
+	public void InventoryOpensOnMenuBarPausesAndClosesOnCancel()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameObject root = new GameObject("Inventory");
+		root.SetActive(false);
+		StandaloneGameInputCaster caster = root.AddComponent<StandaloneGameInputCaster>();
+		GameObject bar = Child("MainMenu", root.transform);
+		Child("Menu_bar", bar.transform).AddComponent<Animator>().enabled = false;
+		InventoryMenu menu = bar.AddComponent<InventoryMenu>();
+		menu.menuSubmitCallback = new TabEvent();
+		menu.menus = new GameObject[2];
+		MonoBehaviour[] pages = new MonoBehaviour[2];
+		for (int i = 0; i < 2; i++)
+		{
+			menu.menus[i] = Child("Tab" + i, bar.transform);
+			Child("On", menu.menus[i].transform);
+			Child("Off", menu.menus[i].transform);
+			pages[i] = Child("Page" + i, Child("Container" + i, root.transform).transform).AddComponent<UnityEngine.UI.Image>();
+		}
+		InventoryBehaviour inventory = root.AddComponent<InventoryBehaviour>();
+		inventory.mainMenu = menu;
+		inventory.pages = pages;
+
+		root.SetActive(true);
+		Host.Frame();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(bar.activeSelf);
+		Assert.False(pages[1].transform.parent.gameObject.activeSelf);
+
+		Send(caster, InputEventType.Right);
+		Send(caster, InputEventType.Submit);
+		Assert.False(bar.activeSelf);
+		Assert.True(pages[1].gameObject.activeInHierarchy);
+		Assert.False(pages[0].gameObject.activeInHierarchy);
+
+		// The plain page leaves Cancel to the shell, which closes and resumes time.
+		Send(caster, InputEventType.Cancel);
+		Assert.False(root.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+	}
 }
