@@ -186,4 +186,48 @@ public class GameSceneTests
 		Assert.False(root.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	[Fact]
+	public void CinemaTakePlaysToItsEndAndSkipStopsIt()
+	{
+		Stage.Fresh();
+		GameManager gm = Game();
+		GameObject actor = new GameObject("HeeMin");
+		actor.tag = "HeeMin";
+		GOCinemaTimeline timeline = new GameObject("Cinema_Assets").AddComponent<GOCinemaTimeline>();
+		GOTake take = ScriptableObject.CreateInstance<GOTake>();
+		take._name = "T1";
+		take._frame_rate = 10;
+		take._number_of_frames = 30;
+		GOTranslationTrack move = ScriptableObject.CreateInstance<GOTranslationTrack>();
+		move.actor_index = 1;
+		take.add_track(move);
+		move.add_key(1, Vector3.zero);
+		move.add_key(11, new Vector3(10, 0, 0));
+		timeline._takes.Add(take);
+
+		EventTriggerMessage msg = new EventTriggerMessage { strParam = "T1" };
+		gm.PlayCinemaTake(msg);
+		Host.Seconds(0.5f);
+		Assert.True(gm.isCinemaPlaying);
+		Assert.InRange(actor.transform.position.x, 2f, 8f);
+		Assert.True(Host.Until(() => msg.result != EventTriggerMessage.ResultNone, 400), "take ends");
+		Assert.Equal(EventTriggerMessage.ResultOK, msg.result);
+		Assert.Equal(10f, actor.transform.position.x, 3);
+		Assert.False(gm.isCinemaPlaying);
+
+		EventTriggerMessage again = new EventTriggerMessage { strParam = "T1" };
+		gm.PlayCinemaTake(again);
+		Host.Seconds(0.5f);
+		gm.SkipCurrentCinemaTake();
+		Assert.Equal(EventTriggerMessage.ResultOK, again.result);
+		Vector3 held = actor.transform.position;
+		Host.Seconds(1f);
+		Assert.Equal(held, actor.transform.position);
+		Assert.Null(timeline.playingTake);
+
+		EventTriggerMessage missing = new EventTriggerMessage { strParam = "NoSuchTake" };
+		gm.PlayCinemaTake(missing);
+		Assert.Equal(EventTriggerMessage.ResultError, missing.result);
+	}
 }
