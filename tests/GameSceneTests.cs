@@ -230,4 +230,51 @@ public class GameSceneTests
 		gm.PlayCinemaTake(missing);
 		Assert.Equal(EventTriggerMessage.ResultError, missing.result);
 	}
+
+	[Fact]
+	public void DoorOpensOnTouchAndClosesOnNextTouchUnlessLocked()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Game();
+		PlayerBehaviour player = Player(gm);
+		player.transform.position = new Vector3(0, 0, 1);
+		// The guards and the woman's head wait elsewhere in the map, inactive.
+		foreach (string name in new[] { "DalSu", "BonGu" })
+		{
+			GameObject guard = new GameObject(name);
+			guard.SetActive(false);
+			guard.transform.position = new Vector3(100, 0, 0);
+			if (name == "DalSu") gm.dalSu = guard.AddComponent<SecurityGuardBehaviour>();
+			else gm.bonGu = guard.AddComponent<SecurityGuardBehaviour>();
+		}
+		GameObject head = new GameObject("WomanHead");
+		head.SetActive(false);
+		gm.womanHead = head.AddComponent<WomanHeadBehaviour>();
+
+		GameObject room = new GameObject("classroom_1");
+		GameObject go = Child("Door", room.transform);
+		go.SetActive(false);
+		DoorBehaviour door = go.AddComponent<DoorBehaviour>();
+		door.doorLeft = Child("Left", go.transform).transform;
+		door.openedDoorParamLeft = new Vector3(0, 90, 0);
+		go.SetActive(true);
+		Host.Frame();
+
+		door.SendMessage("OnTouched");
+		Assert.False(door.isOpened, "locked");
+
+		door.isLocked = false;
+		door.SendMessage("OnTouched");
+		Assert.True(door.isOpened);
+		Host.Seconds(1.2f);
+		Assert.False(door.isBusy);
+		Assert.Equal(90f, door.doorLeft.localEulerAngles.y, 1);
+
+		door.SendMessage("OnTouched");
+		Assert.False(door.isOpened);
+		Host.Seconds(1.2f);
+		Assert.False(door.isBusy);
+		Assert.Equal(0f, door.doorLeft.localEulerAngles.y, 1);
+	}
 }
