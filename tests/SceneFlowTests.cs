@@ -1,7 +1,7 @@
 /*
  * J5 scene flow, the parts in the build: the title (UIIntro) starts the account and loads the lobby
  * loader; the lobby and the start screen fade out to SceneGame through /ScreenFader; the replay flag.
- * LevelLoader, LobbyLoader, the cinema scenes and the cameras (J24) wait for GameManager's classes.
+ * LevelLoader (map, base and cinema scenes) is tested with the game scene in GameSceneTests.
  */
 using StandIn;
 using UnityEngine;
