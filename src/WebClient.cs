@@ -2,7 +2,8 @@
  * Request stamps the device ID, client version and locale onto the request and sends it. It then
  * reads the request's Response property. It returns true only when the response has no error and
  * ResultCode is 0; otherwise it shows the matching popup and returns false. Any exception shows a
- * retry popup with code -9999 and passes errorCallback inside the popup's callback.
+ * retry popup with code -9999 and passes errorCallback inside the popup's callback. OpenGate is the boot step
+ * that fills the server addresses from the gate's answer.
  */
 using System;
 using System.Net;
@@ -24,6 +25,8 @@ public class WebClient
     // SCHOOL_SERVER_URL setting (environment variable), else the stand-in server on this machine.
     public static string SCHOOR_URL = (Environment.GetEnvironmentVariable("SCHOOL_SERVER_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/');
     public static string SCHOOR_YEAR;
+    // Gate server address, without a trailing slash: the SCHOOL_GATE_URL setting, else the stand-in server on this machine.
+    public static string GATE_URL = (Environment.GetEnvironmentVariable("SCHOOL_GATE_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/');
     public static SecureRandom secureRandom;
 	
 	public static bool Request<T> ( HTTP.WDRequestBase request, out T response, System.Action errorCallback = null ) where T : HTTP.WDResponseBase
@@ -81,6 +84,35 @@ public class WebClient
                 });
             return false;
         }
+    }
+
+    /// <summary>
+    /// The boot step: gate open, then school enter. The gate's answer gives the school server's address and year, the
+    /// asset version and the CS URL; the enter answer gives the owned costumes and the events, which go to AccountManager.
+    /// </summary>
+    public static bool OpenGate(System.Action errorCallback = null)
+    {
+        ulong accountID = Plugins.GameCenter.GetAccountId();
+        HTTP.WDResponseGateOpen gate;
+        if (!Request(new HTTP.WDRequestGateOpen(GATE_URL) { CuID = accountID.ToString() }, out gate, errorCallback))
+            return false;
+
+        SCHOOR_URL = gate.SchoolAddress.TrimEnd('/');
+        SCHOOR_YEAR = gate.SchoolYear;
+        ASSET_VERSION = gate.ClientAssetVersion;
+        CS_URL = gate.CS;
+
+        HTTP.WDResponseSchoolEnter enter;
+        HTTP.WDRequestSchoolEnter request = new HTTP.WDRequestSchoolEnter(SCHOOR_URL);
+        request.CuID = accountID.ToString();
+        request.SchoolYear = SCHOOR_YEAR;
+        request.AgreeTimeStamp = (long)(DateTime.UtcNow - CommonUtil.GetDateTimeUtc()).TotalMilliseconds;
+        if (!Request(request, out enter, errorCallback))
+            return false;
+
+        Singleton<AccountManager>.Instance.SetCostumeList(enter.Costumes);
+        Singleton<AccountManager>.Instance.SetEventList(enter.Events);
+        return true;
     }
 
     public static string license = string.Empty;

@@ -1,7 +1,7 @@
 /*
  * Keeps a single listener delegate that CallEvent invokes, and keeps a component that survives
  * scene loads and, on every GUI pass, sends each Unity crash report's time and log text to a
- * collection server as an escaped query string.
+ * collection server (REPORTER_URL, a setting) as an escaped query string.
  */
 using UnityEngine;
 
@@ -24,6 +24,8 @@ public class MessageCallback
 
 public class Crashes : MonoBehaviour
 {
+	// The collection server, without a trailing slash: the CRASH_REPORT_URL setting, else the stand-in server on this machine.
+	public static string REPORTER_URL = (System.Environment.GetEnvironmentVariable("CRASH_REPORT_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/');
 	
 	void Awake()
 	{
@@ -35,7 +37,7 @@ public class Crashes : MonoBehaviour
 		CrashReport[] reports = CrashReport.reports;
 		foreach (CrashReport report in reports)
 		{
-			new WWW("http://203.0.113.10:6901/reporter.jsp?error="+WWW.EscapeURL(string.Format("Crash time : {0}, log:{1}", report.time, report.text)));
+			new WWW(REPORTER_URL + "/reporter.jsp?error="+WWW.EscapeURL(string.Format("Crash time : {0}, log:{1}", report.time, report.text)));
 		}
 	}
 }
