@@ -151,6 +151,15 @@ public class PopupManager : Singleton<PopupManager>
 			notice.uiTextNotice = AddChild<Text>(go.transform, "Text_Notice", Vector2.zero);
 		}
 
+		UIPopupRestoration restoration = popup as UIPopupRestoration;
+		if (restoration != null)
+		{
+			restoration.uiTextMessage = AddChild<Text>(go.transform, "Text_Message", Vector2.zero);
+			restoration.uiButtonConfirm = AddChild<Button>(go.transform, "Button_Confirm", new Vector2(0f, -120f));
+			restoration.uiButtonConfirm.gameObject.AddComponent<CanvasGroup>();
+			restoration.uiTextConfirm = AddChild<Text>(restoration.uiButtonConfirm.transform, "Text_Confirm", Vector2.zero);
+		}
+
 		return popup;
 	}
 

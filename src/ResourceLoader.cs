@@ -228,7 +228,7 @@ public class ResourceLoader : Utils.SingletonAsComponent<ResourceLoader>
         return mAssetBundleManager.LoadAssetAsync<T>(assetBundleName, assetName, callback);
     }
 
-    public void UnloadAssetBundle(ASSETBUNDLE eType, string strAssetName)
+    public void UnloadAssetBundle(ASSETBUNDLE eType, string strAssetName = null)
     {
         string strAssetBundleName = GetAssetBundleName(eType, strAssetName);
         if (mAssetBundleManager)

@@ -1,0 +1,162 @@
+/*
+ * J10: the game's server calls through the school server stand-in (started here on a free loopback port):
+ * gate and enter fill the addresses and the account, the proxy's shop and purchase calls update
+ * AccountManager behind the connect notice, and the restoration popup restores a paid purchase;
+ * then the rules they rest on: server error code, result code, offline, and the sale period.
+ */
+using System;
+using HTTP;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Scenes = UnityEngine.SceneManagement.SceneManager;
+using Xunit;
+
+public class ServerTests
+{
+	static SchoolServer Serve()
+	{
+		Stage.Fresh();
+		Global.Create();
+		AccountManager.Instance.Reset();
+		SchoolServer server = new SchoolServer();
+		WebClient.GATE_URL = server.Url;
+		WebClient.SCHOOR_URL = server.Url;
+		WebClient.SCHOOR_YEAR = server.Year;
+		return server;
+	}
+
+	// Runs a proxy call's coroutine until its callback; null when it never calls back.
+	static bool? Run(Action<Action<bool>> call)
+	{
+		bool? result = null;
+		call(r => result = r);
+		Host.Until(() => result.HasValue, 10);
+		return result;
+	}
+
+	static UIPopupAlert Alert() { return Singleton<PopupManager>.Instance.Generate<UIPopupAlert>(); }
+
+	[Fact]
+	public void GateShopAndPaidPurchaseUpdateTheAccount()
+	{
+		using (SchoolServer server = Serve())
+		{
+			server.Events.Add(new SchoolServer.SchoolEvent { Id = 1, IconId = "event_01", RefValue = "costume_pack_01", EndTs = 1800000000000 });
+			WebClient.SCHOOR_URL = null;
+			Assert.True(WebClient.OpenGate());
+			Assert.Equal(server.Url, WebClient.SCHOOR_URL);
+			Assert.Equal(server.Year, WebClient.SCHOOR_YEAR);
+			Assert.Equal(server.AssetVersion, WebClient.ASSET_VERSION);
+			Assert.Equal(server.Url + "/cs", WebClient.CS_URL);
+			Assert.Equal(new DateTime(2027, 1, 15, 8, 0, 0), AccountManager.Instance.EventList[0].et);
+
+			bool? shown = null;
+			WebClientProxy.Instance.RequestSchoolShop(r => shown = r);
+			UIPopupServerConnectNotice notice = Singleton<PopupManager>.Instance.Generate<UIPopupServerConnectNotice>();
+			Assert.True(notice.gameObject.activeSelf);
+			Assert.Equal("Connecting to the shop...", notice.uiTextNotice.text);
+			Assert.True(Host.Until(() => shown.HasValue, 10));
+			Assert.True(shown.Value);
+			Assert.False(notice.gameObject.activeSelf);
+			AccountManager.ShopData shop = Assert.Single(AccountManager.Instance.ShopDataList);
+			Assert.Equal("Uniform", shop.marketData.Name);
+
+			Prepurchase prepurchase = default(Prepurchase);
+			WebClientProxy.Instance.RequestSchoolPrepurchase(shop.product, (r, p) => prepurchase = p);
+			Host.Until(() => prepurchase.payload != null, 10);
+			Assert.NotEmpty(prepurchase.payload);
+
+			server.Paid.Add("costume_pack_01");
+			Assert.True(Run(cb => WebClientProxy.Instance.RequestSchoolEndPurchase(prepurchase.productID, "receipt", cb)));
+			Assert.False(AccountManager.Instance.HasCostume(101));
+			Assert.True(Run(cb => WebClientProxy.Instance.RequestSchoolDressroom(cb)));
+			Assert.True(AccountManager.Instance.HasCostume(101));
+		}
+	}
+
+	[Fact]
+	public void RestorationPopupRestoresOnlyPaidPurchases()
+	{
+		using (SchoolServer server = Serve())
+		{
+			UIPopupRestoration popup = Singleton<PopupManager>.Instance.Generate<UIPopupRestoration>();
+			popup.Show();
+			popup.ClosePopupForBackButton();
+			Assert.True(popup.gameObject.activeSelf);
+			foreach (string chunk in new[] { "start", "{\"res\":0,\"errCode\":0,", "\"purchasedRes\":\"costume_pack_01\"}", "end" })
+				popup.OnPurchaseHistoryReseult(chunk);
+			Host.Frames(3);
+			Assert.False(popup.gameObject.activeSelf);
+			Assert.Equal("nothing to restore", Alert().Variable.V_Text_Text_Content.text);
+
+			server.Paid.Add("costume_pack_01");
+			popup.Show();
+			popup.OnPurchaseHistoryResultComplete("{\"res\":0,\"errCode\":0,\"purchasedRes\":\"costume_pack_01\"}");
+			Host.Frames(3);
+			Assert.Equal("Your purchases have been restored.", popup.uiTextMessage.text);
+			Assert.True(popup.uiButtonConfirm.GetComponent<CanvasGroup>().interactable);
+
+			popup.OnPurchaseHistoryResultComplete("{\"res\":1,\"errCode\":7}");
+			Assert.False(popup.gameObject.activeSelf);
+			Assert.Equal("The purchase was cancelled.(7)", Alert().Variable.V_Text_Text_Content.text);
+		}
+	}
+
+	[Fact]
+	public void ErrorsResultCodesAndOfflineEndInPopups()
+	{
+		using (SchoolServer server = Serve())
+		{
+			WDResponseSchoolShop shop;
+			server.Res = 5;
+			Assert.False(WebClient.Request(new WDRequestSchoolShop(WebClient.SCHOOR_URL), out shop));
+			Assert.Null(shop.ShopProducts);
+			Assert.Equal("result 5", Alert().Variable.V_Text_Text_Content.text);
+
+			server.Res = 0;
+			Assert.False(Run(cb => WebClientProxy.Instance.RequestSchoolEndPurchase("costume_pack_01", "receipt", cb)));
+			Assert.Equal("unpaid", Alert().Variable.V_Text_Text_Content.text);
+
+			server.ErrorCode = 10001;
+			Assert.False(WebClient.Request(new WDRequestSchoolShop(WebClient.SCHOOR_URL), out shop));
+			Assert.Equal(10001, shop.ErrorCode);
+			Assert.Equal("server error 10001", Alert().Variable.V_Text_Text_Content.text);
+			Alert().OnClickPositive();
+			Host.Frame();
+			Assert.True(Scenes.GetSceneByName("DownloadAssetbundles").isLoaded);
+
+			int calls = server.Calls.Count;
+			Environment.SetEnvironmentVariable("STANDIN_INTERNET_REACHABILITY", "NotReachable");
+			try { Assert.Null(Run(cb => WebClientProxy.Instance.RequestSchoolShop(cb))); }
+			finally { Environment.SetEnvironmentVariable("STANDIN_INTERNET_REACHABILITY", null); }
+			Assert.Equal(calls, server.Calls.Count);
+			Assert.Equal(DefaultStringManager.Instance.GetString("NETWORK_STATE_ALERT"), Alert().Variable.V_Text_Text_Content.text);
+		}
+	}
+
+	[Fact]
+	public void ShopItemShowsTheEndOfALimitedSale()
+	{
+		using (SchoolServer server = Serve())
+		{
+			server.Products[0].EndTs = 1804204800000;    // 03/05/2027
+			Assert.True(Run(cb => WebClientProxy.Instance.RequestSchoolShop(cb)));
+			UIShopListItem item = new GameObject("Item").AddComponent<UIShopListItem>();
+			item.uiText = item.gameObject.AddComponent<Text>();
+			item.uiTextPeriod = new GameObject("Period").AddComponent<Text>();
+			item.limitedMark = new GameObject("Limited");
+			item.SetData(AccountManager.Instance.ShopDataList[0]);
+			Assert.Equal("On sale until 3/5/2027", item.uiTextPeriod.text);
+			item.OnSelect(true);
+			Assert.True(item.limitedMark.activeSelf);
+
+			server.Products[0].EndTs = 0;
+			Assert.True(Run(cb => WebClientProxy.Instance.RequestSchoolShop(cb)));
+			item.SetData(AccountManager.Instance.ShopDataList[0]);
+			Assert.Equal("On sale", item.uiTextPeriod.text);
+			item.OnSelect(true);
+			Assert.False(item.limitedMark.activeSelf);
+		}
+	}
+}
