@@ -128,7 +128,7 @@ public class UIConstumeLinkButton : MonoBehaviour
         int character = ((int)collectionReward / 100);
         int serialNo = ((int)collectionReward % 100);
 
-        Singleton<AccountManager>.Instance.SetCostume(character, serialNo);
+        Singleton<AccountManager>.Instance.SetCostume(character, (int)collectionReward);
 
         int rank = 0;
 

@@ -159,4 +159,35 @@ public class ServerTests
 			Assert.False(item.limitedMark.activeSelf);
 		}
 	}
+
+	[Fact]
+	public void RankRewardButtonUnlocksItsCostumeInTheList()
+	{
+		Stage.Fresh();
+		Global.Create();
+		AccountManager.Instance.Reset();
+		CostumeListItem item = new GameObject("Costume").AddComponent<CostumeListItem>();
+		item.rawImageCostume = item.gameObject.AddComponent<RawImage>();
+		item.imageLock = new GameObject("Lock").AddComponent<Image>();
+		item.imageWear = new GameObject("Wear").AddComponent<Image>();
+		item.textCostumeName = new GameObject("Name").AddComponent<Text>();
+		item.SetData(Global.costumeDataManager.GetCostumeData(202));
+		Assert.True(item.imageLock.enabled);
+		Assert.Equal("icon_costume_202_Thumbnail", item.rawImageCostume.texture.name);
+
+		GameObject go = new GameObject("Reward");
+		go.SetActive(false);
+		UIConstumeLinkButton link = go.AddComponent<UIConstumeLinkButton>();
+		link.collectionReward = CollectionReward.CollectionSungA;
+		link.uiRawImage = go.AddComponent<RawImage>();
+		link.uiTextCharacterName = new GameObject("Character").AddComponent<Text>();
+		link.uiTextCostumeName = new GameObject("Costume").AddComponent<Text>();
+		go.SetActive(true);
+		Assert.EndsWith("Track suit", link.uiTextCostumeName.text);
+
+		link.OnClick();
+		item.UpdateData();
+		Assert.False(item.imageLock.enabled);
+		Assert.True(AccountManager.Instance.CollectionRank.CheckCollectionComplete(6));
+	}
 }
