@@ -190,4 +190,17 @@ public class ServerTests
 		Assert.False(item.imageLock.enabled);
 		Assert.True(AccountManager.Instance.CollectionRank.CheckCollectionComplete(6));
 	}
+
+	[Fact]
+	public void CrashReportsGoToTheCollectionServer()
+	{
+		using (SchoolServer server = Serve())
+		{
+			Crashes.REPORTER_URL = server.Url;
+			Host.CrashReport("NullReferenceException at Update");
+			new GameObject("Crashes").AddComponent<Crashes>().SendMessage("OnGUI");
+			Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (server) return server.CrashReports.Count > 0; }, 5000));
+			Assert.Contains("log:NullReferenceException at Update", server.CrashReports[0]);
+		}
+	}
 }

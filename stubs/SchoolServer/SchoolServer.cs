@@ -96,24 +96,30 @@ namespace StandIn
 				HttpListenerContext context;
 				try { context = mListener.GetContext(); }
 				catch (Exception) { return; }
-				string body;
-				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
-					body = reader.ReadToEnd();
-				string api = context.Request.Url.AbsolutePath.TrimStart('/');
-				object answer;
-				lock (this)
-				{
-					Calls.Add(api);
-					try { answer = Answer(api, context.Request.QueryString["error"], body); }
-					catch (Exception e) { answer = new Dictionary<string, object> { { "errorCode", 500 }, { "errorMsg", e.Message } }; }
-				}
-				byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(answer));
-				context.Response.StatusCode = answer == null ? 404 : 200;
-				context.Response.ContentType = "application/json; charset=utf-8";
-				context.Response.ContentLength64 = bytes.Length;
-				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				context.Response.Close();
+				try { Handle(context); }
+				catch (Exception) { }   // the client went away, or the server was closed meanwhile
 			}
+		}
+
+		void Handle(HttpListenerContext context)
+		{
+			string body;
+			using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+				body = reader.ReadToEnd();
+			string api = context.Request.Url.AbsolutePath.TrimStart('/');
+			object answer;
+			lock (this)
+			{
+				Calls.Add(api);
+				try { answer = Answer(api, context.Request.QueryString["error"], body); }
+				catch (Exception e) { answer = new Dictionary<string, object> { { "errorCode", 500 }, { "errorMsg", e.Message } }; }
+			}
+			byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(answer));
+			context.Response.StatusCode = answer == null ? 404 : 200;
+			context.Response.ContentType = "application/json; charset=utf-8";
+			context.Response.ContentLength64 = bytes.Length;
+			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			context.Response.Close();
 		}
 
 		object Answer(string api, string crash, string body)

@@ -84,5 +84,7 @@ namespace StandIn
 		public static void SetMouseButton(int button, bool down) => Input.SetMouseButton(button, down);
 		public static void SetTouches(params Touch[] touches) => Input.SetTouches(touches);
 		public static void SetAcceleration(Vector3 value) => Input.acceleration = value;
+		// Records a crash report, as Unity finds one left by an earlier crash (CrashReport.reports).
+		public static void CrashReport(string text) => UnityEngine.CrashReport.Record(text);
 	}
 }

@@ -67,7 +67,10 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject go in s_Objects.Where(g => g.m_Transform.m_Parent == null).ToArray()) if (!go.m_Destroyed) Object.DestroyImmediate(go);
+			// Objects made while others are destroyed (a singleton found again in OnDisable) are destroyed too.
+			GameObject[] roots;
+			for (int pass = 0; pass < 8 && (roots = s_Objects.Where(g => g.m_Transform.m_Parent == null && !g.m_Destroyed).ToArray()).Length > 0; pass++)
+				foreach (GameObject go in roots) if (!go.m_Destroyed) Object.DestroyImmediate(go);
 			s_Objects.Clear();
 			s_Kept.Clear();
 			s_PendingDestroy.Clear();

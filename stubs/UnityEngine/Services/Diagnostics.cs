@@ -1,4 +1,4 @@
-/* Stand-in for UnityEngine.CrashReport (no crash reports are ever recorded), UnityEngine.Profiling.Profiler (memory
+/* Stand-in for UnityEngine.CrashReport (the reports the host records with Host.CrashReport; none otherwise), UnityEngine.Profiling.Profiler (memory
  * figures from the GC, samples ignored) and UnityEngine.Assertions.Assert (a failed assertion logs an error, or throws
  * AssertionException when raiseExceptions is set). */
 using System;
@@ -13,10 +13,14 @@ namespace UnityEngine
 
 		CrashReport(DateTime time, string text) { this.time = time; this.text = text; }
 
-		public static CrashReport[] reports { get { return new CrashReport[0]; } }
-		public static CrashReport lastReport { get { return null; } }
-		public static void RemoveAll() { }
-		public void Remove() { }
+		static readonly List<CrashReport> s_Reports = new List<CrashReport>();
+
+		public static CrashReport[] reports { get { return s_Reports.ToArray(); } }
+		public static CrashReport lastReport { get { return s_Reports.Count > 0 ? s_Reports[s_Reports.Count - 1] : null; } }
+		public static void RemoveAll() { s_Reports.Clear(); }
+		public void Remove() { s_Reports.Remove(this); }
+
+		internal static void Record(string text) { s_Reports.Add(new CrashReport(DateTime.Now, text)); }
 	}
 }
 

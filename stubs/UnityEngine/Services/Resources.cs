@@ -117,6 +117,7 @@ namespace UnityEngine
 			Screen.Reset();
 			QualitySettings.Reset();
 			Shader.Reset();
+			CrashReport.RemoveAll();
 		}
 	}
 }
