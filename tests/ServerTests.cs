@@ -183,7 +183,7 @@ public class ServerTests
 		link.uiTextCharacterName = new GameObject("Character").AddComponent<Text>();
 		link.uiTextCostumeName = new GameObject("Costume").AddComponent<Text>();
 		go.SetActive(true);
-		Assert.EndsWith("Track suit", link.uiTextCostumeName.text);
+		Assert.EndsWith("Reward", link.uiTextCostumeName.text);
 
 		link.OnClick();
 		item.UpdateData();
