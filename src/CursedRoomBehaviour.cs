@@ -61,6 +61,8 @@ public class CursedRoomBehaviour : MonoBehaviour
         StartCoroutine("CoroutineLight");
 
         isStart = true;
+        invert = false;
+        sliceAmount = 0f;
         dissolve = true;
     }
 

@@ -31,6 +31,7 @@ public class EunMiBehaviour : AICharacterBehaviour {
     }
     public void EnableAI(bool enable) {
         if (!gameObject.activeSelf) return;
+        if (!enable) { Stop(); fsm.TransitionState(State.None); return; }
         fsm.TransitionState(State.Move);
 
         AnimatorExtend   ani = GetComponentInChildren<AnimatorExtend>();

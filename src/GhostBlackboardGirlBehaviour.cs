@@ -161,9 +161,9 @@ public class GhostBlackboardGirlBehaviour : MonoBehaviour
 		DynamicMeshBehaviour _DynamicMeshBehaviour = blackboardGirl.GetComponent<DynamicMeshBehaviour>();
 		
 		if (_DynamicMeshBehaviour != null) {
-			DissolveShaderBehaviour _DissolveShaderBehaviour = _DynamicMeshBehaviour.mesh.GetComponent<DissolveShaderBehaviour>();
+			DissolveEffectBehaviour _DissolveShaderBehaviour = _DynamicMeshBehaviour.mesh.GetComponent<DissolveEffectBehaviour>();
 			if (_DissolveShaderBehaviour != null) {
-				_DissolveShaderBehaviour.StartDissolving( 3.0f );
+				_DissolveShaderBehaviour.StartEffect( 3.0f );
 			}
 		}
 		

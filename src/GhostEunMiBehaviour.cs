@@ -60,6 +60,7 @@ public class GhostEunMiBehaviour : AICharacterBehaviour {
 		if( gameObject.activeSelf == false)
 			return;
 
+		if (!enable) { fsm.TransitionState(State.None); return; }
 		fsm.TransitionState(State.Move);			
 
 		AnimatorExtend extend = GetComponentInChildren<AnimatorExtend>();

@@ -87,26 +87,7 @@ public class GhostShadowBehaviour : MonoBehaviour {
 
 		Vector3 fStartPos = transform.position - Vector3.up * 1.2f;
 		Vector3 fEndPos = transform.position;
-		float f = 0.0f;
-
-		while ((f += Time.deltaTime * 0.8f) < 1.0f)
-		{
-			transform.position = Vector3.Lerp(fStartPos, fEndPos, 1.0f - GameHelper.Pow2(1.0f - f));
-			for (int i = 0; i < effects.Length; ++i)
-			{
-				if (effects[i].transform.position.y > fEndPos.y)
-				{
-					effects[i].gameObject.SetActive(true);
-				}
-			}
-		}
-
-		transform.position = fEndPos;
-
-		for (int i = 0; i < effects.Length; ++i)
-		{
-			effects[i].gameObject.SetActive(true);
-		}
+		StartCoroutine(CoroutineRise(fStartPos, fEndPos));
 
 		if(eMovePath == MovePath.Line)
         {
@@ -125,6 +106,31 @@ public class GhostShadowBehaviour : MonoBehaviour {
 		Global.soundManager.PlayAudioSFX("SFX_Ghost_BlackGhost_Footstep", "SFX_Ghost_BlackGhost_Footstep" + GetInstanceID(), gameObject);
 		StartCoroutine("CoroutineSight");
 		StartCoroutine("CoroutineAttack");
+	}
+
+	IEnumerator CoroutineRise(Vector3 fStartPos, Vector3 fEndPos)
+	{
+		float f = 0.0f;
+
+		while ((f += Time.deltaTime * 0.8f) < 1.0f)
+		{
+			transform.position = Vector3.Lerp(fStartPos, fEndPos, 1.0f - GameHelper.Pow2(1.0f - f));
+			for (int i = 0; i < effects.Length; ++i)
+			{
+				if (effects[i].transform.position.y > fEndPos.y)
+				{
+					effects[i].gameObject.SetActive(true);
+				}
+			}
+			yield return null;
+		}
+
+		transform.position = fEndPos;
+
+		for (int i = 0; i < effects.Length; ++i)
+		{
+			effects[i].gameObject.SetActive(true);
+		}
 	}
 
 	void OnDisable()

@@ -20,7 +20,7 @@ public class GhostTreeManPuzzleBehaviour : MonoBehaviour
 
     void OnDisable()
     {
-        if (Native.dll.sa.dllf_241_0(237, GameManager.isLoadingComplete - 28, 1323.2, GameManager.isLoadingComplete - 110, 28, 170, 110, 103, 249, 2439.4316163410303, 249, 1173.0000152587891f, 110, 110, 1022.2025146484375f, 82, 103, 2327.6000000000004f, 249, 110, 1173.0000152587891f, 82, 249, 1, 82, GameManager.isLoadingComplete - 237, 136, 1387.0337076187134f, 3508.0000000000005f, 1022.2025146484375f, 103, GameManager.isLoadingComplete - 67, 170, 105, 3838.0106571936058, 1022.2025146484375f, 103, 2439.4316163410303, 1387.0337076187134f, 2439.4316163410303, 1387.0337076187134f, 237, 237, 1173.000048828125f, 2327.6000000000004f, 105, 249, 105, 136, 246, 1022.2025146484375f, 3838.0106571936058, 110, 136, 82, 82, 2439.4316163410303, 105, 2327.6000000000004f, 2327.6000000000004f, 1173.0000152587891f, GameManager.isLoadingComplete - 237, 170, GameManager.isLoadingComplete - 28, 103, 1173.0000152587891f, 1173.0000152587891f, 249, 3838.0106571936058, 103, GameManager.isLoadingComplete - 110, 105, 237, 246, 1, 82, GameManager.isLoadingComplete - 237, GameManager.isLoadingComplete - 249) == 0)
+        if (GameManager.isLoadingComplete)
         {
             GameManager.instance.UI.timeAttack.Hide();
         }

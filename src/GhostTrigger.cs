@@ -1,4 +1,3 @@
-using Kingdom;
 using System;
 using UnityEngine;
 

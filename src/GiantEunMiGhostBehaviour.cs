@@ -1,4 +1,3 @@
-using Kingdom;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -210,7 +209,7 @@ public class GiantEunMiGhostBehaviour : MonoBehaviour
 
         while (true)
         {
-            if (Global.playerInfo.mapID != Kingdom.MapType.MainBuilding2)
+            if (Global.playerInfo.mapID != MapType.MainBuilding2)
             {
                 EunMi.SetActive(WayPoint != null);
             }
@@ -220,7 +219,7 @@ public class GiantEunMiGhostBehaviour : MonoBehaviour
             {
                 if (bIsPursuit)
                 {
-					if (WayPoint.TriggerIndex != PlayerEnterZone.TriggerIndex || (PlayerEnterZone.safetyType == GhostGiantEunMiPuzzleSafetyzoneBehaviour.SafetyType.Safe && GameManager.instance.player.standingState != PlayerStandingState.WalkStand) || PlayerEnterZone.safetyType == GhostGiantEunMiPuzzleSafetyzoneBehaviour.SafetyType.Perfect)
+					if (WayPoint == null || WayPoint.TriggerIndex != PlayerEnterZone.TriggerIndex || (PlayerEnterZone.safetyType == GhostGiantEunMiPuzzleSafetyzoneBehaviour.SafetyType.Safe && GameManager.instance.player.standingState != PlayerBehaviour.StandingState.Standing) || PlayerEnterZone.safetyType == GhostGiantEunMiPuzzleSafetyzoneBehaviour.SafetyType.Perfect)
 					
 					{
                         bIsPursuit = false;
@@ -245,7 +244,7 @@ public class GiantEunMiGhostBehaviour : MonoBehaviour
 
                     if (PlayerEnterZone != null && WayPoint.TriggerIndex == PlayerEnterZone.TriggerIndex)
                     {
-                        if (PlayerEnterZone.safetyType == GhostGiantEunMiPuzzleSafetyzoneBehaviour.SafetyType.Safe && GameManager.instance.player.standingState == PlayerStandingState.WalkStand)
+                        if (PlayerEnterZone.safetyType == GhostGiantEunMiPuzzleSafetyzoneBehaviour.SafetyType.Safe && GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing)
                         {
                             StartLookAt();
                             animator.SetBool("isAttack", true);
@@ -338,9 +337,9 @@ public class GiantEunMiGhostBehaviour : MonoBehaviour
             else
             {
                 fTime += Time.deltaTime;
-                if (fTime > MAX_TIME)
+                if (fTime > MAX_TIME && ListWayPoint.Count > 0)
                 {
-                    int RandomWayPoint = UnityEngine.Random.Range(0, MaxCount);
+                    int RandomWayPoint = UnityEngine.Random.Range(0, ListWayPoint.Count);
                     WayPoint = ListWayPoint[RandomWayPoint];
                     fTime = 0f;
                 }
@@ -388,6 +387,7 @@ public class GiantEunMiGhostBehaviour : MonoBehaviour
                 yield return null;
 
             }
+            else yield return null;
         }
     }
 

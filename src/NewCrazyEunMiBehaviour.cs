@@ -29,6 +29,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
 
     private LayerMask layerMaskCharacter = (UnityEngine.LayerMask)(-1);
     GameObject headMeshGo;
+    Coroutine actionNew;
     
 
     private void Start()
@@ -145,7 +146,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
                 {
                     StopCoroutine("CoroutineLookback");
                     StopCoroutine("CoroutineAction");
-                    StopCoroutine("CoroutineActionNew");
+                    if (actionNew != null) StopCoroutine(actionNew);
                     Global.soundManager.Stop("Eunmi_Crazy");
 
                     OnAttackPlayer();
@@ -169,7 +170,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
                         if (randomLookBack == 0 && false == IsDeathZone)
                         {
                             int action = UnityEngine.Random.Range(0, unpredictedActions.Length);
-                            yield return StartCoroutine(CoroutineActionNew(unpredictedActions[action], true));
+                            yield return actionNew = StartCoroutine(CoroutineActionNew(unpredictedActions[action], true));
                         }
                         else if (randomLookBack == 1 && false == IsDeathZone)
                         {
@@ -188,7 +189,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
                         else if (randomLookBack == 1 && false == IsDeathZone && false == IsDeathZone)
                         {
                             int action2 = UnityEngine.Random.Range(0, unpredictedActions.Length);
-                            yield return StartCoroutine(CoroutineActionNew(unpredictedActions[action2], true));
+                            yield return actionNew = StartCoroutine(CoroutineActionNew(unpredictedActions[action2], true));
                         }
                     }
                     cooltime = 0.0f;
@@ -288,7 +289,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
         if (isAttackPlayer)
             return;
         StopAll();
-        StartCoroutine(CoroutineActionNew(aniName, IsSkippedIdle));
+        actionNew = StartCoroutine(CoroutineActionNew(aniName, IsSkippedIdle));
     }
 
     public void TRG_PlayAnimation(EventTriggerMessage msg)
