@@ -1,8 +1,10 @@
 /*
  * Lays out the picture pieces the player has collected and finishes the picture once all three are
- * held. OnStart shows each piece for which the player holds one of three consecutive item IDs and
- * scatters it at a random spot within its drag bounds. With three pieces held, CoroutineEnd snaps
- * every piece into place and fires the clear trigger. OnEnd hides the pieces again.
+ * held and laid in place. OnStart shows each piece for which the player holds one of three
+ * consecutive item IDs and scatters it at a random spot within its drag bounds. With three pieces
+ * held, CoroutineUpdate checks each second whether the player has dragged every piece onto its
+ * place; then it snaps them in, stops the dragging and fires the clear trigger. OnEnd hides the
+ * pieces again.
  */
 using System;
 using System.Collections;
@@ -57,10 +59,10 @@ public class PiecesOfPictureBehaviour : MonoBehaviour
             }
         }
 
-        // Exactly three held pieces start the finishing sequence; with fewer, the pieces stay
+        // Exactly three held pieces start the placement check; with fewer, the pieces stay
         // scattered.
         if (haveCount == 3)
-            this.StartCoroutine("CoroutineEnd");
+            this.StartCoroutine("CoroutineUpdate");
     }
 
     public void OnEnd()
