@@ -10,19 +10,6 @@ using Xunit;
 
 public class GameSceneTests
 {
-	// The game scene's root: GameManager with its interface (a Canvas the loader turns on).
-	static GameManager Game()
-	{
-		GameObject go = new GameObject("GameManager");
-		go.SetActive(false);
-		GameManager gm = go.AddComponent<GameManager>();
-		GameObject ui = new GameObject("UI");
-		ui.AddComponent<Canvas>().enabled = false;
-		gm.UI = ui.AddComponent<GameInterface>();
-		go.SetActive(true);
-		return gm;
-	}
-
 	[Fact]
 	public void LevelLoaderLoadsMapBaseAndCinemaThenCompletes()
 	{
@@ -32,7 +19,7 @@ public class GameSceneTests
 		LevelLoader loader = new GameObject("LevelLoader").AddComponent<LevelLoader>();
 		// GameManager is SceneGameBase's content: it appears once that scene is loaded.
 		Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneGameBase").isLoaded, 600), "base");
-		GameManager gm = Game();
+		GameManager gm = Stage.Game();
 		Assert.False(GameManager.isLoadingComplete);
 		Assert.True(Host.Until(() => GameManager.isLoadingComplete, 600), "loading complete");
 		foreach (string scene in new[] { "SceneHall", "SceneGameBase", "CinemaHall" })
@@ -75,7 +62,7 @@ public class GameSceneTests
 	{
 		Stage.Fresh();
 		Global.Create();
-		PlayerBehaviour player = Player(Game());
+		PlayerBehaviour player = Player(Stage.Game());
 		Host.SetKey(KeyCode.W, true);
 		Host.Seconds(1f);
 		float walked = player.transform.position.z;
@@ -191,7 +178,7 @@ public class GameSceneTests
 	public void CinemaTakePlaysToItsEndAndSkipStopsIt()
 	{
 		Stage.Fresh();
-		GameManager gm = Game();
+		GameManager gm = Stage.Game();
 		GameObject actor = new GameObject("HeeMin");
 		actor.tag = "HeeMin";
 		GOCinemaTimeline timeline = new GameObject("Cinema_Assets").AddComponent<GOCinemaTimeline>();
@@ -236,7 +223,7 @@ public class GameSceneTests
 	{
 		Stage.Fresh();
 		Global.Create();
-		GameManager gm = Game();
+		GameManager gm = Stage.Game();
 		PlayerBehaviour player = Player(gm);
 		player.transform.position = new Vector3(0, 0, 1);
 		// The guards and the woman's head wait elsewhere in the map, inactive.
