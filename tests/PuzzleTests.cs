@@ -1,7 +1,8 @@
 /*
  * The puzzles, entered as the event graph and the touch panel enter them: J41 held-item puzzles
- * (Typewriter), J42 sequence puzzles (SoundsFloor), J43 lock puzzles (DigitalDoorLock), then the
- * rules they rest on: a wrong code, a partial placement (PiecesOfPicture), a time out (Maze).
+ * (Typewriter), J42 sequence puzzles (SoundsFloor), J43 lock puzzles (DialLock), then the rules
+ * they rest on: a wrong code (DigitalDoorLock), a partial placement (PiecesOfPicture), a time out
+ * (Maze).
  */
 using StandIn;
 using UnityEngine;
@@ -107,12 +108,46 @@ public class PuzzleTests
 		return lockBehaviour;
 	}
 
+	// Turns the dial by one-degree drags (as the touch panel drags it) until it shows the angle.
+	static void TurnTo(DragObjectBehaviour dial, float angle)
+	{
+		while (Mathf.Abs(angle - dial.rotation.y) > 0.5f)
+		{
+			Vector3 hit = dial.transform.position + dial.transform.rotation * Vector3.right;
+			float step = Mathf.Sign(angle - dial.rotation.y) * Mathf.Deg2Rad;
+			dial.DragObject(true, Vector3.Cross(Vector3.up, hit - dial.transform.position) * step, hit);
+			Host.Frame();
+		}
+	}
+
 	[Fact]
-	public void DigitalDoorLockAnswersOkForItsCode()
+	public void DialLockOpensForTheCodeOfItsItemsEnteredAtTurnReversals()
 	{
 		Stage.Fresh();
-		DigitalDoorLockBehaviour lockBehaviour = DoorLock();
-		Assert.Equal(EventTriggerMessage.ResultOK, Check(lockBehaviour, 2, 5, 8, 0).result);
+		Global.Create();
+		DialLockBehaviour dialLock = new GameObject("DialLock").AddComponent<DialLockBehaviour>();
+		dialLock.dialObject = new GameObject("Dial").AddComponent<DragObjectBehaviour>();
+		dialLock.dialObject.bIsDial = true;
+		dialLock.passwordBook1 = new[] { 10, 11 };
+		dialLock.passwordBook2 = new[] { 40, 41 };
+		dialLock.passwordBook3 = new[] { 5, 6 };
+		dialLock.passwordBook4 = new[] { 25, 26 };
+		dialLock.clearTrigger = Trigger("Clear");
+		foreach (int id in new[] { 10420, 10440, 10430, 10450 })
+			Global.playerInfo.AddItem(id, 1);
+		dialLock.OnStart();
+		Host.Frame();
+		// 10, reverse to 40, reverse to 5, reverse to 25 (a turn of -6 degrees reads 1, of +6 reads 59).
+		TurnTo(dialLock.dialObject, -63f);
+		TurnTo(dialLock.dialObject, 120.5f);
+		TurnTo(dialLock.dialObject, -33f);
+		TurnTo(dialLock.dialObject, 204.5f);
+		Host.Frames(3);
+		Assert.False(dialLock.clearTrigger.isTriggered, "stopped at 26");
+		// Turning on the same way overwrites the last number.
+		TurnTo(dialLock.dialObject, 210.5f);
+		Host.Frames(3);
+		Assert.True(dialLock.clearTrigger.isTriggered);
 	}
 
 	[Fact]
