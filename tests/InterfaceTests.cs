@@ -1,0 +1,130 @@
+/*
+ * The in-game interface: J26 the keyboard QTE started by GameManager, J22 the tutorial popup,
+ * J25 HUD text (dialog captions from the Dialog_* tables, the monologue bar, the time-attack alarm).
+ */
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class InterfaceTests
+{
+	static T Widget<T>(string name, Transform parent = null) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent, false);
+		return go.AddComponent<T>();
+	}
+
+	[Fact]
+	public void KeyboardQtePassesOnTheRightKeyAndFailsOnAWrongOne()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Stage.Game();
+		QteEventBehaviour qte = Widget<QteEventBehaviour>("QtePanel");
+		qte.leftButton = Widget<Animator>("Left", qte.transform);
+		qte.Poundings = new Animator[2];
+		qte.gauges = new Image[0];
+		qte.gameObject.SetActive(false);
+		gm.UI.qtePanel = qte;
+
+		gm.StartQTE(GameManager.QTE.PressLeft);
+		Host.Frames(3);
+		Assert.True(qte.isRun);
+		Assert.True(qte.leftButton.gameObject.activeSelf);
+		Host.SetKey((KeyCode)Global.config.keyLeft, true);
+		Host.Frames(2);
+		Host.SetKey((KeyCode)Global.config.keyLeft, false);
+		Assert.False(qte.isRun);
+		Assert.True(qte.result);
+		Host.Seconds(3.2f);
+		Assert.False(qte.gameObject.activeSelf, "hidden after the end fade");
+
+		gm.StartQTE(GameManager.QTE.PressLeft);
+		Host.Frames(3);
+		Host.SetKey((KeyCode)Global.config.keyRight, true);
+		Host.Frames(2);
+		Assert.False(qte.isRun);
+		Assert.False(qte.result);
+	}
+
+	[Fact]
+	public void TutorialShowsKeyboardTextPausesAndResumesOnEscape()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Stage.Game();
+		PlayerBehaviour player = Stage.Player(gm);
+		if (gm.mouse == null) gm.mouse = Widget<MouseIcon>("Mouse");
+		GameObject root = new GameObject("Tutorial");
+		root.SetActive(false);
+		UITutorial tutorial = root.AddComponent<UITutorial>();
+		tutorial.panel = new GameObject("Panel");
+		tutorial.panel.transform.SetParent(root.transform, false);
+		tutorial.title = Widget<Text>("Title", tutorial.panel.transform);
+		tutorial.description = Widget<Text>("Desc", tutorial.panel.transform);
+		tutorial.image = Widget<Image>("Image", tutorial.panel.transform);
+		tutorial.uiButtonClose = Widget<Button>("Close", tutorial.panel.transform);
+		tutorial.BackPanel = new GameObject("Back");
+		root.SetActive(true);
+
+		tutorial.TRG_ShowTutorial(new EventTriggerMessage { intParam = 1 });
+		Assert.True(tutorial.IsShowTutorial());
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(player.ignoreInput);
+		Host.Frame();
+		Assert.Equal("Keyboard: how to play, part 1.", tutorial.description.text);
+
+		Host.SetKey(KeyCode.Escape, true);
+		Host.Frame();
+		Host.SetKey(KeyCode.Escape, false);
+		Assert.False(tutorial.IsShowTutorial());
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(player.ignoreInput);
+	}
+
+	[Fact]
+	public void HudShowsCaptionsMonologueHidesAndAlarmCallsBackAtZero()
+	{
+		Stage.Fresh();
+		Global.Create();
+		DialogCaptionManager captions = Widget<DialogCaptionManager>("DialogCaption");
+		captions._caption_text = Widget<Text>("Caption", captions.transform);
+		captions._selection = new GameObject("Selection");
+		captions._selection_text_1 = Widget<Text>("Choice1", captions._selection.transform);
+		captions._selection_text_2 = Widget<Text>("Choice2", captions._selection.transform);
+		captions.update_caption_info(1);
+		Assert.Equal("Is anyone there?", captions._caption_text.text);
+		captions.update_caption_info(-1);
+		Assert.False(captions._caption_text.gameObject.activeSelf);
+		captions.update_dialog_selection(1);
+		Assert.Equal("Run!", captions._selection_text_1.text);
+		Assert.Equal("Hide!", captions._selection_text_2.text);
+
+		GameObject bar = new GameObject("Monologue");
+		bar.AddComponent<RectTransform>();
+		Animator animator = bar.AddComponent<Animator>();
+		MonologueMessageBarBehaviour monologue = bar.AddComponent<MonologueMessageBarBehaviour>();
+		monologue.text = Widget<Text>("Text", bar.transform);
+		monologue.showStateName = "Show";
+		monologue.hideStateName = "Hide";
+		monologue.SetText("Where am I?");
+		Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Show"));
+		Host.Seconds(4.5f);
+		Assert.False(animator.GetCurrentAnimatorStateInfo(0).IsName("Hide"));
+		Host.Seconds(0.7f);
+		Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Hide"), "hidden after 5 s");
+
+		TimeAttackAlarmBehaviour alarm = Widget<TimeAttackAlarmBehaviour>("TimeAttack");
+		alarm.text = Widget<Text>("Clock", alarm.transform);
+		int called = 0;
+		alarm.Show(2f, () => called++);
+		Host.Seconds(1f);
+		Assert.Equal("0:01", alarm.text.text);
+		Assert.Equal(0, called);
+		Host.Seconds(1.2f);
+		Assert.Equal(1, called);
+		Assert.False(alarm.isOn);
+	}
+}
