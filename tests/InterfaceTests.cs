@@ -1,9 +1,11 @@
 /*
  * The in-game interface: J26 the keyboard QTE started by GameManager, J22 the tutorial popup,
- * J25 HUD text (dialog captions from the Dialog_* tables, the monologue bar, the time-attack alarm).
+ * J25 HUD text (dialog captions from the Dialog_* tables, the monologue bar, the time-attack alarm),
+ * J23 a click through the virtual pad, J26 the touch QTE's drop target ending it through QteManager.
  */
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -126,5 +128,65 @@ public class InterfaceTests
 		Host.Seconds(1.2f);
 		Assert.Equal(1, called);
 		Assert.False(alarm.isOn);
+	}
+
+	// What an event-graph object does with the Trigger message: counts it.
+	class Triggered : MonoBehaviour
+	{
+		public int count;
+		void Trigger() { count++; }
+	}
+
+	[Fact]
+	public void ClickTriggersTheObjectInFrontWithinTouchDistance()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Stage.Game();
+		PlayerBehaviour player = Stage.Player(gm);
+		GameObject box = new GameObject("Box");
+		box.tag = "EventTrigger";
+		box.AddComponent<BoxCollider>();
+		Triggered triggered = box.AddComponent<Triggered>();
+		Vector3 eye = gm.mainCamera.camera.transform.position;
+		box.transform.position = eye + gm.mainCamera.camera.transform.forward * 1.2f;
+
+		Host.SetMouseButton(0, true);
+		Host.Frame();
+		Host.SetMouseButton(0, false);
+		Host.Frame();
+		Assert.Equal(1, triggered.count);
+
+		// Beyond touch distance (1.5 m) the ray hits but the click is ignored.
+		box.transform.position = eye + gm.mainCamera.camera.transform.forward * 3f;
+		Host.SetMouseButton(0, true);
+		Host.Frame();
+		Host.SetMouseButton(0, false);
+		Host.Frame();
+		Assert.Equal(1, triggered.count);
+	}
+
+	[Fact]
+	public void TouchQteEndsOnDropWithTheDraggedItemsVerdict()
+	{
+		Stage.Fresh();
+		QteManager manager = Widget<QteManager>("QteManager");
+		QteDropBehaviour drop = Widget<QteDropBehaviour>("DropPanel", manager.transform);
+		drop.set_correct_id(30020);
+		QteDragBehaviour drag = Widget<QteDragBehaviour>("Icon");
+		drag.itemID = 30020;
+		PointerEventData data = new PointerEventData(null) { pointerDrag = drag.gameObject };
+
+		drop.OnDrop(data);
+		Assert.True(manager.result);
+		Assert.False(drop.gameObject.activeSelf, "panel closed");
+
+		drop.gameObject.SetActive(true);
+		drag.itemID = 30000;
+		drop.OnDrop(data);
+		Assert.False(manager.result);
+		// A late report with no panel open leaves the verdict as it was.
+		manager.complete_qte(true, QteManager.qte_swipe.swipe_none);
+		Assert.False(manager.result);
 	}
 }
