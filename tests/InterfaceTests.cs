@@ -1,7 +1,8 @@
 /*
  * The in-game interface: J26 the keyboard QTE started by GameManager, J22 the tutorial popup,
  * J25 HUD text (dialog captions from the Dialog_* tables, the monologue bar, the time-attack alarm),
- * J23 a click through the virtual pad, J26 the touch QTE's drop target ending it through QteManager.
+ * J23 a click through the virtual pad, J26 the touch QTE's drop target ending it through QteManager,
+ * J21 the backpack listing a tab's items and using a consumable.
  */
 using StandIn;
 using UnityEngine;
@@ -188,5 +189,51 @@ public class InterfaceTests
 		// A late report with no panel open leaves the verdict as it was.
 		manager.complete_qte(true, QteManager.qte_swipe.swipe_none);
 		Assert.False(manager.result);
+	}
+
+	[Fact]
+	public void BackpackListsTheTabsItemsAndUsingAFirstAidKitHealsAndRemovesIt()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Stage.Game();
+		gm.UI.itemIcons = new Sprite[0];
+		gm.itemRenderer = Widget<ItemRendererBehaviour>("ItemRenderer");
+		gm.itemRenderer.camera = Widget<Camera>("ItemCamera", gm.itemRenderer.transform);
+		Global.playerInfo.items.Clear();
+		Global.playerInfo.AddItem(30000, 2);
+		Global.playerInfo.AddItem(10230, 1);
+		Global.playerInfo.AddItem(30020, 1);
+		Global.playerInfo.curHP = 10f;
+		InventoryCache.backPackTabMenuCurrentIndex = 2;
+		InventoryCache.backPackListCurrentIndices[2] = -1;
+
+		GameObject root = new GameObject("Backpack");
+		root.SetActive(false);
+		InventoryBackpackBehaviour backpack = root.AddComponent<InventoryBackpackBehaviour>();
+		backpack.tabMenu = Widget<InventoryTabMenu>("Tabs", root.transform);
+		backpack.tabMenu.tabs = new GraphicStateTransition[0];
+		backpack.tabMenu.selectCallback = new TabEvent();
+		InventoryList list = backpack.inventoryList = Widget<InventoryList>("List", root.transform);
+		list.scrollRect = Widget<ScrollRect>("Scroll", list.transform);
+		list.listContent = list.scrollRect.content = Widget<RectTransform>("Content", list.scrollRect.transform);
+		list.verticalLayoutGroup = list.listContent.gameObject.AddComponent<VerticalLayoutGroup>();
+		GameObject row = new GameObject("Row");
+		row.SetActive(false);
+		row.AddComponent<InventoryBackpackListItem>().dataImage = row.AddComponent<Image>();
+		list.listItemPrefab = row;
+		backpack.itemName = Widget<Text>("Name", root.transform);
+		backpack.itemUse = new GameObject("Use");
+		root.SetActive(true);
+
+		Assert.Equal(2, list.GetItemCount());
+		Assert.Equal("First aid kit", backpack.itemName.text);
+		backpack.SendMessage("OnInputEvent", new InputEventMessage { type = InputEventType.Submit });
+		Assert.Equal(100f, Global.playerInfo.curHP);
+		Assert.Equal(1, list.GetItemCount());
+		Assert.DoesNotContain(Global.playerInfo.items, p => p.First == 30020);
+		Assert.Equal("Bandage", backpack.itemName.text);
+		root.SetActive(false);
+		Assert.Equal(2, InventoryCache.backPackTabMenuCurrentIndex);
 	}
 }
