@@ -46,11 +46,11 @@ public class OpenningScene : MonoBehaviour
 
     void changeActiveScene()
     {
-        Scene battle_back_scn = SceneManager.GetSceneByName("SceneSchoolBack");
-        Scene canvas_scn = SceneManager.GetActiveScene();
+        Scene battle_back_scn = UnityEngine.SceneManagement.SceneManager.GetSceneByName("SceneSchoolBack");
+        Scene canvas_scn = UnityEngine.SceneManagement.SceneManager.GetActiveScene();
         if (canvas_scn.IsValid() && !battle_back_scn.name.Equals(canvas_scn.name)) {
-            SceneManager.UnloadSceneAsync(canvas_scn.buildIndex);
-            SceneManager.SetActiveScene(battle_back_scn);
+            UnityEngine.SceneManagement.SceneManager.UnloadSceneAsync(canvas_scn.buildIndex);
+            UnityEngine.SceneManagement.SceneManager.SetActiveScene(battle_back_scn);
         }
     }
 

@@ -4,25 +4,13 @@
  * J45 cinema takes, J40 doors.
  */
 using StandIn;
+using static Stage;
 using UnityEngine;
 using Scenes = UnityEngine.SceneManagement.SceneManager;
 using Xunit;
 
 public class GameSceneTests
 {
-	// The game scene's root: GameManager with its interface (a Canvas the loader turns on).
-	static GameManager Game()
-	{
-		GameObject go = new GameObject("GameManager");
-		go.SetActive(false);
-		GameManager gm = go.AddComponent<GameManager>();
-		GameObject ui = new GameObject("UI");
-		ui.AddComponent<Canvas>().enabled = false;
-		gm.UI = ui.AddComponent<GameInterface>();
-		go.SetActive(true);
-		return gm;
-	}
-
 	[Fact]
 	public void LevelLoaderLoadsMapBaseAndCinemaThenCompletes()
 	{

@@ -1,7 +1,8 @@
 /*
  * J5 scene flow, the parts in the build: the title (UIIntro) starts the account and loads the lobby
  * loader; the lobby and the start screen fade out to SceneGame through /ScreenFader; the replay flag.
- * LevelLoader (map, base and cinema scenes) is tested with the game scene in GameSceneTests.
+ * LevelLoader (map, base and cinema scenes) is tested with the game scene in GameSceneTests. The cinema
+ * scenes (intro, opening, ending) load SceneGameBase over themselves and start their take.
  */
 using StandIn;
 using UnityEngine;
@@ -120,5 +121,101 @@ public class SceneFlowTests
 		Assert.Equal("CinemaHall", GameHelper.GetCinemaSceneName(MapType.Hall));
 		Assert.Equal(MapType.Maze, GameHelper.GetMapSceneID(GameHelper.GetMapSceneName(MapType.Maze)));
 		Assert.Equal(string.Empty, GameHelper.GetMapSceneName(MapType.Intro));
+	}
+	// SceneGameBase's content as the cinema scenes use it: GameManager, its interface, an inactive
+	// player and main camera; and a trigger whose one entry node marks it triggered when it runs.
+	static GameManager Base()
+	{
+		GameManager gm = Stage.Game();
+		GameObject player = new GameObject("Player");
+		player.SetActive(false);
+		gm.player = player.AddComponent<PlayerBehaviour>();
+		gm.mainCamera = player.AddComponent<MainCameraBehaviour>();
+		gm.mainCamera.enabled = false;
+		return gm;
+	}
+
+	static EventTrigger Take(string name)
+	{
+		EventTrigger trigger = new GameObject(name).AddComponent<EventTrigger>();
+		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new string[3] } };
+		return trigger;
+	}
+
+	static Text[] Captions(int n)
+	{
+		Text[] texts = new Text[n];
+		for (int i = 0; i < n; ++i)
+			texts[i] = new GameObject("Caption" + i).AddComponent<Text>();
+		return texts;
+	}
+
+	[Fact]
+	public void IntroLoadsBasePlacesPlayerAndStartsItsTake()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Base();
+		GameObject blackboard = new GameObject("BlackBoard");
+		GameObject go = new GameObject("SchoolNightScene");
+		go.SetActive(false);
+		SchoolNightScene intro = go.AddComponent<SchoolNightScene>();
+		intro._intro_trigger = Take("Intro");
+		intro._local_texts = Captions(4);
+		go.SetActive(true);
+		Assert.True(Host.Until(() => GameManager.isLoadingComplete, 600), "loaded");
+		Assert.True(Scenes.GetSceneByName("SceneGameBase").isLoaded);
+		Assert.Equal(MapType.Intro, Global.playerInfo.mapID);
+		Assert.Equal(new Vector3(0f, 0f, 69.2f), gm.player.transform.position);
+		Assert.True(gm.UI.GetComponent<Canvas>().enabled);
+		Assert.False(blackboard.activeSelf);
+		Assert.True(Host.Until(() => intro._intro_trigger.isTriggered, 10), "take");
+		Assert.Equal(Global.stringManager.GetString("UI_CINEMA_INTRO_TEXT_04"), intro._local_texts[3].text);
+	}
+
+	[Fact]
+	public void OpeningLoadsBaseTurnsOnMainCameraAndStartsItsTake()
+	{
+		Stage.Fresh();
+		// The opening plays in SceneSchoolBack, the scene it keeps active.
+		Scenes.LoadScene("SceneSchoolBack");
+		Host.Frame();
+		GameManager gm = Base();
+		GameObject go = new GameObject("OpenningScene");
+		go.SetActive(false);
+		OpenningScene opening = go.AddComponent<OpenningScene>();
+		opening._openning_trigger = Take("Openning");
+		opening._local_texts = Captions(6);
+		go.SetActive(true);
+		Assert.True(Host.Until(() => opening._openning_trigger.isTriggered, 600), "take");
+		Assert.Equal(MapType.Openning, Global.playerInfo.mapID);
+		Assert.True(gm.mainCamera.enabled);
+		Assert.Equal(new Vector3(0f, 2f, 0f), gm.player.transform.position);
+		Assert.False(string.IsNullOrEmpty(opening._local_texts[5].text));
+	}
+
+	// The ending loads the last autosave, then judges the ending, or during a replay plays the
+	// replayed take's trigger instead.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void EndingLoadsAutosaveThenJudgesOrReplays(bool replay)
+	{
+		Stage.Fresh();
+		Global.Create();
+		SaveAndLoadManager.Save(SaveAndLoadManager.AutoSaveSlotIndex, (ok, list) => { });
+		Base();
+		EventTrigger replayed = Take("CN_05");
+		if (replay)
+			Singleton<ReplayChecker>.Instance.StartReplay("REPLAY_05");
+		GameObject go = new GameObject("EndingScene");
+		go.SetActive(false);
+		EndingScene ending = go.AddComponent<EndingScene>();
+		ending._judge_ending_trigger = Take("Judge");
+		go.SetActive(true);
+		Assert.True(Host.Until(() => GameManager.isLoadingComplete, 600), "loaded");
+		Host.Frames(3);
+		Assert.Equal(replay, replayed.isTriggered);
+		Assert.Equal(!replay, ending._judge_ending_trigger.isTriggered);
 	}
 }

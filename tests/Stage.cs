@@ -1,6 +1,7 @@
 /*
  * Test helpers: a fresh world for each test (engine stand-in reset, an empty persistent-data folder,
- * Global's statics cleared as at a new launch). The start-up screen comes from the start (Program.StartUpScreen).
+ * Global's statics cleared as at a new launch), the game scene's root (GameManager with its interface).
+ * The start-up screen comes from the start (Program.StartUpScreen).
  */
 using System;
 using System.IO;
@@ -25,5 +26,18 @@ static class Stage
 		typeof(AccountManager).GetField("mInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		typeof(WDSlotDataManager).GetField("_slotDataDic", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		return dir;
+	}
+
+	// The game scene's root: GameManager with its interface (a Canvas the loader turns on).
+	public static GameManager Game()
+	{
+		GameObject go = new GameObject("GameManager");
+		go.SetActive(false);
+		GameManager gm = go.AddComponent<GameManager>();
+		GameObject ui = new GameObject("UI");
+		ui.AddComponent<Canvas>().enabled = false;
+		gm.UI = ui.AddComponent<GameInterface>();
+		go.SetActive(true);
+		return gm;
 	}
 }
