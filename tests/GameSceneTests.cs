@@ -4,6 +4,7 @@
  * J45 cinema takes, J40 doors.
  */
 using StandIn;
+using static Stage;
 using UnityEngine;
 using Scenes = UnityEngine.SceneManagement.SceneManager;
 using Xunit;

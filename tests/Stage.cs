@@ -1,7 +1,8 @@
 /*
  * Test helpers: a fresh world for each test (engine stand-in reset, an empty persistent-data folder,
- * Global's statics cleared as at a new launch), and a game scene's GameManager with its interface and
- * player. The start-up screen comes from the start (Program.StartUpScreen).
+ * Global's statics cleared as at a new launch), the game scene's root (GameManager with its interface)
+ * and its player.
+ * The start-up screen comes from the start (Program.StartUpScreen).
  */
 using System;
 using System.IO;
