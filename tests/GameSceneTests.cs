@@ -4,6 +4,7 @@
  * J45 cinema takes, J40 doors.
  */
 using StandIn;
+using static Stage;
 using UnityEngine;
 using Scenes = UnityEngine.SceneManagement.SceneManager;
 using Xunit;
@@ -30,39 +31,12 @@ public class GameSceneTests
 		Assert.True(loader == null, "loader destroyed");
 	}
 
-	// A loaded game scene with its player (body mesh, controller), main camera and virtual pad,
-	// input released as the opening cut scene's end releases it.
-	static PlayerBehaviour Player(GameManager gm)
-	{
-		GameObject go = new GameObject("Player");
-		go.SetActive(false);
-		go.AddComponent<CharacterController>();
-		GameObject body = new GameObject("HeeMin_Body");
-		body.transform.SetParent(go.transform, false);
-		body.AddComponent<SkinnedMeshRenderer>();
-		PlayerBehaviour player = go.AddComponent<PlayerBehaviour>();
-		player.lighter = new GameObject("Lighter").AddComponent<LighterBehaviour>();
-		player.lighter.transform.SetParent(go.transform, false);
-		player.nodeHeadCamera = new GameObject("Head").transform;
-		player.nodeHeadCamera.SetParent(go.transform, false);
-		gm.player = player;
-		gm.mainCamera = new GameObject("MainCamera").AddComponent<MainCameraBehaviour>();
-		gm.mainCamera.camera = gm.mainCamera.gameObject.AddComponent<Camera>();
-		gm.UI.virtualPad = new GameObject("VirtualPad").AddComponent<VirtualPadBehaviour>();
-		go.SetActive(true);
-		gm.OnLoadingCompleted();
-		Cursor.visible = false;
-		Host.Frame();
-		player.ignoreInput = false;
-		return player;
-	}
-
 	[Fact]
 	public void PlayerWalksAndRunsWithKeys()
 	{
 		Stage.Fresh();
 		Global.Create();
-		PlayerBehaviour player = Player(Stage.Game());
+		PlayerBehaviour player = Stage.Player(Stage.Game());
 		Host.SetKey(KeyCode.W, true);
 		Host.Seconds(1f);
 		float walked = player.transform.position.z;
@@ -224,7 +198,7 @@ public class GameSceneTests
 		Stage.Fresh();
 		Global.Create();
 		GameManager gm = Stage.Game();
-		PlayerBehaviour player = Player(gm);
+		PlayerBehaviour player = Stage.Player(gm);
 		player.transform.position = new Vector3(0, 0, 1);
 		// The guards and the woman's head wait elsewhere in the map, inactive.
 		foreach (string name in new[] { "DalSu", "BonGu" })
