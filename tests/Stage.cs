@@ -1,8 +1,7 @@
 /*
  * Test helpers: a fresh world for each test (engine stand-in reset, an empty persistent-data folder,
- * Global's statics cleared as at a new launch), the game scene's root (GameManager with its interface)
- * and its player.
- * The start-up screen comes from the start (Program.StartUpScreen).
+ * Global's statics cleared as at a new launch); the game scene's GameManager and its player. The start-up screen
+ * comes from the start (Program.StartUpScreen).
  */
 using System;
 using System.IO;
@@ -42,9 +41,9 @@ static class Stage
 		return gm;
 	}
 
-	// A loaded game scene with its player (body mesh, controller), main camera and virtual pad,
-	// input released as the opening cut scene's end releases it.
-	public static PlayerBehaviour Player(GameManager gm)
+	// A loaded game scene with its player (body, controller, the given mesh prefab), main camera and
+	// virtual pad, input released as the opening cut scene's end releases it.
+	public static PlayerBehaviour Player(GameManager gm, GameObject meshPrefab = null)
 	{
 		GameObject go = new GameObject("Player");
 		go.SetActive(false);
@@ -53,6 +52,7 @@ static class Stage
 		body.transform.SetParent(go.transform, false);
 		body.AddComponent<SkinnedMeshRenderer>();
 		PlayerBehaviour player = go.AddComponent<PlayerBehaviour>();
+		player.meshPrefab = meshPrefab;
 		player.lighter = new GameObject("Lighter").AddComponent<LighterBehaviour>();
 		player.lighter.transform.SetParent(go.transform, false);
 		player.nodeHeadCamera = new GameObject("Head").transform;
