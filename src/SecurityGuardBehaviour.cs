@@ -561,7 +561,7 @@ public class SecurityGuardBehaviour : AISecureGuard
 				continue;
 
 			WayPointBehaviour wp = wayPointsPool[i];
-			var dist = (wp.transform.position - this.transform.position).sqrMagnitude;
+			var dist = (wp.transform.position - position).sqrMagnitude;
 			if (dist < distance && GameHelper.GetCurrentFloor(wp.transform.position) == CurrentFloor)
 			{
 				retPoint = wp;
@@ -3080,7 +3080,7 @@ public class SecurityGuardBehaviour : AISecureGuard
 			RaycastHit HitInfo;
 			bool ActiveHide = false;
 			Ray CheckOrder = new Ray(lookPos2, targetDir2);
-			if(Physics.Raycast(CheckOrder, out HitInfo, (int)layerMask))
+			if(Physics.Raycast(CheckOrder, out HitInfo, Mathf.Infinity, (int)layerMask))
 			{
 				if(HitInfo.collider.gameObject == GameManager.instance.player.gameObject)
 				{
@@ -3145,7 +3145,7 @@ public class SecurityGuardBehaviour : AISecureGuard
 			RaycastHit HitInfo;
 			bool ActiveHide = false;
 			Ray CheckOrder = new Ray(lookPos2, transform.forward);
-			if(Physics.Raycast(CheckOrder, out HitInfo,  (int)layerMask))
+			if(Physics.Raycast(CheckOrder, out HitInfo, Mathf.Infinity, (int)layerMask))
 			{
 				if(HitInfo.collider.gameObject == GameManager.instance.player.gameObject)
 				{
