@@ -36,10 +36,10 @@ public class CompanionMove : Companion
                 switch (value)
                 {
                     case MoveState.MS_ARRIVAL:
-                        StartCoroutine(CoArrivalReaction());
+                        StartCoroutine("CoArrivalReaction");
                         break;
                     case MoveState.MS_FINISH:
-                        StopCoroutine(CoArrivalReaction());
+                        StopCoroutine("CoArrivalReaction");
                         break;
                 }
             }

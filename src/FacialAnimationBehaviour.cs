@@ -3,8 +3,8 @@
  * it turns the audio spectrum into a smoothed "lipSync" float each frame. PlayVoiceSound fetches a
  * 3D source, sizes the spectrum buffer and sets isPlayingVoice. Update then calls
  * UpdateVoiceSound, which ends everything through StopVoiceSound once the source stops, is
- * released or is missing. OnReloadMesh hooks up an optional breath particle effect, found by name
- * in a newly loaded mesh.
+ * released or is missing. OnReloadMesh takes the Animator of a newly loaded mesh and hooks up an
+ * optional breath particle effect, found by name in that mesh.
  */
 using UnityEngine;
 
@@ -70,6 +70,7 @@ public class FacialAnimationBehaviour : MonoBehaviour
 
     public void OnReloadMesh(GameObject meshObject)
     {
+        animator = meshObject.GetComponentInChildren<Animator>();
         if (string.IsNullOrEmpty(breathEffectName) == false)
         {
             GameObject obj = GameHelper.HardFindGameObject(meshObject, breathEffectName, true);
