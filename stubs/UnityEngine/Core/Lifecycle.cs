@@ -125,15 +125,15 @@ namespace UnityEngine
 			var all = Subtree(go.m_Transform).Select(t => t.m_GameObject).ToList();
 			if (go.activeInHierarchy)
 				foreach (GameObject g in all) foreach (Component c in g.m_Components.ToArray()) if (!(c is Transform)) Sleep(c);
-			foreach (GameObject g in all)
-				foreach (Component c in g.m_Components.ToArray())
-				{
-					if (c is Transform || c.m_Destroyed) continue;
-					if (c.m_Awoken) Call(c, Info(c.GetType()).OnDestroy);
-					if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Invokes.Cancel(mb, null); }
-					s_Loop.Remove(c);
-					c.m_Destroyed = true;
-				}
+			// As in Unity, every OnDestroy runs while the object's components still live; they die after.
+			var dying = all.SelectMany(g => g.m_Components.ToArray()).Where(c => !(c is Transform) && !c.m_Destroyed).ToList();
+			foreach (Component c in dying)
+			{
+				if (c.m_Awoken) Call(c, Info(c.GetType()).OnDestroy);
+				if (c is MonoBehaviour mb) { Coroutines.StopAll(mb); Invokes.Cancel(mb, null); }
+				s_Loop.Remove(c);
+			}
+			foreach (Component c in dying) c.m_Destroyed = true;
 			Transform tr = go.m_Transform;
 			tr.m_Parent?.m_Children.Remove(tr);
 			tr.m_Parent = null;

@@ -1,0 +1,139 @@
+/*
+ * The security guard and the companions: J31 the guard's patrol of its waypoint tree, J32 a companion
+ * made by Companion.AddCompanion walking its waypoints and reacting to a touch, and its lip sync;
+ * then the rules they rest on (the nearest waypoint to a given point, friendliness).
+ */
+using StandIn;
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+public class GuardAndCompanionTests
+{
+	static GameObject Child(string name, Transform parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	// A game scene's GameManager with its interface (inventory closed), main camera (its view, not its following) and a player standing at `at`.
+	static GameManager Scene(Vector3 at)
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameObject root = new GameObject("GameManager");
+		root.SetActive(false);
+		GameManager gm = root.AddComponent<GameManager>();
+		gm.UI = new GameObject("UI").AddComponent<GameInterface>();
+		GameObject inventory = new GameObject("Inventory");
+		inventory.SetActive(false);
+		gm.UI.inventory = inventory.AddComponent<InventoryBehaviour>();
+		root.SetActive(true);
+		GameObject player = new GameObject("Player");
+		player.SetActive(false);
+		player.transform.position = at;
+		player.AddComponent<CharacterController>();
+		gm.player = player.AddComponent<PlayerBehaviour>();
+		gm.player.lighter = Child("Lighter", player.transform).AddComponent<LighterBehaviour>();
+		gm.mainCamera = new GameObject("MainCamera").AddComponent<MainCameraBehaviour>();
+		gm.mainCamera.camera = gm.mainCamera.gameObject.AddComponent<Camera>();
+		gm.mainCamera.enabled = false;
+		gm.OnLoadingCompleted();
+		return gm;
+	}
+
+	// The guard DalSu (NavMeshAgent, a mesh with its head bone) beside a ring of waypoints on the first floor.
+	static SecurityGuardBehaviour Guard(Vector3[] points, out WayPointBehaviour[] ring)
+	{
+		Transform floor = Child("1F", new GameObject("WayPoints").transform).transform;
+		ring = new WayPointBehaviour[points.Length];
+		for (int i = 0; i < points.Length; i++)
+		{
+			ring[i] = Child("1" + i.ToString("00") + "_WayPoint", floor).AddComponent<WayPointBehaviour>();
+			ring[i].transform.position = points[i];
+		}
+		for (int i = 0; i < ring.Length; i++)
+		{
+			ring[i].nextWayPoint = ring[(i + 1) % ring.Length];
+			ring[i].preWayPoint = ring[(i + ring.Length - 1) % ring.Length];
+		}
+		GameObject mesh = new GameObject("DalSu_Mesh");
+		mesh.AddComponent<Animator>();
+		Child("Bip001 Head", mesh.transform);
+		GameObject go = new GameObject("DalSu");
+		go.SetActive(false);
+		go.transform.position = new Vector3(0.5f, 0f, 0f);
+		go.AddComponent<NavMeshAgent>();
+		SecurityGuardBehaviour guard = go.AddComponent<SecurityGuardBehaviour>();
+		guard.ReloadMesh(mesh);
+		go.SetActive(true);
+		return guard;
+	}
+
+	[Fact]
+	public void GuardPatrolsItsWaypointRing()
+	{
+		GameManager gm = Scene(new Vector3(40f, 0f, 40f));
+		WayPointBehaviour[] ring;
+		SecurityGuardBehaviour guard = Guard(new[] { Vector3.zero, new Vector3(6f, 0f, 0f), new Vector3(6f, 0f, 6f) }, out ring);
+		Host.Seconds(1f);
+		Assert.Equal(AISecureGuard.State.Patrol, guard.Fsm.currState);
+		Assert.Equal(ring[1].transform.position, guard.GetDestPos());
+		Assert.True(Host.Until(() => guard.GetDestPos() == ring[2].transform.position, 600), "goes on to the third");
+		Assert.True((guard.transform.position - ring[1].transform.position).magnitude < 1f, "after reaching the second");
+		Assert.Equal(ring[2], guard.GetNearestWaypoint(new Vector3(5f, 0f, 7f), 1000f));
+	}
+
+	// A companion GO as the scene has them: NonPlayerBehaviour, NavMeshAgent, controller, face and Animator.
+	static GameObject Companion(string name)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.AddComponent<NavMeshAgent>();
+		go.AddComponent<CharacterController>();
+		// Its controller stands in its locomotion state.
+		Child(name + "_Mesh", go.transform).AddComponent<Animator>().Play("Base Layer.Locomotion.Normal");
+		go.AddComponent<NonPlayerBehaviour>();
+		go.AddComponent<FacialAnimationBehaviour>();
+		return go;
+	}
+
+	[Fact]
+	public void CompanionWalksItsWaypointsAndTouchLowersFriendliness()
+	{
+		GameManager gm = Scene(new Vector3(0f, 0f, -1f));
+		GameObject sungA = Companion("SungA");
+		Companion companion = global::Companion.AddCompanion(sungA, "SungA_Move.asset", false);
+		Assert.IsType<CompanionMove>(companion);
+		Host.Seconds(6f);
+		Assert.True(sungA.transform.position.z > 3f, "walks to its first waypoint");
+		// Its touch reaction is a hate: one touch lowers its friendliness, a second within the cool time is ignored.
+		float before = Global.playerInfo.friendlyPoint[(int)PlayerInfo.FriendlyPoint.SungA];
+		gm.player.transform.position = sungA.transform.position + Vector3.back * 0.5f;
+		sungA.SendMessage("OnTouched", sungA.transform.position + Vector3.up);
+		Assert.Equal(before - 1f, Global.playerInfo.friendlyPoint[(int)PlayerInfo.FriendlyPoint.SungA]);
+		Host.Seconds(1f);
+		sungA.SendMessage("OnTouched", sungA.transform.position + Vector3.up);
+		Assert.Equal(before - 1f, Global.playerInfo.friendlyPoint[(int)PlayerInfo.FriendlyPoint.SungA]);
+	}
+
+	[Fact]
+	public void VoicePlaysOnTheFaceOfAMeshLoadedLater()
+	{
+		Scene(Vector3.zero);
+		GameObject soYoung = Companion("SoYoung");
+		soYoung.SetActive(true);
+		GameObject later = new GameObject("SoYoung_Costume");
+		Animator face = later.AddComponent<Animator>();
+		NonPlayerBehaviour npc = soYoung.GetComponent<NonPlayerBehaviour>();
+		npc.ReloadMesh(later);
+		FacialAnimationBehaviour facial = soYoung.GetComponent<FacialAnimationBehaviour>();
+		facial.PlayVoiceSound("whistle");
+		Assert.True(facial.isPlayingVoice);
+		Host.Seconds(2f);
+		Assert.False(facial.isPlayingVoice, "ends with its clip");
+		facial.Play("Smile");
+		Assert.Equal(Animator.StringToHash("Smile"), npc.animator.GetCurrentAnimatorStateInfo(0).shortNameHash);
+	}
+}
