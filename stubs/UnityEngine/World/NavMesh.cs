@@ -1,6 +1,6 @@
 /* Stand-in for UnityEngine.AI (engine): NavMesh, NavMeshAgent, NavMeshPath, NavMeshHit, NavMeshObstacle and their enums.
- * The walkable world is open and flat: every point is on the mesh, SamplePosition answers the point itself and
- * CalculatePath a straight two-corner path. A NavMeshAgent walks straight toward its destination at its speed each
+ * The walkable world is open and flat: every point is on the mesh (area 0, Walkable), SamplePosition answers the point itself
+ * when its mask takes area 0 (and nothing otherwise), and CalculatePath a straight two-corner path. A NavMeshAgent walks straight toward its destination at its speed each
  * frame (in the frame's LateUpdate phase, after scripts' Update and coroutines, as Unity's AI update), facing its move direction when updateRotation is set, and stops at
  * its stoppingDistance; reaching the destination itself ends its path (hasPath false). */
 using System.Collections.Generic;
@@ -64,6 +64,8 @@ namespace UnityEngine.AI
 
 		public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
 		{
+			// All of the mesh is the Walkable area (0): a mask without it finds nothing.
+			if ((areaMask & 1) == 0) { hit = new NavMeshHit { position = Vector3.positiveInfinity, distance = float.PositiveInfinity }; return false; }
 			hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, distance = 0f, mask = 1, hit = true };
 			return true;
 		}
