@@ -17,7 +17,7 @@ public class GuardAndCompanionTests
 		return go;
 	}
 
-	// A game scene's GameManager with its interface (inventory closed), main camera (its view, not its following) and a player standing at `at`.
+	// A game scene's GameManager with its interface (inventory closed), main camera (its view, not its following) and a player's body standing at `at`.
 	static GameManager Scene(Vector3 at)
 	{
 		Stage.Fresh();
@@ -36,6 +36,9 @@ public class GuardAndCompanionTests
 		player.AddComponent<CharacterController>();
 		gm.player = player.AddComponent<PlayerBehaviour>();
 		gm.player.lighter = Child("Lighter", player.transform).AddComponent<LighterBehaviour>();
+		// Its body stands (a collider the guard's eyes hit); its control is off.
+		gm.player.enabled = false;
+		player.SetActive(true);
 		gm.mainCamera = new GameObject("MainCamera").AddComponent<MainCameraBehaviour>();
 		gm.mainCamera.camera = gm.mainCamera.gameObject.AddComponent<Camera>();
 		gm.mainCamera.enabled = false;
@@ -60,7 +63,10 @@ public class GuardAndCompanionTests
 		}
 		GameObject mesh = new GameObject("DalSu_Mesh");
 		mesh.AddComponent<Animator>();
-		Child("Bip001 Head", mesh.transform);
+		// A biped's head bone: 1.6 m up, its up axis looking forward.
+		Transform head = Child("Bip001 Head", mesh.transform).transform;
+		head.localPosition = new Vector3(0f, 1.6f, 0f);
+		head.localRotation = Quaternion.Euler(90f, 0f, 0f);
 		GameObject go = new GameObject("DalSu");
 		go.SetActive(false);
 		go.transform.position = new Vector3(0.5f, 0f, 0f);
@@ -83,6 +89,43 @@ public class GuardAndCompanionTests
 		Assert.True(Host.Until(() => guard.GetDestPos() == ring[2].transform.position, 600), "goes on to the third");
 		Assert.True((guard.transform.position - ring[1].transform.position).magnitude < 1f, "after reaching the second");
 		Assert.Equal(ring[2], guard.GetNearestWaypoint(new Vector3(5f, 0f, 7f), 1000f));
+	}
+
+	// A guard standing at its one waypoint (the origin, facing +z) and a player at `player`.
+	static SecurityGuardBehaviour Standing(Vector3 player, LevelofDifficulty difficulty)
+	{
+		GameManager gm = Scene(player);
+		Global.playerInfo.difficulty = difficulty;
+		WayPointBehaviour[] ring;
+		SecurityGuardBehaviour guard = Guard(new[] { Vector3.zero }, out ring);
+		guard.transform.position = Vector3.zero;
+		return guard;
+	}
+
+	[Fact]
+	public void GuardSeesPlayerAheadChasesAndHits()
+	{
+		SecurityGuardBehaviour guard = Standing(new Vector3(0f, 0f, 5f), LevelofDifficulty.Normal);
+		Assert.True(Host.Until(() => guard.Fsm.currState == AISecureGuard.State.Attack, 300), "sees and attacks");
+		Assert.True(Host.Until(() => (guard.transform.position - GameManager.instance.player.transform.position).magnitude < 1f, 600), "runs up");
+		int hits = Global.playerInfo.damagedCount;
+		guard.ReceiveEventMessage("CheckAttackHit");
+		Assert.Equal(hits + 1, Global.playerInfo.damagedCount);
+	}
+
+	// Sight reaches farther on harder levels (8 m very easy, 16 m very hard) and only within the cone ahead.
+	[Fact]
+	public void GuardSightByDifficultyAndCone()
+	{
+		foreach (var c in new[] {
+			new { at = new Vector3(0f, 0f, 10f), level = LevelofDifficulty.VeryEasy, seen = false },
+			new { at = new Vector3(0f, 0f, 10f), level = LevelofDifficulty.VeryHard, seen = true },
+			new { at = new Vector3(0f, 0f, -4f), level = LevelofDifficulty.VeryHard, seen = false } })
+		{
+			SecurityGuardBehaviour guard = Standing(c.at, c.level);
+			Host.Seconds(4f);
+			Assert.True(c.seen == (guard.TargetVisibility > 0f), c.level + " " + c.at);
+		}
 	}
 
 	// A companion GO as the scene has them: NonPlayerBehaviour, NavMeshAgent, controller, face and Animator.
