@@ -1,7 +1,8 @@
 /*
- * The security guard and the companions: J31 the guard's patrol of its waypoint tree, J32 a companion
- * made by Companion.AddCompanion walking its waypoints and reacting to a touch, and its lip sync;
- * then the rules they rest on (the nearest waypoint to a given point, friendliness).
+ * The security guard and the companions: J31 the guard's patrol of its waypoint tree, its sight, chase and hit;
+ * J32 a companion made by Companion.AddCompanion walking its waypoints and reacting to a touch, and lip sync on a
+ * mesh loaded later; then the rules they rest on (sight by difficulty and cone, hearing distance, the nearest
+ * waypoint to a given point, friendliness and its touch cool time).
  */
 using StandIn;
 using UnityEngine;
@@ -125,6 +126,19 @@ public class GuardAndCompanionTests
 			SecurityGuardBehaviour guard = Standing(c.at, c.level);
 			Host.Seconds(4f);
 			Assert.True(c.seen == (guard.TargetVisibility > 0f), c.level + " " + c.at);
+		}
+	}
+
+	// Behind it, the guard hears a running player within its audible distance (8 m very easy, 12 m normal) and searches.
+	[Fact]
+	public void GuardHearsRunningPlayerWithinAudibleDistance()
+	{
+		foreach (var c in new[] { new { level = LevelofDifficulty.VeryEasy, heard = false }, new { level = LevelofDifficulty.Normal, heard = true } })
+		{
+			SecurityGuardBehaviour guard = Standing(new Vector3(0f, 0f, -10f), c.level);
+			typeof(CharacterBehaviour).GetProperty("isRun").SetValue(GameManager.instance.player, true);
+			Host.Seconds(4f);
+			Assert.True(c.heard == (guard.Fsm.currState == AISecureGuard.State.Searching), c.level + " " + guard.Fsm.currState);
 		}
 	}
 
