@@ -1,6 +1,6 @@
 /*
- * J49: "rain_state_change_event" flashes thunder on the outdoor environment and streams the window
- * glass toward the new rain; rain effects turn on by distance. J50: pooled spawn and recycle by
+ * J49: "rain_state_change_event" flashes thunder on the outdoor environment, streams the window
+ * glass toward the new rain and swaps RainEffectManager's rain sets; rain effects turn on by distance. J50: pooled spawn and recycle by
  * prefab, and EffectLinker making and removing its children.
  */
 using System.Collections.Generic;
@@ -77,6 +77,40 @@ public class RainAndPoolTests
 		Assert.Equal(1f, sky.GetFloat("_Exposure"));
 		Rain(ERainState.Normal);
 		Assert.False(Host.Until(() => lightning.GetFloat("_Intensity") > 0f, 60));
+	}
+
+	[Fact]
+	public void RainStateChangeSwitchesRainEffectManagersSets()
+	{
+		Stage.Fresh();
+		EventDispatcher.AllClearEventListener();
+		GameObject go = new GameObject("RainEffectManager");
+		go.SetActive(false);
+		RainEffectManager manager = go.AddComponent<RainEffectManager>();
+		manager.normalRain = new GameObject("Normal");
+		manager.heavyRain = new GameObject("Heavy");
+		manager.commonRain = new GameObject("Common");
+		ParticleSystem drops = new GameObject("Drops").AddComponent<ParticleSystem>();
+		drops.transform.SetParent(manager.normalRain.transform, false);
+		drops.gameObject.AddComponent<RainEffect>();
+		go.SetActive(true);
+		Assert.False(manager.normalRain.activeSelf || manager.heavyRain.activeSelf || manager.commonRain.activeSelf);
+
+		Rain(ERainState.Normal);
+		Host.Frame();
+		Assert.True(manager.normalRain.activeSelf);
+		drops.Play();
+		Rain(ERainState.Heavy);
+		Host.Frame();
+		Assert.True(manager.heavyRain.activeSelf);
+		Assert.False(drops.isPlaying, "the normal rain stops at once");
+		Assert.True(manager.normalRain.activeSelf, "and goes three seconds later");
+		Host.Seconds(3.1f);
+		Assert.False(manager.normalRain.activeSelf);
+
+		Rain(ERainState.None);
+		Host.Seconds(3.1f);
+		Assert.False(manager.heavyRain.activeSelf);
 	}
 
 	[Fact]
