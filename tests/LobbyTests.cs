@@ -1,8 +1,10 @@
 /*
  * J12-J18: the lobby's new-game page (VeryHard locked until a hard clear, the chosen difficulty
  * starts the game), the settings shell, the sound and language pages changing Config, keyboard
- * rebinding, the support page and a collection view.
+ * rebinding, the support page and a collection view; J15/J20: the in-game pad page and keys and pad
+ * buttons routed by the input module to the top caster.
  */
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -226,5 +228,86 @@ public class LobbyTests
 		Assert.Equal(15f, numbers.imageNumbers[1].rectTransform.anchoredPosition.x, 3);
 		numbers.SetValue(1234);
 		Assert.False(numbers.imageNumbers[0].gameObject.activeSelf);
+	}
+
+	class Receiver : MonoBehaviour
+	{
+		public List<InputEventType> got = new List<InputEventType>();
+		public bool consume;
+		void OnInputEvent(InputEventMessage msg) { got.Add(msg.type); msg.proceed = consume; }
+	}
+
+	static Receiver Caster(int order)
+	{
+		GameObject go = new GameObject("Caster" + order);
+		go.AddComponent<Canvas>().sortingOrder = order;
+		go.AddComponent<StandaloneGameInputCaster>();
+		GameObject child = new GameObject("Page");
+		child.transform.SetParent(go.transform, false);
+		return child.AddComponent<Receiver>();
+	}
+
+	static void Press(KeyCode key)
+	{
+		Host.SetKey(key, true);
+		Host.Frame();
+		Host.SetKey(key, false);
+		Host.Frame();
+	}
+
+	[Fact]
+	public void KeysAndPadButtonsGoToTheTopCasterUntilOneConsumesThem()
+	{
+		Stage.Fresh();
+		Global.Create();
+		new GameObject("Input").AddComponent<StandaloneGameInputModule>();
+		Receiver low = Caster(1), high = Caster(5);
+		Host.Frame();
+
+		high.consume = true;
+		Press(KeyCode.Escape);
+		Assert.Equal(new[] { InputEventType.Cancel }, high.got.ToArray());
+		Assert.Empty(low.got);
+
+		high.consume = false;
+		Press((KeyCode)Global.config.joypadSelect);
+		Assert.Equal(InputEventType.Submit, high.got[1]);
+		Assert.Equal(new[] { InputEventType.Submit }, low.got.ToArray());
+
+		high.transform.parent.gameObject.SetActive(false);
+		Press(KeyCode.Tab);
+		Assert.Equal(2, high.got.Count);
+		Assert.Equal(InputEventType.Menu, low.got[1]);
+	}
+
+	[Fact]
+	public void PadPageShowsConfigChangesItAndSavesOnClose()
+	{
+		Lobby();
+		MenuListGroup group = WidgetTests.Rows(7, "off", "on");
+		for (int i = 0; i < 3; i++)
+		{
+			Object.DestroyImmediate(group.selectAbles[i].gameObject);
+			SelectableSlider row = UI<SelectableSlider>("Slider" + i, group.transform);
+			row.slider = UI<SliderEx>("Slider", row.transform);
+			group.selectAbles[i] = row;
+		}
+		UIPadSetting page = group.gameObject.AddComponent<UIPadSetting>();
+		page.menuListGroup = group;
+		Global.config.JoypadVertivalSpeed = 3;
+		Global.config.JoyPadVibrationEnable = true;
+		group.gameObject.SetActive(true);
+		Assert.Equal(3f, ((SelectableSlider)group.selectAbles[1]).slider.value);
+		Assert.Equal(1, ((LeftRightSelectable)group.selectAbles[5]).SelectIndex);
+
+		((SelectableSlider)group.selectAbles[1]).slider.value = 5;
+		page.OnValueChangedVerticalSpeed();
+		((LeftRightSelectable)group.selectAbles[3]).SelectIndex = 1;
+		page.OnValueChangedHorizontalReversal();
+		group.gameObject.SetActive(false);
+		Config saved = new Config();
+		saved.Load();
+		Assert.Equal(5f, saved.JoypadVertivalSpeed);
+		Assert.True(saved.JoyPadHorizontalReversal);
 	}
 }
