@@ -2,7 +2,8 @@
  * J10: the game's server calls through the school server stand-in (started here on a free loopback port):
  * gate and enter fill the addresses and the account, the proxy's shop and purchase calls update
  * AccountManager behind the connect notice, and the restoration popup restores a paid purchase;
- * then the rules they rest on: server error code, result code, offline, and the sale period.
+ * then the rules they rest on: server error code, result code, offline, and the sale period; and
+ * CostumeManager's render cache of the worn costumes.
  */
 using System;
 using HTTP;
@@ -202,5 +203,33 @@ public class ServerTests
 			Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (server) return server.CrashReports.Count > 0; }, 5000));
 			Assert.Contains("log:NullReferenceException at Update", server.CrashReports[0]);
 		}
+	}
+
+	[Fact]
+	public void RenderCacheKeepsTheWornBundleCostumesAndDropsTheRest()
+	{
+		Stage.Fresh();
+		Global.Create();
+		var heeMin = AccountManager.Character.LeeHeeMin;
+		CostumeManager costumes = Singleton<CostumeManager>.Instance;
+		AccountManager.Instance.ClothCostume(heeMin, 403);
+		costumes.Arrangement();
+		Assert.False(costumes.GetRenderInfo(heeMin, 403).haveBag);
+		Assert.True(costumes.GetRenderInfoNobag(heeMin, 403).haveBag, "LeeHeeMin's no-bag twin");
+		Assert.False(costumes.CheckCostume(heeMin, 400), "a costume without a bundle is not cached");
+
+		AccountManager.Instance.ClothCostume(heeMin, 400);
+		costumes.Arrangement();
+		Assert.False(costumes.CheckCostume(heeMin, 403));
+
+		// What a cached costume keeps of each renderer: mesh, material, bone and root bone names, bounds.
+		SkinnedMeshRenderer skin = new GameObject("Skirt").AddComponent<SkinnedMeshRenderer>();
+		skin.sharedMesh = new Mesh();
+		skin.rootBone = new GameObject("Hips").transform;
+		skin.bones = new[] { skin.rootBone, new GameObject("Spine").transform };
+		CostumeRenderInfo info = costumes.CreateCostumeRenderInfo(new[] { skin }, 403, false);
+		Assert.Same(skin.sharedMesh, info.meshes[0]);
+		Assert.Equal("Hips", info.rootBones[0]);
+		Assert.Equal(new[] { "Hips", "Spine" }, info.bones[0]);
 	}
 }
