@@ -1,6 +1,6 @@
 /*
  * J45 around the take: CinemaETManager puts the scene's light back when a cut scene ends, and the
- * ending credits place and play their actors.
+ * ending credits' dummies have their actors placed and played.
  */
 using StandIn;
 using UnityEngine;
@@ -35,7 +35,7 @@ public class CinemaTests
 	}
 
 	[Fact]
-	public void EndingCreditPlacesItsActorOnceAndPlaysItsState()
+	public void EndingCreditDummyHasItsActorPlacedOnceAndPlayed()
 	{
 		Stage.Fresh();
 		Dba.NewEndingCredit credit = new GameObject("EndingCredit").AddComponent<Dba.NewEndingCredit>();
@@ -46,15 +46,19 @@ public class CinemaTests
 		point.position = new Vector3(1, 0, 2);
 		var info = new Dba.NewEndingCredit.SceneInfo { actorPrefab = prefab, actorPoint = point, animationState = "Bow" };
 		credit.sceneInfoList.Add(info);
+		EndingCreditActorDummy[] dummies = new EndingCreditActorDummy[2];
+		for (int i = 0; i < 2; i++)
+		{
+			dummies[i] = new GameObject("Dummy" + i).AddComponent<EndingCreditActorDummy>();
+			dummies[i].actorObject = prefab;
+		}
 
-		credit.CreateActor(info);
+		Host.Frame();
 		GameObject actor = info.actor;
-		credit.CreateActor(info);
-		Assert.Same(actor, info.actor);
+		Assert.Single(credit.GetComponentsInChildren<Animator>());
 		Assert.True(actor.activeSelf);
 		Assert.Equal(point.position, actor.transform.position);
-		Assert.Same(credit.transform, actor.transform.parent);
-		credit.PlayActorAnimation(info);
+		Assert.False(dummies[0].gameObject.activeSelf || dummies[1].gameObject.activeSelf);
 		Host.Frame();
 		Assert.True(actor.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Bow"));
 	}
