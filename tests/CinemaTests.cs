@@ -1,6 +1,7 @@
 /*
  * J45 around the take: CinemaETManager puts the scene's light back when a cut scene ends, and the
- * ending credits' dummies have their actors placed and played.
+ * ending credits' dummies have their actors placed and played, and a selection action reaches
+ * DialogCaptionManager at its frame.
  */
 using StandIn;
 using UnityEngine;
@@ -61,5 +62,23 @@ public class CinemaTests
 		Assert.False(dummies[0].gameObject.activeSelf || dummies[1].gameObject.activeSelf);
 		Host.Frame();
 		Assert.True(actor.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Bow"));
+	}
+
+	[Fact]
+	public void SelectionActionWithNoIdsClearsTheCaptionAtItsFrame()
+	{
+		Stage.Fresh();
+		Global.Create();
+		DialogCaptionManager captions = DialogCaptionManager.Instance;
+		captions._caption_text = new GameObject("Caption").AddComponent<UnityEngine.UI.Text>();
+		captions._caption_text.text = "Who is there?";
+		GOSelectionAction action = new GOSelectionAction();
+		action._start_frame = 10;
+		action.execute(10, 0f);
+		Host.Seconds(0.5f);
+		Assert.True(captions._caption_text.gameObject.activeSelf, "waits for frame 10");
+		Host.Seconds(0.6f);
+		Assert.False(captions._caption_text.gameObject.activeSelf);
+		Assert.Equal("", captions._caption_text.text);
 	}
 }
