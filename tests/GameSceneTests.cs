@@ -10,19 +10,6 @@ using Xunit;
 
 public class GameSceneTests
 {
-	// The game scene's root: GameManager with its interface (a Canvas the loader turns on).
-	static GameManager Game()
-	{
-		GameObject go = new GameObject("GameManager");
-		go.SetActive(false);
-		GameManager gm = go.AddComponent<GameManager>();
-		GameObject ui = new GameObject("UI");
-		ui.AddComponent<Canvas>().enabled = false;
-		gm.UI = ui.AddComponent<GameInterface>();
-		go.SetActive(true);
-		return gm;
-	}
-
 	[Fact]
 	public void LevelLoaderLoadsMapBaseAndCinemaThenCompletes()
 	{
@@ -32,7 +19,7 @@ public class GameSceneTests
 		LevelLoader loader = new GameObject("LevelLoader").AddComponent<LevelLoader>();
 		// GameManager is SceneGameBase's content: it appears once that scene is loaded.
 		Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneGameBase").isLoaded, 600), "base");
-		GameManager gm = Game();
+		GameManager gm = Stage.Game();
 		Assert.False(GameManager.isLoadingComplete);
 		Assert.True(Host.Until(() => GameManager.isLoadingComplete, 600), "loading complete");
 		foreach (string scene in new[] { "SceneHall", "SceneGameBase", "CinemaHall" })
@@ -43,39 +30,12 @@ public class GameSceneTests
 		Assert.True(loader == null, "loader destroyed");
 	}
 
-	// A loaded game scene with its player (body mesh, controller), main camera and virtual pad,
-	// input released as the opening cut scene's end releases it.
-	static PlayerBehaviour Player(GameManager gm)
-	{
-		GameObject go = new GameObject("Player");
-		go.SetActive(false);
-		go.AddComponent<CharacterController>();
-		GameObject body = new GameObject("HeeMin_Body");
-		body.transform.SetParent(go.transform, false);
-		body.AddComponent<SkinnedMeshRenderer>();
-		PlayerBehaviour player = go.AddComponent<PlayerBehaviour>();
-		player.lighter = new GameObject("Lighter").AddComponent<LighterBehaviour>();
-		player.lighter.transform.SetParent(go.transform, false);
-		player.nodeHeadCamera = new GameObject("Head").transform;
-		player.nodeHeadCamera.SetParent(go.transform, false);
-		gm.player = player;
-		gm.mainCamera = new GameObject("MainCamera").AddComponent<MainCameraBehaviour>();
-		gm.mainCamera.camera = gm.mainCamera.gameObject.AddComponent<Camera>();
-		gm.UI.virtualPad = new GameObject("VirtualPad").AddComponent<VirtualPadBehaviour>();
-		go.SetActive(true);
-		gm.OnLoadingCompleted();
-		Cursor.visible = false;
-		Host.Frame();
-		player.ignoreInput = false;
-		return player;
-	}
-
 	[Fact]
 	public void PlayerWalksAndRunsWithKeys()
 	{
 		Stage.Fresh();
 		Global.Create();
-		PlayerBehaviour player = Player(Game());
+		PlayerBehaviour player = Stage.Player(Stage.Game());
 		Host.SetKey(KeyCode.W, true);
 		Host.Seconds(1f);
 		float walked = player.transform.position.z;
@@ -191,7 +151,7 @@ public class GameSceneTests
 	public void CinemaTakePlaysToItsEndAndSkipStopsIt()
 	{
 		Stage.Fresh();
-		GameManager gm = Game();
+		GameManager gm = Stage.Game();
 		GameObject actor = new GameObject("HeeMin");
 		actor.tag = "HeeMin";
 		GOCinemaTimeline timeline = new GameObject("Cinema_Assets").AddComponent<GOCinemaTimeline>();
@@ -236,8 +196,8 @@ public class GameSceneTests
 	{
 		Stage.Fresh();
 		Global.Create();
-		GameManager gm = Game();
-		PlayerBehaviour player = Player(gm);
+		GameManager gm = Stage.Game();
+		PlayerBehaviour player = Stage.Player(gm);
 		player.transform.position = new Vector3(0, 0, 1);
 		// The guards and the woman's head wait elsewhere in the map, inactive.
 		foreach (string name in new[] { "DalSu", "BonGu" })

@@ -1,6 +1,6 @@
 /*
  * Test helpers: a fresh world for each test (engine stand-in reset, an empty persistent-data folder,
- * Global's statics cleared as at a new launch). The start-up screen comes from the start (Program.StartUpScreen).
+ * Global's statics cleared as at a new launch) and a loaded game scene (GameManager with its interface, the player). The start-up screen comes from the start (Program.StartUpScreen).
  */
 using System;
 using System.IO;
@@ -25,5 +25,45 @@ static class Stage
 		typeof(AccountManager).GetField("mInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
 		typeof(WDSlotDataManager).GetField("_slotDataDic", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
 		return dir;
+	}
+
+	// The game scene's root: GameManager with its interface (a Canvas the loader turns on).
+	public static GameManager Game()
+	{
+		GameObject go = new GameObject("GameManager");
+		go.SetActive(false);
+		GameManager gm = go.AddComponent<GameManager>();
+		GameObject ui = new GameObject("UI");
+		ui.AddComponent<Canvas>().enabled = false;
+		gm.UI = ui.AddComponent<GameInterface>();
+		go.SetActive(true);
+		return gm;
+	}
+
+	// A loaded game scene with its player (body mesh, controller), main camera and virtual pad,
+	// input released as the opening cut scene's end releases it.
+	public static PlayerBehaviour Player(GameManager gm)
+	{
+		GameObject go = new GameObject("Player");
+		go.SetActive(false);
+		go.AddComponent<CharacterController>();
+		GameObject body = new GameObject("HeeMin_Body");
+		body.transform.SetParent(go.transform, false);
+		body.AddComponent<SkinnedMeshRenderer>();
+		PlayerBehaviour player = go.AddComponent<PlayerBehaviour>();
+		player.lighter = new GameObject("Lighter").AddComponent<LighterBehaviour>();
+		player.lighter.transform.SetParent(go.transform, false);
+		player.nodeHeadCamera = new GameObject("Head").transform;
+		player.nodeHeadCamera.SetParent(go.transform, false);
+		gm.player = player;
+		gm.mainCamera = new GameObject("MainCamera").AddComponent<MainCameraBehaviour>();
+		gm.mainCamera.camera = gm.mainCamera.gameObject.AddComponent<Camera>();
+		gm.UI.virtualPad = new GameObject("VirtualPad").AddComponent<VirtualPadBehaviour>();
+		go.SetActive(true);
+		gm.OnLoadingCompleted();
+		Cursor.visible = false;
+		Host.Frame();
+		player.ignoreInput = false;
+		return player;
 	}
 }

@@ -1,0 +1,111 @@
+/*
+ * Ghosts: J33 SungA and its ambush triggers, J34 the giant EunMi with safety zones and shadows, J35 the EunMi
+ * chasers, J36 black ghosts and balls, J37 scares, J38 time-attack ghost puzzles.
+ */
+using StandIn;
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+public class GhostTests
+{
+	// A game scene with its player standing still and the time-attack display; difficulty Normal.
+	static PlayerBehaviour Scene()
+	{
+		Stage.Fresh();
+		Global.Create();
+		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
+		GameManager gm = Stage.Game();
+		gm.UI.timeAttack = new GameObject("TimeAttack").AddComponent<TimeAttackAlarmBehaviour>();
+		PlayerBehaviour player = Stage.Player(gm);
+		player.ignoreInput = true;
+		return player;
+	}
+
+	// A character with its agent and a mesh prefab holding the Animator.
+	static T Ghost<T>(string name, Vector3 at) where T : CharacterBehaviour
+	{
+		GameObject mesh = new GameObject(name + "_Mesh");
+		mesh.AddComponent<Animator>();
+		mesh.SetActive(false);
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.position = at;
+		go.AddComponent<NavMeshAgent>();
+		T ghost = go.AddComponent<T>();
+		ghost.meshPrefab = mesh;
+		go.SetActive(true);
+		Host.Frame();
+		return ghost;
+	}
+
+	[Fact]
+	public void EunMiChasesOnlyWhenEnabledAndHitsInReach()
+	{
+		PlayerBehaviour player = Scene();
+		EunMiBehaviour eunMi = Ghost<EunMiBehaviour>("EunMi", new Vector3(0, 0, 8));
+		eunMi.attackStateName = "Attack";
+		eunMi.SendMessage("EnableAI", false);
+		Host.Seconds(1f);
+		Assert.Equal(8f, eunMi.transform.position.z, 2);
+		Assert.False(eunMi.IsEnabledAI());
+
+		eunMi.SendMessage("EnableAI", true);
+		Assert.True(Host.Until(() => eunMi.animator.GetCurrentAnimatorStateInfo(0).IsName("Attack"), 900), "reaches and attacks");
+		float hp = Global.playerInfo.curHP;
+		eunMi.ReceiveEventMessage("CheckAttackHit");
+		Assert.True(Global.playerInfo.curHP < hp, "hit");
+	}
+
+	// The tree-man puzzle clears when every pot is cleansed; the hall puzzle's clock runs out.
+	[Fact]
+	public void TimeAttackPuzzleClearsWhenPotsDieAndHallPuzzleTimesOut()
+	{
+		Scene();
+		GhostTreeManPuzzleBehaviour treeMan = new GameObject("TreeManPuzzle").AddComponent<GhostTreeManPuzzleBehaviour>();
+		treeMan.ghostTreeMan = new GameObject("TreeMan").AddComponent<GhostTreeManBehaviour>();
+		treeMan.ghostTreeMan.gameObject.SetActive(false);
+		treeMan.hauntedPots = new[] { new GameObject("Pot1").AddComponent<HauntedPotBehaviour>(), new GameObject("Pot2").AddComponent<HauntedPotBehaviour>() };
+		treeMan.clearHauntedPotsTrigger = Trigger("Clear");
+		treeMan.timeoutTrigger = Trigger("Timeout");
+		treeMan.SendMessage("OnStart");
+		TimeAttackAlarmBehaviour clock = GameManager.instance.UI.timeAttack;
+		Assert.True(clock.isOn, "clock on");
+		Assert.Equal(Constants.treeManTimeAttack[(int)Global.playerInfo.difficulty - 1], clock.maxTime);
+		Assert.True(treeMan.ghostTreeMan.gameObject.activeSelf, "boss on");
+		Assert.Equal(HauntedPotBehaviour.State.Polluted, treeMan.hauntedPots[0].state);
+		treeMan.hauntedPots[0].OnDead();
+		Host.Seconds(2f);
+		Assert.False(Fired(treeMan.clearHauntedPotsTrigger), "one pot left");
+		treeMan.hauntedPots[1].OnDead();
+		Host.Seconds(1.5f);
+		Assert.True(Fired(treeMan.clearHauntedPotsTrigger), "cleared");
+		treeMan.SendMessage("OnEnd");
+		Assert.False(clock.isOn);
+
+		GhostEunMiPuzzleBehaviour hall = new GameObject("HallPuzzle").AddComponent<GhostEunMiPuzzleBehaviour>();
+		hall.timeoutTrigger = Trigger("HallTimeout");
+		GameManager.instance.mainCamera.bloom = GameManager.instance.mainCamera.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Bloom>();
+		GameManager.instance.pointCamera = new GameObject("PointCamera").AddComponent<PointCameraBehaviour>();
+		GameManager.instance.pointCamera.bloom = GameManager.instance.pointCamera.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Bloom>();
+		hall.SendMessage("OnStart");
+		Assert.Equal(hall.bloomIntensity, GameManager.instance.pointCamera.bloom.bloomIntensity);
+		Host.Seconds(Constants.hallTimeAttack[(int)Global.playerInfo.difficulty - 1] + 0.5f);
+		Assert.True(Fired(hall.timeoutTrigger));
+		hall.SendMessage("OnRevertBloomSettings");
+		Assert.Equal(0.5f, GameManager.instance.mainCamera.bloom.bloomIntensity);
+	}
+
+	// An event trigger whose chain is its entry alone: once fired it reads triggered.
+	static EventTrigger Trigger(string name)
+	{
+		EventTrigger trigger = new GameObject(name).AddComponent<EventTrigger>();
+		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new string[3] } };
+		return trigger;
+	}
+
+	static bool Fired(EventTrigger trigger)
+	{
+		return trigger.isBusy || trigger.isTriggered;
+	}
+}
