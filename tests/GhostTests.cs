@@ -96,6 +96,48 @@ public class GhostTests
 		Assert.Equal(0.5f, GameManager.instance.mainCamera.bloom.bloomIntensity);
 	}
 
+	// Two black ghosts walk to their destination and vanish; the last one's report kills the player.
+	// A black ball orbiting near the player rushes it and hits.
+	[Fact]
+	public void BlackGhostsReachTheirEndThenThePuzzleKillsAndBallHits()
+	{
+		PlayerBehaviour player = Scene();
+		GhostBlackPuzzleBehaviour puzzle = new GameObject("BlackPuzzle").AddComponent<GhostBlackPuzzleBehaviour>();
+		Transform end = new GameObject("End").transform;
+		end.position = new Vector3(6, 0, 0);
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject go = new GameObject("BlackGhost" + i);
+			go.SetActive(false);
+			go.transform.position = new Vector3(0, 0, 4 + i);
+			go.AddComponent<NavMeshAgent>().stoppingDistance = 0.5f;
+			GhostBlackGhostBehaviour ghost = go.AddComponent<GhostBlackGhostBehaviour>();
+			ghost.BlackPuzzle = puzzle;
+			ghost.destination = end;
+			puzzle.BlackGhostList.Add(ghost);
+		}
+		puzzle.BlackGhostList[0].gameObject.SetActive(true);
+		Assert.True(Host.Until(() => !puzzle.BlackGhostList[0].gameObject.activeSelf, 900), "first vanishes");
+		Assert.False(player.isDead);
+		puzzle.BlackGhostList[1].gameObject.SetActive(true);
+		Assert.True(Host.Until(() => player.isDead, 900), "second kills");
+		Assert.Equal(GameInterface.e_DyingMessageType.BlackGhost, GameManager.instance.UI.dyingMessageType);
+
+		Scene().ReloadMesh(new GameObject("HeeMin_Mesh"));
+		GameObject ball = new GameObject("BlackBall");
+		ball.SetActive(false);
+		ball.transform.position = new Vector3(0, 1, 3);
+		GhostBlackBallBehaviour orbit = ball.AddComponent<GhostBlackBallBehaviour>();
+		orbit.projectile = new GameObject("Projectile").transform;
+		orbit.projectile.position = ball.transform.position;
+		orbit.speed = 4;
+		orbit.angularSpeed = 20;
+		orbit.cooltime = 1;
+		float hp = Global.playerInfo.curHP;
+		ball.SetActive(true);
+		Assert.True(Host.Until(() => Global.playerInfo.curHP < hp, 600), "ball hits");
+	}
+
 	// An event trigger whose chain is its entry alone: once fired it reads triggered.
 	static EventTrigger Trigger(string name)
 	{
