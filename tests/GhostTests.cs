@@ -138,6 +138,83 @@ public class GhostTests
 		Assert.True(Host.Until(() => Global.playerInfo.curHP < hp, 600), "ball hits");
 	}
 
+	// The dummy man chases for its event time: a catch hits and skips the clear trigger; outrun, it clears.
+	[Fact]
+	public void DummyManCatchHitsAndOnlyEndsOutrunClears()
+	{
+		Scene();
+		GhostDummyManBehaviour caught = DummyMan(new Vector3(0, 0, 3), 5f);
+		float hp = Global.playerInfo.curHP;
+		Assert.True(Host.Until(() => Fired(caught.endTrigger), 600), "ends");
+		Assert.True(Global.playerInfo.curHP < hp, "hit");
+		Assert.False(Fired(caught.clearTrigger));
+
+		GhostDummyManBehaviour outrun = DummyMan(new Vector3(0, 0, 30), 1f);
+		Assert.True(Host.Until(() => Fired(outrun.endTrigger), 600), "ends");
+		Assert.True(Fired(outrun.clearTrigger));
+	}
+
+	static GhostDummyManBehaviour DummyMan(Vector3 at, float eventTime)
+	{
+		GameObject go = new GameObject("DummyMan");
+		go.SetActive(false);
+		go.transform.position = at;
+		go.AddComponent<NavMeshAgent>();
+		GhostDummyManBehaviour dummy = go.AddComponent<GhostDummyManBehaviour>();
+		dummy.eventTime = eventTime;
+		dummy.clearTrigger = Trigger("Clear");
+		dummy.endTrigger = Trigger("End");
+		go.SetActive(true);
+		return dummy;
+	}
+
+	// SungA patrols, sees the player standing before it, chases and hits; EnableAI(false) stops it.
+	[Fact]
+	public void SungAPatrolsSeesChasesAndHits()
+	{
+		Scene();
+		GameObject seal = new GameObject("Seal");
+		GameObject mesh = new GameObject("SungA_Mesh");
+		mesh.AddComponent<Animator>();
+		new GameObject("Bip001 Head").transform.SetParent(mesh.transform, false);
+		mesh.transform.Find("Bip001 Head").localPosition = new Vector3(0, 1.5f, 0);
+		mesh.SetActive(false);
+		GameObject go = new GameObject("SungA");
+		go.SetActive(false);
+		go.transform.position = new Vector3(0, 0, 4);
+		go.transform.rotation = Quaternion.Euler(0, 180, 0);
+		go.AddComponent<NavMeshAgent>();
+		SungABehaviour sungA = go.AddComponent<SungABehaviour>();
+		sungA.meshPrefab = mesh;
+		sungA.Seals = new[] { seal };
+		sungA.attackStateName = "Attack";
+		// The sight reads the head bone from its first frame: the mesh is loaded before SungA wakes.
+		sungA.InitData();
+		go.SetActive(true);
+		Assert.True(Host.Until(() => sungA.animator.GetBool("isAttack"), 600), "chases and attacks");
+		Assert.True(sungA.targetVisibility > 0f, "sees");
+		float hp = Global.playerInfo.curHP;
+		sungA.SendMessage("ReceiveEventMessage", "CheckAttackHit");
+		Assert.True(Global.playerInfo.curHP < hp, "hit");
+		sungA.SendMessage("EnableAI", false);
+		Host.Frames(2);
+		Assert.False(sungA.IsEnabledAI(), "stopped");
+		Assert.Equal(0f, sungA.targetVisibility);
+
+		// Unseen, SungA entering an ambush corner (30 %) takes the ambush; leaving the trigger resumes.
+		GhostTrigger ambush = new GameObject("GhostTrigger").AddComponent<GhostTrigger>();
+		Collider body = go.AddComponent<CapsuleCollider>();
+		GhostSubTrigger corner = ambush.PosObject[0].GetComponent<GhostSubTrigger>();
+		Random.InitState(7);
+		for (int i = 0; i < 40 && !sungA.IsEnterGhostTrigger; i++)
+			corner.OnTriggerEnter(body);
+		Assert.True(sungA.IsEnterGhostTrigger, "ambush");
+		Assert.False(sungA.GetNavMeshAgent().enabled, "agent off");
+		Host.Seconds(1f);
+		ambush.OnTriggerExit(body);
+		Assert.False(sungA.IsEnterGhostTrigger, "resumed");
+	}
+
 	// An event trigger whose chain is its entry alone: once fired it reads triggered.
 	static EventTrigger Trigger(string name)
 	{
