@@ -215,6 +215,61 @@ public class GhostTests
 		Assert.False(sungA.IsEnterGhostTrigger, "resumed");
 	}
 
+	// The giant EunMi comes to the waypoint of the danger zone the player entered: it looks, attacks and
+	// sets the near shadows on the player, which hit; a perfect zone ends the pursuit.
+	[Fact]
+	public void GiantEunMiPursuesIntoDangerZoneAndShadowsHit()
+	{
+		PlayerBehaviour player = Scene();
+		player.tag = "Player";
+		GameManager.currentCamera = GameManager.instance.mainCamera.camera;
+		GiantEunMiGhostBehaviour giant = new GameObject("GiantEunMi").AddComponent<GiantEunMiGhostBehaviour>();
+		giant.EunMi = new GameObject("EunMi");
+		giant.lookAtEye = giant.EunMi.AddComponent<LookAtEye>();
+		giant.lookAtEye.eyes = new[] { new GameObject("Eye").transform };
+		giant.ChoiEunMi_Gaint = new GameObject("ChoiEunMi_Gaint");
+		Animator animator = giant.ChoiEunMi_Gaint.AddComponent<Animator>();
+		giant.WayPointGroup = new GameObject("WayPoints");
+		GameObject point = new GameObject("Point1");
+		point.transform.SetParent(giant.WayPointGroup.transform, false);
+		point.transform.position = new Vector3(0, 0, 6);
+		point.AddComponent<GiantGhostEunMiPuzzlePoint>().TriggerIndex = 1;
+		giant.GhostShadowGroup = new GameObject("Shadows");
+		GameObject shadowGo = new GameObject("Shadow");
+		shadowGo.SetActive(false);
+		shadowGo.transform.SetParent(giant.GhostShadowGroup.transform, false);
+		shadowGo.transform.position = new Vector3(0, 0, 2);
+		shadowGo.AddComponent<Animator>();
+		GhostShadowBehaviour shadow = shadowGo.AddComponent<GhostShadowBehaviour>();
+		shadow.headTransform = new GameObject("Head").transform;
+		shadow.headTransform.SetParent(shadowGo.transform, false);
+		GameObject head = new GameObject("Particle System_Head");
+		head.transform.SetParent(shadowGo.transform, false);
+		head.AddComponent<ParticleSystem>();
+		shadowGo.SetActive(true);
+		giant.SendMessage("OnStart", new EventTriggerMessage());
+
+		GhostGiantEunMiPuzzleSafetyzoneBehaviour zone = new GameObject("Zone").AddComponent<GhostGiantEunMiPuzzleSafetyzoneBehaviour>();
+		zone.giantEunMi = giant;
+		zone.TriggerIndex = 1;
+		zone.safetyType = GhostGiantEunMiPuzzleSafetyzoneBehaviour.SafetyType.Danger;
+		// The event graph raises the shadow the giant put down.
+		shadowGo.SetActive(true);
+		shadow.SendMessage("GhostShadowSpawn");
+		float hp = Global.playerInfo.curHP;
+		zone.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+		Assert.True(Host.Until(() => animator.GetBool("isAttack"), 600), "pursues");
+		Assert.True(giant.lookAtEye.isRunning);
+		Assert.True(shadow.bIsTargeting, "shadow set on the player");
+		Assert.True(Host.Until(() => Global.playerInfo.curHP < hp, 900), "shadow hits");
+
+		zone.safetyType = GhostGiantEunMiPuzzleSafetyzoneBehaviour.SafetyType.Perfect;
+		Host.Frames(3);
+		Assert.False(animator.GetBool("isAttack"), "hidden");
+		giant.SendMessage("OnEnd");
+		Assert.False(giant.lookAtEye.isRunning);
+	}
+
 	// An event trigger whose chain is its entry alone: once fired it reads triggered.
 	static EventTrigger Trigger(string name)
 	{
