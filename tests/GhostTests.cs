@@ -57,6 +57,26 @@ public class GhostTests
 		Assert.True(Global.playerInfo.curHP < hp, "hit");
 	}
 
+	// The hall's EunMi chases only while the player is in the court; outside, it walks back to its spawn.
+	[Fact]
+	public void GhostEunMiChasesInCourtAndReturnsOutside()
+	{
+		PlayerBehaviour player = Scene();
+		GhostEunMiBehaviour eunMi = Ghost<GhostEunMiBehaviour>("GhostEunMi", new Vector3(0, 0, 10));
+		ZoneTriggerBehaviour court = new GameObject("Court").AddComponent<ZoneTriggerBehaviour>();
+		court.zone = ZoneType.Court;
+		player.zoneTrigger = court;
+		eunMi.SendMessage("EnableAI", true);
+		Host.Seconds(2f);
+		Assert.True(eunMi.transform.position.z < 8f, "chases");
+		player.zoneTrigger = null;
+		Host.Seconds(1f);
+		float held = eunMi.transform.position.z;
+		Host.Seconds(8f);
+		Assert.True(eunMi.transform.position.z > held + 1f, "goes back");
+		Assert.InRange(eunMi.transform.position.z, 9f, 10.5f);
+	}
+
 	// The tree-man puzzle clears when every pot is cleansed; the hall puzzle's clock runs out.
 	[Fact]
 	public void TimeAttackPuzzleClearsWhenPotsDieAndHallPuzzleTimesOut()
