@@ -159,8 +159,9 @@ public class GhostTests
 	}
 
 	// The dummy man chases for its event time: a catch hits and skips the clear trigger; outrun, it clears.
+	// The glancing head rushes the player and ends with its trigger.
 	[Fact]
-	public void DummyManCatchHitsAndOnlyEndsOutrunClears()
+	public void ScaresEndWithTheirTriggersAndDummyManClearsOnlyOutrun()
 	{
 		Scene();
 		GhostDummyManBehaviour caught = DummyMan(new Vector3(0, 0, 3), 5f);
@@ -172,6 +173,15 @@ public class GhostTests
 		GhostDummyManBehaviour outrun = DummyMan(new Vector3(0, 0, 30), 1f);
 		Assert.True(Host.Until(() => Fired(outrun.endTrigger), 600), "ends");
 		Assert.True(Fired(outrun.clearTrigger));
+
+		GhostGlanceHeadBehaviour head = new GameObject("GlanceHead").AddComponent<GhostGlanceHeadBehaviour>();
+		head.transform.position = new Vector3(0, 0, 5);
+		head.endTrigger = Trigger("HeadEnd");
+		head.SendMessage("OnStart");
+		Host.Seconds(1f);
+		Assert.False(Fired(head.endTrigger), "still rushing");
+		Assert.True(Host.Until(() => Fired(head.endTrigger), 300), "reaches the player");
+		Assert.False(head.gameObject.activeSelf);
 	}
 
 	static GhostDummyManBehaviour DummyMan(Vector3 at, float eventTime)
