@@ -1,9 +1,11 @@
 /*
  * J49: "rain_state_change_event" flashes thunder on the outdoor environment, streams the window
  * glass toward the new rain and swaps RainEffectManager's rain sets; rain effects turn on by distance. J50: pooled spawn and recycle by
- * prefab, and EffectLinker making and removing its children.
+ * prefab, and EffectLinker, DynamicMeshBehaviour and DynamicPrefab making and removing their children.
  */
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using StandIn;
 using UnityEngine;
@@ -224,5 +226,80 @@ public class RainAndPoolTests
 		ghost.SetActive(false);
 		Host.Frame();
 		Assert.Equal(0, hand.childCount + head.childCount);
+	}
+
+	[Fact]
+	public void RainEffectPlaysNearTheCameraAndDirectionCullingShowsItsChildOnlyInFront()
+	{
+		Stage.Fresh();
+		GameManager.currentCamera = new GameObject("Camera").AddComponent<Camera>();
+		GameObject rain = new GameObject("Rain");
+		ParticleSystem drops = new GameObject("Drops").AddComponent<ParticleSystem>();
+		drops.transform.SetParent(rain.transform, false);
+		rain.SetActive(false);
+		rain.AddComponent<RainEffect>();
+		GameObject child = new GameObject("Sheet");
+		child.transform.SetParent(rain.transform, false);
+		Set(rain.AddComponent<RainDirectionCulling>(), "m_Child", child);
+		rain.SetActive(true);
+		try
+		{
+			GameManager.currentCamera.transform.position = new Vector3(0f, 0f, 7f);
+			Host.Seconds(0.6f);
+			Assert.True(drops.isPlaying && child.activeSelf);
+			GameManager.currentCamera.transform.position = new Vector3(0f, 0f, -9f);
+			Host.Seconds(0.6f);
+			Assert.False(drops.isPlaying || child.activeSelf);
+		}
+		finally { GameManager.currentCamera = null; }
+	}
+
+	[Fact]
+	public void DynamicMeshLoadsItsPrefabAsAChildAndDropsItOnDisable()
+	{
+		Stage.Fresh();
+		string assets = Path.Combine(Path.GetTempPath(), "assets-" + Guid.NewGuid().ToString("N"));
+		foreach (string file in Directory.GetFiles(Application.streamingAssetsPath, "*", SearchOption.AllDirectories))
+		{
+			string copy = assets + file.Substring(Application.streamingAssetsPath.Length);
+			Directory.CreateDirectory(Path.GetDirectoryName(copy));
+			File.Copy(file, copy);
+		}
+		File.WriteAllText(Path.Combine(assets, "Windows/items.unity3d/Lamp.prefab"), "");
+		Environment.SetEnvironmentVariable("STANDIN_STREAMING_ASSETS_PATH", assets);
+		try
+		{
+			Global.Create();
+			DynamicPrefab lamp = ScriptableObject.CreateInstance<DynamicPrefab>();
+			lamp.SetPrefab(ResourceLoader.ASSETBUNDLE.AT_ITEMS, "");
+			Assert.Null(lamp.LoadDynamicPrefab());
+
+			GameObject holder = new GameObject("Holder");
+			holder.SetActive(false);
+			DynamicMeshBehaviour dynamic = holder.AddComponent<DynamicMeshBehaviour>();
+			dynamic.meshLocalPosition = new Vector3(0f, 1f, 0f);
+			dynamic.meshPrefab = new GameObject("Candle");
+			dynamic.meshPrefab.transform.localScale = new Vector3(2f, 2f, 2f);
+			ParticleSystem flame = new GameObject("Flame").AddComponent<ParticleSystem>();
+			flame.transform.SetParent(dynamic.meshPrefab.transform, false);
+			flame.enableEmission = false;
+			holder.SetActive(true);
+			Transform candle = holder.transform.GetChild(0);
+			Assert.Equal("Candle(Clone)", candle.name);
+			Assert.Equal(new Vector3(0f, 1f, 0f), candle.localPosition);
+			Assert.Equal(Vector3.one, candle.localScale);
+			Assert.True(candle.GetComponentInChildren<ParticleSystem>().enableEmission);
+
+			lamp.SetPrefab(ResourceLoader.ASSETBUNDLE.AT_ITEMS, "Assets/Items/Lamp.prefab");
+			dynamic.ReloadMesh(lamp.LoadDynamicPrefab());
+			Host.Frame();
+			Assert.Equal("Lamp(Clone)", holder.transform.GetChild(0).name);
+			Assert.Equal(1, holder.transform.childCount);
+			holder.SetActive(false);
+			Host.Frame();
+			Assert.Equal(0, holder.transform.childCount);
+			Assert.False(dynamic.isMeshLoaded);
+		}
+		finally { Environment.SetEnvironmentVariable("STANDIN_STREAMING_ASSETS_PATH", null); }
 	}
 }
