@@ -1,8 +1,9 @@
 /*
  * J5 scene flow, the parts in the build: the title (UIIntro) starts the account and loads the lobby
- * loader; the lobby and the start screen fade out to SceneGame through /ScreenFader; the replay flag.
- * LevelLoader (map, base and cinema scenes) is tested with the game scene in GameSceneTests. The cinema
- * scenes (intro, opening, ending) load SceneGameBase over themselves and start their take.
+ * loader; the lobby loader loads SceneMainLobby; the lobby and the start screen fade out to SceneGame
+ * through /ScreenFader; the replay flag. LevelLoader (map, base and cinema scenes) is tested with the
+ * game scene in GameSceneTests, its Ending case (no base scene) here. The cinema scenes (intro,
+ * opening, ending) load SceneGameBase over themselves and start their take.
  */
 using StandIn;
 using UnityEngine;
@@ -35,9 +36,6 @@ public class SceneFlowTests
 	{
 		Stage.Fresh();
 		Global.Create();
-		// The account's collection tables (Datas/CollectionEnding …) ship with the data issue; until
-		// then the account counts as started, so Init returns at once.
-		typeof(AccountManager).GetField("mInit", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, true);
 		GameObject root = new GameObject("UIIntro");
 		root.SetActive(false);
 		UIIntro intro = root.AddComponent<UIIntro>();
@@ -66,6 +64,43 @@ public class SceneFlowTests
 		Host.SetKey(KeyCode.Space, false);
 		Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneLobbyLoader").isLoaded, 600), "lobby");
 		Assert.Equal(Color.black, intro.fader.color);
+		// AccountManager.Init ran for real: the account file is written and its collections are read.
+		Assert.True(AccountManager.Initialized);
+		Assert.True(System.IO.File.Exists(CommonUtil.GetSaveFilePath(CollectionEndingMananger.FILE_NAME)));
+		Assert.NotEmpty(Singleton<AccountManager>.Instance.CollectionEnding.GetDataArray());
+	}
+
+	// The lobby loader, unlike LevelLoader, loads only SceneMainLobby (in place of the game scene, so
+	// the GameManager goes) and tells no SceneManager it is done; the ambience is locked meanwhile.
+	[Fact]
+	public void LobbyLoaderLoadsMainLobbyInPlaceOfTheGame()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Stage.Game();
+		LobbyLoader loader = new GameObject("LobbyLoader").AddComponent<LobbyLoader>();
+		Host.Frames(2);
+		Assert.True(AmbienceManager.isLock, "locked while loading");
+		Assert.True(Host.Until(() => loader == null, 600), "loader destroyed");
+		Assert.True(Scenes.GetSceneByName("SceneMainLobby").isLoaded, "lobby");
+		Assert.False(Scenes.GetSceneByName("SceneGameBase").isLoaded, "no base");
+		Assert.True(gm == null, "game scene unloaded");
+		Assert.False(AmbienceManager.isLock, "unlocked");
+		Assert.False(GameManager.isLoadingComplete, "no OnLoadingCompleted");
+	}
+
+	// The Ending map loads its map and cinema scenes but no SceneGameBase.
+	[Fact]
+	public void LevelLoaderForEndingLoadsNoBaseScene()
+	{
+		Stage.Fresh();
+		Global.Create();
+		Global.playerInfo.mapID = MapType.Ending;
+		LevelLoader loader = new GameObject("LevelLoader").AddComponent<LevelLoader>();
+		Assert.True(Host.Until(() => loader == null, 600), "loader destroyed");
+		Assert.True(Scenes.GetSceneByName(GameHelper.GetMapSceneName(MapType.Ending)).isLoaded, "map");
+		Assert.True(Scenes.GetSceneByName(GameHelper.GetCinemaSceneName(MapType.Ending)).isLoaded, "cinema");
+		Assert.False(Scenes.GetSceneByName("SceneGameBase").isLoaded);
 	}
 
 	[Fact]
