@@ -2,7 +2,8 @@
  * J12-J18: the lobby's new-game page (VeryHard locked until a hard clear, the chosen difficulty
  * starts the game), the settings shell, the sound and language pages changing Config, keyboard
  * rebinding, the support page and a collection view; J15/J20: the in-game pad page and keys and pad
- * buttons routed by the input module to the top caster.
+ * buttons routed by the input module to the top caster; J14 the graphic pages applying the settings, J15
+ * pad-button rebinding, J17 voice-pack removal.
  */
 using System.Collections.Generic;
 using System.IO;
@@ -16,13 +17,13 @@ public class LobbyTests
 {
 	static T UI<T>(string name, Transform parent = null) where T : Component { return WidgetTests.UI<T>(name, parent); }
 
-	static WCanvasGroupCrossFader Fader(string name, Transform parent = null)
+	internal static WCanvasGroupCrossFader Fader(string name, Transform parent = null)
 	{
 		WCanvasGroupCrossFader fader = UI<CanvasGroup>(name, parent).gameObject.AddComponent<WCanvasGroupCrossFader>();
 		return fader;
 	}
 
-	static LobbyBehaviour Lobby()
+	internal static LobbyBehaviour Lobby()
 	{
 		Stage.Fresh();
 		UI<EventSystem>("EventSystem");
@@ -309,5 +310,140 @@ public class LobbyTests
 		saved.Load();
 		Assert.Equal(5f, saved.JoypadVertivalSpeed);
 		Assert.True(saved.JoyPadHorizontalReversal);
+	}
+
+	[Fact]
+	public void GraphicPagesApplyResolutionAndQualityThroughUpdatePlayerSettings()
+	{
+		Stage.Fresh();
+		UI<EventSystem>("EventSystem");
+		Global.Create();
+		Global.config.resolutionIndex = 1;
+		Global.config.textureQuality = 2;
+		MenuListGroup group = WidgetTests.Rows(0);
+		UIGraphicSetting page = group.gameObject.AddComponent<UIGraphicSetting>();
+		page.selectAbleGroup = group;
+		page.gammaSlider = UI<SelectableSlider>("Gamma", group.transform);
+		page.gammaSlider.slider = UI<SliderEx>("Slider", page.gammaSlider.transform);
+		page.levels = group.gameObject.AddComponent<CC_Levels>();
+		page.gammaRender = new GameObject("GammaRender");
+		group.gameObject.SetActive(true);
+		page.gammaSlider.slider.value = 0.25f;
+		page.OnChangedGammaValue();
+		Assert.Equal(0.75f, page.levels.inputGammaL, 3);
+		Assert.Equal(1366, Screen.width);
+		Assert.Equal(2, QualitySettings.masterTextureLimit);
+		group.gameObject.SetActive(false);
+		Config saved = new Config();
+		saved.Load();
+		Assert.Equal(0.25f, saved.gamma);
+
+		GameObject go = new GameObject("Graphic");
+		go.SetActive(false);
+		UILobbyGraphicSettingVariable v = go.AddComponent<UILobbyGraphicSettingVariable>();
+		foreach (System.Reflection.FieldInfo f in typeof(UILobbyGraphicSettingVariable).GetFields())
+			if (f.FieldType != typeof(GameObject))
+			{
+				GameObject field = new GameObject(f.Name, typeof(RectTransform));
+				field.transform.SetParent(go.transform, false);
+				f.SetValue(v, field.AddComponent(f.FieldType));
+			}
+		foreach (WSlider slider in go.GetComponentsInChildren<WSlider>(true)) slider.transition = Selectable.Transition.None;
+		v.GammaObject = new GameObject("GammaObject");
+		UILobbyGraphicSetting lobbyPage = go.AddComponent<UILobbyGraphicSetting>();
+		lobbyPage.levels = page.levels;
+		lobbyPage.GammaRender = page.gammaRender;
+		go.SetActive(true);
+		Global.config.resolutionIndex = 4;
+		v.V_BrightnessforPS4.value = 1f;
+		Assert.Equal(1.2f, page.levels.inputGammaL, 3);
+		Assert.Equal(2560, Screen.width);
+		Assert.Equal(1440, Screen.height);
+	}
+
+	[Fact]
+	public void PadButtonRebindTakesTheHeldButtonAndTheLobbyPageSwapsItsOldSlot()
+	{
+		Lobby();
+		Global.config.joypadRun = (int)KeyCode.JoystickButton4;
+		Global.config.joypadHide = (int)KeyCode.JoystickButton5;
+		GameObject go = new GameObject("Binder");
+		go.SetActive(false);
+		JoystickButtonBinderBehaviour binder = go.AddComponent<JoystickButtonBinderBehaviour>();
+		binder.inputType = JoystickButtonBinderBehaviour.InputType.Run;
+		Button button = UI<Button>("Button", go.transform);
+		Text label = UI<Text>("Text", button.transform);
+		go.SetActive(true);
+		Assert.Equal("JoystickButton4", label.text);
+		button.Select();
+		button.onClick.Invoke();
+		Assert.Equal(0, Global.config.joypadHide);
+		Host.SetKey(KeyCode.JoystickButton7, true);
+		Host.Frame();
+		Host.SetKey(KeyCode.JoystickButton7, false);
+		Assert.Equal((int)KeyCode.JoystickButton7, Global.config.joypadRun);
+		Assert.Equal((int)KeyCode.JoystickButton5, Global.config.joypadHide);
+		Assert.Equal("JoystickButton7", label.text);
+
+		GameObject page = new GameObject("Joypad");
+		page.SetActive(false);
+		UILobbyJoypad joypad = page.AddComponent<UILobbyJoypad>();
+		joypad.buttons = new Button[8];
+		for (int i = 0; i < 8; i++)
+			UI<Text>("Text", (joypad.buttons[i] = UI<Button>("Pad" + i, page.transform)).transform);
+		joypad.wVertualSpeedSlider = UI<WSlider>("Virtual", page.transform);
+		joypad.wJoypadVertivalslider = UI<WSlider>("Vertical", page.transform);
+		joypad.wJoypadHorizontalslider = UI<WSlider>("Horizontal", page.transform);
+		foreach (WSlider slider in page.GetComponentsInChildren<WSlider>(true)) slider.transition = Selectable.Transition.None;
+		joypad.V_VertivalReversal = UI<WSelectButton>("VRev", page.transform);
+		joypad.V_HorizontalReversal = UI<WSelectButton>("HRev", page.transform);
+		page.SetActive(true);
+		int hide = (int)UILobbyJoypad.ControlKey.Hide;
+		joypad.buttons[hide].Select();
+		joypad.OnClickButton(hide);
+		Host.SetKey(KeyCode.JoystickButton7, true);
+		Host.Frame();
+		Host.SetKey(KeyCode.JoystickButton7, false);
+		Assert.Equal((int)KeyCode.JoystickButton7, Global.config.joypadHide);
+		Assert.Equal(0, Global.config.joypadRun);
+		Assert.Equal("JoystickButton7", joypad.buttons[hide].transform.Find("Text").GetComponent<Text>().text);
+		Config saved = new Config();
+		saved.Load();
+		Assert.Equal((int)KeyCode.JoystickButton7, saved.joypadHide);
+	}
+
+	[Fact]
+	public void VoicePackRemoveButtonShowsForAnotherDownloadedVoiceAndDeletesItOnConfirm()
+	{
+		string assets = Path.Combine(Stage.Fresh(), "StreamingAssets");
+		Global.Create();
+		string pack = Path.Combine(assets, "Windows", string.Format(AssetBundleConstants.SOUND_BUNDLE_NAMES[0], "_ch"));
+		Directory.CreateDirectory(Path.GetDirectoryName(pack));
+		File.WriteAllText(pack, "");
+		System.Environment.SetEnvironmentVariable("STANDIN_STREAMING_ASSETS_PATH", assets);
+		try
+		{
+			Global.config.voice = (int)Voice.Chinese;
+			GameObject go = new GameObject("Remove");
+			go.SetActive(false);
+			UILanguageRemoveController remove = go.AddComponent<UILanguageRemoveController>();
+			remove.language = Voice.Chinese;
+			remove.uiButtonRemove = UI<Button>("Button", go.transform);
+			go.SetActive(true);
+			Assert.False(remove.uiButtonRemove.gameObject.activeSelf);
+
+			Global.config.voice = (int)Voice.English;
+			go.SetActive(false);
+			go.SetActive(true);
+			Assert.True(remove.uiButtonRemove.gameObject.activeSelf);
+			bool removed = false;
+			EventDispatcher.AddEventListener(UILanguageRemoveController.EVENT_REMOVE_SOUND_RESOURCES, e => removed = true);
+			remove.OnClickRemoveSound();
+			Singleton<PopupManager>.Instance.Generate<UIPopupAlert>().OnClickPositive();
+			Assert.False(File.Exists(pack));
+			Assert.False(remove.uiButtonRemove.gameObject.activeSelf);
+			Assert.True(removed);
+		}
+		finally { System.Environment.SetEnvironmentVariable("STANDIN_STREAMING_ASSETS_PATH", null); }
 	}
 }

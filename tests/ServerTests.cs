@@ -3,7 +3,7 @@
  * gate and enter fill the addresses and the account, the proxy's shop and purchase calls update
  * AccountManager behind the connect notice, and the restoration popup restores a paid purchase;
  * then the rules they rest on: server error code, result code, offline, and the sale period; and
- * CostumeManager's render cache of the worn costumes.
+ * CostumeManager's render cache of the worn costumes; the add-contents pages (store, selection, Cancel).
  */
 using System;
 using HTTP;
@@ -231,5 +231,45 @@ public class ServerTests
 		Assert.Same(skin.sharedMesh, info.meshes[0]);
 		Assert.Equal("Hips", info.rootBones[0]);
 		Assert.Equal(new[] { "Hips", "Spine" }, info.bones[0]);
+	}
+
+	[Fact]
+	public void AddContentsPagesOpenTheStoreSelectAnEntryAndFadeBackOnCancel()
+	{
+		LobbyBehaviour lobby = LobbyTests.Lobby();
+		MenuListGroup group = WidgetTests.Rows(2);
+		LobbyAddContentsBehaviour page = group.gameObject.AddComponent<LobbyAddContentsBehaviour>();
+		page.lobby = lobby;
+		page.menuListGroup = group;
+		group.gameObject.SetActive(true);
+		Assert.False(group.selectAbles[1].gameObject.activeSelf);
+		LobbyBehaviour.CurrentPage = page;
+		page.OnOpenStore();
+		Assert.Equal(Steamworks.SteamUtils.GetAppID(), Steamworks.SteamFriends.StandInLastOverlayStore);
+		group.SendMessage("OnInputEvent", new InputEventMessage { type = InputEventType.Cancel });
+		Assert.Same(lobby, LobbyBehaviour.CurrentPage);
+		Host.Seconds(1.5f);
+
+		GameObject go = new GameObject("Shop", typeof(RectTransform));
+		go.SetActive(false);
+		LobbyAddContentsShopBehaviour shop = go.AddComponent<LobbyAddContentsShopBehaviour>();
+		shop.addContentsMenu = LobbyTests.Fader("Menu");
+		shop.addContentsMenu.SetAlpha(0f);
+		shop.fader = LobbyTests.Fader("Fader", go.transform);
+		shop.wButton = WidgetTests.UI<Button>("Back", go.transform);
+		Button hidden = WidgetTests.UI<Button>("Hidden", go.transform), first = WidgetTests.UI<Button>("First", go.transform);
+		hidden.gameObject.SetActive(false);
+		shop.firstSelectables = new Selectable[] { hidden, first };
+		go.SetActive(true);
+		UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(null);
+		InputEventMessage down = new InputEventMessage { type = InputEventType.Down };
+		go.SendMessage("OnInputEvent", down);
+		Assert.True(down.proceed);
+		Assert.Same(first.gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
+		Host.Seconds(0.6f);
+		Assert.Same(shop.wButton.gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
+		go.SendMessage("OnInputEvent", new InputEventMessage { type = InputEventType.Cancel });
+		Assert.Equal(WCanvasGroupCrossFader.State.FadeOut, shop.fader.state);
+		Assert.Equal(WCanvasGroupCrossFader.State.FadeIn, shop.addContentsMenu.state);
 	}
 }
