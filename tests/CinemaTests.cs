@@ -1,7 +1,9 @@
 /*
  * J45 around the take: CinemaETManager puts the scene's light back when a cut scene ends, and the
  * ending credits' dummies have their actors placed and played, and a selection action reaches
- * DialogCaptionManager at its frame.
+ * DialogCaptionManager at its frame. J45 from the event graph: a trigger's cut scene node plays a take
+ * (moving its actor and showing a caption from the shipped Dialog_Caption table) and goes on only at
+ * the take's end; CinemaObjectManager fires its listed triggers; the key, ease and wait rules.
  */
 using StandIn;
 using UnityEngine;
@@ -80,5 +82,100 @@ public class CinemaTests
 		Host.Seconds(0.6f);
 		Assert.False(captions._caption_text.gameObject.activeSelf);
 		Assert.Equal("", captions._caption_text.text);
+	}
+
+	[Fact]
+	public void CutSceneNodePlaysItsTakeWithCaptionAndWaitsForItsEnd()
+	{
+		Stage.Fresh();
+		Global.Create();
+		Stage.Player(Stage.Game());
+		GameObject actor = new GameObject("HeeMin");
+		actor.tag = "HeeMin";
+		DialogCaptionManager captions = DialogCaptionManager.Instance;
+		captions._caption_text = new GameObject("Caption").AddComponent<UnityEngine.UI.Text>();
+		GOTake take = ScriptableObject.CreateInstance<GOTake>();
+		take._name = "T1";
+		take._frame_rate = 10;
+		take._number_of_frames = 20;
+		GOTranslationTrack move = ScriptableObject.CreateInstance<GOTranslationTrack>();
+		move.actor_index = 1;
+		take.add_track(move);
+		move.add_key(1, Vector3.zero);
+		move.add_key(11, new Vector3(10, 0, 0));
+		GOSelectionTrack say = ScriptableObject.CreateInstance<GOSelectionTrack>();
+		take.add_track(say);
+		say.add_key(3);
+		((GOSelectionKey)say._keys[0]).set_caption_id(1);
+		say.updateCache();
+		new GameObject("Cinema_Assets").AddComponent<GOCinemaTimeline>()._takes.Add(take);
+
+		GameObject lamp = new GameObject("Lamp");
+		lamp.SetActive(false);
+		EventTrigger trigger = new GameObject("Trigger").AddComponent<EventTrigger>();
+		EventNode play = new EventNode { id = "play", nodeType = EventNodeType.CutScene, intParam1 = (int)EventCutSceneType.Play, stringParam1 = "T1", nextNode = new[] { "on", null, null } };
+		EventNode on = new EventNode { id = "on", nodeType = EventNodeType.Activate, intParam1 = (int)EventActiveType.Active, nextNode = new string[3] };
+		on.targetObjectType = EventTargetObjectType.GameObject;
+		on.objectParam = lamp;
+		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new[] { "play", null, null } }, play, on };
+
+		trigger.Trigger();
+		Host.Seconds(0.6f);
+		Assert.InRange(actor.transform.position.x, 2f, 8f);
+		Assert.Equal("Is anyone there?", captions._caption_text.text);
+		Assert.True(trigger.isBusy && !lamp.activeSelf, "waits for the take");
+		Assert.True(Host.Until(() => lamp.activeSelf, 400), "goes on after the take");
+		Assert.Equal(10f, actor.transform.position.x, 3);
+	}
+
+	[Fact]
+	public void CinemaObjectManagerFiresTheTriggerAtItsIndex()
+	{
+		Stage.Fresh();
+		CinemaObjectManager manager = new GameObject("CinemaObjectManager").AddComponent<CinemaObjectManager>();
+		EventTrigger trigger = new GameObject("Trigger").AddComponent<EventTrigger>();
+		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new string[3] } };
+		manager._lst_object = new System.Collections.Generic.List<GameObject> { new GameObject("Plain"), trigger.gameObject };
+
+		GameObject target = ScriptableObject.CreateInstance<GOTrack>().get_event_target_by_index(2);
+		GOTween.SendMessage(target, GOTween.Hash("delay", 0f, "methodname", "PlayCinemaObject", "parameter", 5));
+		GOTween.SendMessage(target, GOTween.Hash("delay", 0f, "methodname", "PlayCinemaObject", "parameter", 0));
+		Host.Frames(5);
+		Assert.False(trigger.isTriggered);
+		GOTween.SendMessage(target, GOTween.Hash("delay", 0f, "methodname", "PlayCinemaObject", "parameter", 1));
+		Host.Frames(5);
+		Assert.True(trigger.isTriggered);
+	}
+
+	[Fact]
+	public void KeyLookupEaseAndWaitTimeRules()
+	{
+		GOSelectionTrack track = ScriptableObject.CreateInstance<GOSelectionTrack>();
+		foreach (int frame in new[] { 30, 10, 20, 20 })
+			track.add_key(frame);
+		Assert.Equal(3, track._keys.Count);
+		Assert.Equal(20, track.get_key_on_frame(20)._frame);
+		Assert.Equal(0, track.get_key_on_frame(15)._frame);
+		Assert.Equal(30, track.get_key_frame_after_frame(25));
+		Assert.Equal(10, track.get_key_frame_after_frame(30));
+		Assert.Equal(-1, track.get_key_frame_after_frame(30, false));
+		Assert.Equal(30, track.get_key_frame_before_frame(5));
+
+		GOKey key = ScriptableObject.CreateInstance<GOKey>();
+		Assert.Equal(0.5f, key.get_eased(0.5f), 3);
+		key.set_ease_type(GOTween.EaseType.easeInQuad);
+		Assert.Equal(0.25f, key.get_eased(0.5f), 3);
+		key.set_ease_type(GOTween.EaseType.easeOutQuad);
+		Assert.Equal(0.75f, key.get_eased(0.5f), 3);
+		key.set_ease_type(GOTween.EaseType.custom);
+		key.set_custom_ease(new AnimationCurve(new Keyframe(0f, 0f, 2f, 2f), new Keyframe(1f, 2f, 2f, 2f)));
+		Assert.Equal(1f, key.create_clone().get_eased(0.5f), 3);
+
+		GOAction action = ScriptableObject.CreateInstance<GOAction>();
+		action._start_frame = 25;
+		Assert.Equal(1f, action.get_wait_time(24, 0f), 3);
+		Assert.Equal(0.5f, action.get_wait_time(24, 0.5f), 3);
+		action._start_frame = 1;
+		Assert.Equal(0f, action.get_wait_time(24, 0f), 3);
 	}
 }
