@@ -47,6 +47,7 @@ public class DoorBehaviour : MonoBehaviour
     bool isUpdateCollision = false;
     GameObject childGameObject;
     BoxCollider boxCollider;
+    Coroutine openDoorNewRoutine;
 
     public SecurityGuardBehaviour CurrentOpenSecurityGuard;  // currently visible security guard
     public bool IsAlreadyOpen = false;
@@ -907,7 +908,7 @@ public class DoorBehaviour : MonoBehaviour
     void ClearDoorState()
     {
         StopCoroutine("CoClearDoorState");
-        StartCoroutine(CoClearDoorState(4.0f));
+        StartCoroutine("CoClearDoorState", 4.0f);
     }
 
 
@@ -972,7 +973,7 @@ public class DoorBehaviour : MonoBehaviour
 
     IEnumerator CoClearDoorState(float a_DelayTime)
     {
-        yield return new WaitForSeconds(4.0f);
+        yield return new WaitForSeconds(a_DelayTime);
 
         ClearCloseState();
     }
@@ -1104,8 +1105,8 @@ public class DoorBehaviour : MonoBehaviour
             break;
         }
 
-        StopCoroutine("CoroutineOpenDoorNew");
-        StartCoroutine(CoroutineOpenDoorNew(openedDir, mute, a_DelayTime));
+        if (openDoorNewRoutine != null) StopCoroutine(openDoorNewRoutine);
+        openDoorNewRoutine = StartCoroutine(CoroutineOpenDoorNew(openedDir, mute, a_DelayTime));
     }
 
 
@@ -1534,7 +1535,7 @@ public class DoorBehaviour : MonoBehaviour
 
                 for (int i = 0; i < leftDoorColliders.Length; ++i)
                 {
-                    leftDoorColliders[i].enabled = true;
+                    leftDoorColliders[i].enabled = false;
                 }
             }
 
@@ -1544,7 +1545,7 @@ public class DoorBehaviour : MonoBehaviour
 
                 for (int i = 0; i < rightDoorColliders.Length; ++i)
                 {
-                    rightDoorColliders[i].enabled = true;
+                    rightDoorColliders[i].enabled = false;
                 }
             }
         }
@@ -1560,10 +1561,10 @@ public class DoorBehaviour : MonoBehaviour
             case Type.PushPull:
             {
                 Quaternion fromDoorLeft = (doorLeft != null) ? doorLeft.localRotation : Quaternion.identity;
-                Quaternion destDoorLeft = Quaternion.identity;
+                Quaternion destDoorLeft = Quaternion.Euler(closedDoorParamLeft);
 
                 Quaternion fromDoorRight = (doorRight != null) ? doorRight.localRotation : Quaternion.identity;
-                Quaternion destDoorRight = Quaternion.identity;
+                Quaternion destDoorRight = Quaternion.Euler(closedDoorParamRight);
                 float t = 0.0f;
 
                 do
@@ -1824,6 +1825,8 @@ public class DoorBehaviour : MonoBehaviour
 
     public void TRG_OpenReverseDoor(EventTriggerMessage message)
     {
+        isOpened = true;
+        openedDir = false;
         StartCoroutine("CoroutineOpenDoor", false);
     }
 
@@ -1900,7 +1903,7 @@ public class DoorBehaviour : MonoBehaviour
             break;
         }
 
-        ForcedOpenDoor(message.boolParam);
+        ForcedOpenDoor(openedDir);
     }
 
     public void TRG_ForcedCloseDoor(EventTriggerMessage message)

@@ -77,7 +77,7 @@ public class EventTrigger : MonoBehaviour {
   void InvokeUpdateCollision() {
     // 활성화되지 않았거나, Tag가 등록되지 않은 CollisionObject들은 제거
     if (collisionObjects.Count > 0) {
-      for (int i = 0; i < collisionObjects.Count; ++i) {
+      for (int i = collisionObjects.Count - 1; i >= 0; --i) {
         if (!collisionObjects[i].activeInHierarchy || !collidableTags.ContainsKey(collisionObjects[i].tag))
           collisionObjects.Remove(collisionObjects[i]);
       }
@@ -648,7 +648,7 @@ public class EventTrigger : MonoBehaviour {
               pos = transform.position + transform.TransformDirection(data.node.vector3Param);
               break;
             case EventCoordinateType.LocalCoordinate :
-              pos = transform.position + transform.position + transform.TransformDirection(data.node.vector3Param - transform.localPosition);
+              pos = transform.position + transform.TransformDirection(data.node.vector3Param - transform.localPosition);
               break;
             case EventCoordinateType.WorldDeltaCoordinate :
               pos = transform.position + data.node.vector3Param;

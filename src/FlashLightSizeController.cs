@@ -21,8 +21,6 @@ public class FlashLightSizeController : MonoBehaviour {
 		CurrentScale = new Vector3(1.0f, 1.0f, 1.5f);
 		transform.localScale = CurrentScale;
 		InitFlashLight();
-
-		StartCoroutine("StartCast");
 	}
 
 	void InitFlashLight()
