@@ -11,7 +11,7 @@ using Xunit;
 public class GameSceneTests
 {
 	// The game scene's root: GameManager with its interface (a Canvas the loader turns on).
-	static GameManager Game()
+	internal static GameManager Game()
 	{
 		GameObject go = new GameObject("GameManager");
 		go.SetActive(false);
