@@ -195,6 +195,31 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void DoorOpensAwayFromAnNpcOpenerAndClosesOnceItHasLeft()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameSceneTests.Game();
+		DoorBehaviour door = Door("Door");
+		door.isLocked = false;
+		GameObject npc = new GameObject("Opener");
+		npc.layer = LayerMask.NameToLayer("DoorOpener");
+		npc.tag = "DoorOpener";
+		npc.transform.position = new Vector3(0, 0, -1);
+		Collider body = npc.AddComponent<BoxCollider>();
+		Host.Frame();
+		door.SendMessage("OnTriggerEnter", body);
+		Host.Seconds(2f);
+		Assert.True(door.isOpened);
+		Assert.Equal(270f, door.doorLeft.localEulerAngles.y, 1);
+
+		door.SendMessage("OnTriggerExit", body);
+		Host.Seconds(1.5f);
+		Assert.False(door.isOpened, "the door closes behind the NPC");
+		Assert.Equal(0f, door.doorLeft.localEulerAngles.y, 1);
+	}
+
+	[Fact]
 	public void CinemaCloseReturnsToTheClosedAngleWithCollidersOffUntilShut()
 	{
 		Stage.Fresh();
@@ -269,5 +294,22 @@ public class WorldTests
 		rotator.TRG_EnableRotation(Message(false));
 		Host.Seconds(0.5f);
 		Assert.Equal(y, rotator.transform.eulerAngles.y, 3);
+	}
+
+	[Fact]
+	public void FlashLightConeEasesBackToItsRestingSizeOneStepAFrame()
+	{
+		Stage.Fresh();
+		GameObject hand = new GameObject("Hand");
+		hand.AddComponent<Light>();
+		GameObject cone = new GameObject("Cone");
+		cone.transform.SetParent(hand.transform, false);
+		cone.AddComponent<FlashLightSizeController>();
+		Host.Frames(2);
+		cone.transform.localScale = Vector3.zero;
+		Host.Frame();
+		Assert.Equal(0.1f, cone.transform.localScale.x, 3);
+		Host.Seconds(3f);
+		Assert.Equal(1.5f, cone.transform.localScale.z, 2);
 	}
 }
