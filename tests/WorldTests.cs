@@ -155,7 +155,7 @@ public class WorldTests
 	{
 		Stage.Fresh();
 		Global.Create();
-		GameSceneTests.Game();
+		Stage.Game();
 		DoorBehaviour forward = Door("Forward");
 		forward.openDirection = DoorBehaviour.OpenDirection.Forward;
 		forward.TRG_ForcedOpenDoor(Message(false));
@@ -199,7 +199,7 @@ public class WorldTests
 	{
 		Stage.Fresh();
 		Global.Create();
-		GameSceneTests.Game();
+		Stage.Game();
 		DoorBehaviour door = Door("Door");
 		door.isLocked = false;
 		GameObject npc = new GameObject("Opener");
@@ -224,7 +224,7 @@ public class WorldTests
 	{
 		Stage.Fresh();
 		Global.Create();
-		GameManager gm = GameSceneTests.Game();
+		GameManager gm = Stage.Game();
 		gm.isCinemaState = true;
 		DoorBehaviour door = Door("Door", 30f);
 		Collider leaf = door.doorLeft.GetComponent<Collider>();
