@@ -8,14 +8,19 @@ runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2
 export MONO_IOMAP=all
 rm -f tests/bin/results.xml
 set +e
-mono "$runner" tests/bin/Tests.dll -parallel none -noshadow -xml tests/bin/results.xml "$@"
+# Mono can hang at shutdown after the runner has written its results, so the run is bounded and the
+# results file, when written, decides the outcome.
+timeout -k 10 1800 mono "$runner" tests/bin/Tests.dll -parallel none -noshadow -xml tests/bin/results.xml "$@"
 code=$?
 set -e
 if [ -f tests/bin/results.xml ]; then
 	python3 - tests/bin/results.xml <<'PY'
 import sys, xml.etree.ElementTree as ET
 a = ET.parse(sys.argv[1]).getroot().find('assembly')
-print("%d passed, %d failed" % (int(a.get('passed')), int(a.get('failed')) + int(a.get('errors', '0'))))
+failed = int(a.get('failed')) + int(a.get('errors', '0'))
+print("%d passed, %d failed" % (int(a.get('passed')), failed))
+sys.exit(1 if failed else 0)
 PY
+	exit $?
 fi
 exit $code
