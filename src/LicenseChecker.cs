@@ -1,5 +1,4 @@
 using static Plugins;
-using Platform;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
