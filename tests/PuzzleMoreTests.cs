@@ -6,30 +6,10 @@
 using StandIn;
 using UnityEngine;
 using Xunit;
+using static PuzzleTests;
 
 public class PuzzleMoreTests
 {
-	// A clear trigger whose graph is a bare OnTrigger entry: firing it turns isTriggered on.
-	static EventTrigger Trigger(string name)
-	{
-		EventTrigger trigger = new GameObject(name).AddComponent<EventTrigger>();
-		EventNode entry = new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger };
-		entry.nextNode = new string[3];
-		trigger.nodes = new[] { entry };
-		return trigger;
-	}
-
-	// The game scene's root with a resting player (the event graph asks whether the player died).
-	static GameManager Game()
-	{
-		Global.Create();
-		GameManager gm = Stage.Game();
-		GameObject player = new GameObject("Player");
-		player.SetActive(false);
-		gm.player = player.AddComponent<PlayerBehaviour>();
-		return gm;
-	}
-
 	static GameObject[] Objects(string name, int n, bool withParent = false)
 	{
 		GameObject[] list = new GameObject[n];

@@ -11,7 +11,7 @@ using Xunit;
 public class PuzzleTests
 {
 	// A clear/fail trigger whose graph is a bare OnTrigger entry: firing it turns isTriggered on.
-	static EventTrigger Trigger(string name)
+	internal static EventTrigger Trigger(string name)
 	{
 		EventTrigger trigger = new GameObject(name).AddComponent<EventTrigger>();
 		EventNode entry = new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger };
@@ -162,7 +162,7 @@ public class PuzzleTests
 	}
 
 	// The game scene's root with a resting player (the event graph asks whether the player died).
-	static GameManager Game()
+	internal static GameManager Game()
 	{
 		Global.Create();
 		GameManager gm = Stage.Game();
