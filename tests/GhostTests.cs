@@ -86,8 +86,8 @@ public class GhostTests
 		treeMan.ghostTreeMan = new GameObject("TreeMan").AddComponent<GhostTreeManBehaviour>();
 		treeMan.ghostTreeMan.gameObject.SetActive(false);
 		treeMan.hauntedPots = new[] { new GameObject("Pot1").AddComponent<HauntedPotBehaviour>(), new GameObject("Pot2").AddComponent<HauntedPotBehaviour>() };
-		treeMan.clearHauntedPotsTrigger = Trigger("Clear");
-		treeMan.timeoutTrigger = Trigger("Timeout");
+		treeMan.clearHauntedPotsTrigger = Stage.Trigger("Clear");
+		treeMan.timeoutTrigger = Stage.Trigger("Timeout");
 		treeMan.SendMessage("OnStart");
 		TimeAttackAlarmBehaviour clock = GameManager.instance.UI.timeAttack;
 		Assert.True(clock.isOn, "clock on");
@@ -104,7 +104,7 @@ public class GhostTests
 		Assert.False(clock.isOn);
 
 		GhostEunMiPuzzleBehaviour hall = new GameObject("HallPuzzle").AddComponent<GhostEunMiPuzzleBehaviour>();
-		hall.timeoutTrigger = Trigger("HallTimeout");
+		hall.timeoutTrigger = Stage.Trigger("HallTimeout");
 		GameManager.instance.mainCamera.bloom = GameManager.instance.mainCamera.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Bloom>();
 		GameManager.instance.pointCamera = new GameObject("PointCamera").AddComponent<PointCameraBehaviour>();
 		GameManager.instance.pointCamera.bloom = GameManager.instance.pointCamera.gameObject.AddComponent<UnityStandardAssets.ImageEffects.Bloom>();
@@ -176,7 +176,7 @@ public class GhostTests
 
 		GhostGlanceHeadBehaviour head = new GameObject("GlanceHead").AddComponent<GhostGlanceHeadBehaviour>();
 		head.transform.position = new Vector3(0, 0, 5);
-		head.endTrigger = Trigger("HeadEnd");
+		head.endTrigger = Stage.Trigger("HeadEnd");
 		head.SendMessage("OnStart");
 		Host.Seconds(1f);
 		Assert.False(Fired(head.endTrigger), "still rushing");
@@ -192,8 +192,8 @@ public class GhostTests
 		go.AddComponent<NavMeshAgent>();
 		GhostDummyManBehaviour dummy = go.AddComponent<GhostDummyManBehaviour>();
 		dummy.eventTime = eventTime;
-		dummy.clearTrigger = Trigger("Clear");
-		dummy.endTrigger = Trigger("End");
+		dummy.clearTrigger = Stage.Trigger("Clear");
+		dummy.endTrigger = Stage.Trigger("End");
 		go.SetActive(true);
 		return dummy;
 	}
@@ -300,13 +300,6 @@ public class GhostTests
 		Assert.False(giant.lookAtEye.isRunning);
 	}
 
-	// An event trigger whose chain is its entry alone: once fired it reads triggered.
-	static EventTrigger Trigger(string name)
-	{
-		EventTrigger trigger = new GameObject(name).AddComponent<EventTrigger>();
-		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new string[3] } };
-		return trigger;
-	}
 
 	static bool Fired(EventTrigger trigger)
 	{

@@ -11,14 +11,6 @@ using Xunit;
 
 public class LockPuzzleTests
 {
-	static EventTrigger Trigger(string name)
-	{
-		EventTrigger trigger = new GameObject(name).AddComponent<EventTrigger>();
-		EventNode entry = new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger };
-		entry.nextNode = new string[3];
-		trigger.nodes = new[] { entry };
-		return trigger;
-	}
 
 	static GameObject[] Objects(string name, int n)
 	{
@@ -67,7 +59,7 @@ public class LockPuzzleTests
 		box.lamps = Objects("Lamp", 5);
 		box.activeObject = new GameObject("Room");
 		box.activeObject.SetActive(false);
-		box.completeTrigger = Trigger("Clear");
+		box.completeTrigger = Stage.Trigger("Clear");
 		// Fuse 0 at 90 lights lamps 0 and 3, not the chain of lamps 2 and 3.
 		Turn(box, 90f, 0f, 0f);
 		Assert.Equal(new[] { true, false, false, true, false }, box.lamps.Select(l => l.activeSelf));

@@ -43,7 +43,7 @@ public class PuzzleMoreTests
 		ClockPuzzleBehaviour clock = new GameObject("Clock").AddComponent<ClockPuzzleBehaviour>();
 		clock.hours = Objects("Hand", 4);
 		clock.gmtTimes = new[] { 0f, 3f, -5f, 1f };
-		clock.clearTrigger = Trigger("Clear");
+		clock.clearTrigger = Stage.Trigger("Clear");
 		clock.OnStart();
 		int baseHour = Mathf.RoundToInt(clock.hours[0].transform.localEulerAngles.y / 30f) % 12;
 		// Hands left at 12 never match (the base hour is rerolled so no target is 12), nor does one off by an hour.
@@ -66,7 +66,7 @@ public class PuzzleMoreTests
 		crane.cranes = Objects("Crane", 9);
 		crane.dynamicCranes = Objects("Dynamic", 9, true);
 		Show(crane.dynamicCranes, false);
-		crane.clearTrigger = Trigger("Clear");
+		crane.clearTrigger = Stage.Trigger("Clear");
 		Global.playerInfo.AddItem(50080, 4);
 		crane.OnInitialize();
 		crane.OnStart();
@@ -97,7 +97,7 @@ public class PuzzleMoreTests
 		math.mathTables = Objects("Panel", 3);
 		math.dynamicMathTables = Objects("Dynamic", 3, true);
 		Show(math.dynamicMathTables, false);
-		math.clearTrigger = Trigger("Clear");
+		math.clearTrigger = Stage.Trigger("Clear");
 		Global.playerInfo.AddItem(50070, 2);
 		math.OnInitialize();
 		math.OnStart();
@@ -124,7 +124,7 @@ public class PuzzleMoreTests
 		GlobePuzzleBehaviour globe = new GameObject("Globe").AddComponent<GlobePuzzleBehaviour>();
 		globe.pins = Objects("Pin", 3);
 		globe.dragObject = new GameObject("Ball").AddComponent<DragObjectBehaviour>();
-		globe.clearTrigger = Trigger("Clear");
+		globe.clearTrigger = Stage.Trigger("Clear");
 		Global.playerInfo.AddItem(50000, 2);
 		globe.OnStart();
 		Assert.All(globe.pins, p => Assert.False(p.activeSelf));
@@ -147,7 +147,7 @@ public class PuzzleMoreTests
 		Game();
 		PianoPuzzleBehaviour piano = new GameObject("Piano").AddComponent<PianoPuzzleBehaviour>();
 		piano.pianoAudio = new GameObject("PianoAudio");
-		piano.clearTrigger = Trigger("Clear");
+		piano.clearTrigger = Stage.Trigger("Clear");
 		piano.OnStart(new EventTriggerMessage());
 		Assert.False(piano.pianoAudio.activeSelf);
 		// 1 3 2 4 (the 7 out of range, ignored) does not match 1234; 2 1 2 3 (9 ignored) 4 ends in it.
@@ -198,7 +198,7 @@ public class PuzzleMoreTests
 		PlastersPuzzleBehaviour puzzle = go.AddComponent<PlastersPuzzleBehaviour>();
 		puzzle.plasters = new[] { plaster };
 		puzzle.resetObjects = Objects("Reset", 1);
-		puzzle.triggers = new[] { Trigger("Step0"), Trigger("Step1") };
+		puzzle.triggers = new[] { Stage.Trigger("Step0"), Stage.Trigger("Step1") };
 		puzzle.gameObject.SetActive(true);
 		puzzle.OnStart();
 		plaster.localPosition = Vector3.up;
@@ -233,7 +233,7 @@ public class PuzzleMoreTests
 		GameManager.isLoadingComplete = true;
 		gm.UI.timeAttack = new GameObject("TimeAttack").AddComponent<TimeAttackAlarmBehaviour>();
 		SaveMinJiPuzzleBehaviour puzzle = new GameObject("SaveMinJi").AddComponent<SaveMinJiPuzzleBehaviour>();
-		puzzle.timeoutTrigger = Trigger("Timeout");
+		puzzle.timeoutTrigger = Stage.Trigger("Timeout");
 		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
 		puzzle.OnStart(new EventTriggerMessage());
 		Assert.Equal(180f, gm.UI.timeAttack.maxTime);

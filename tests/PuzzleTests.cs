@@ -10,15 +10,6 @@ using Xunit;
 
 public class PuzzleTests
 {
-	// A clear/fail trigger whose graph is a bare OnTrigger entry: firing it turns isTriggered on.
-	internal static EventTrigger Trigger(string name)
-	{
-		EventTrigger trigger = new GameObject(name).AddComponent<EventTrigger>();
-		EventNode entry = new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger };
-		entry.nextNode = new string[3];
-		trigger.nodes = new[] { entry };
-		return trigger;
-	}
 
 	// The puzzle's save record, read back into a second copy of the puzzle.
 	static void SaveInto(MonoBehaviour from, MonoBehaviour to)
@@ -45,7 +36,7 @@ public class PuzzleTests
 		Stage.Fresh();
 		TypewritterPuzzleBehaviour puzzle = new GameObject("Typewriter").AddComponent<TypewritterPuzzleBehaviour>();
 		puzzle.keys = Objects(5);
-		puzzle.clearTrigger = Trigger("Clear");
+		puzzle.clearTrigger = Stage.Trigger("Clear");
 		puzzle.OnStart();
 		Assert.All(puzzle.keys, k => Assert.False(k.activeSelf));
 		// The event graph shows a key as each held key is placed; four of five do not clear.
@@ -70,7 +61,7 @@ public class PuzzleTests
 		Stage.Fresh();
 		SoundsFloorPuzzleBehaviour puzzle = new GameObject("SoundsFloor").AddComponent<SoundsFloorPuzzleBehaviour>();
 		puzzle.floor = new GameObject("Floor");
-		puzzle.clearTrigger = Trigger("Clear");
+		puzzle.clearTrigger = Stage.Trigger("Clear");
 		puzzle.OnInitialize();
 		Assert.False(puzzle.floor.activeSelf);
 		for (int i = 0; i < 4; i++)
@@ -132,7 +123,7 @@ public class PuzzleTests
 		dialLock.passwordBook2 = new[] { 40, 41 };
 		dialLock.passwordBook3 = new[] { 5, 6 };
 		dialLock.passwordBook4 = new[] { 25, 26 };
-		dialLock.clearTrigger = Trigger("Clear");
+		dialLock.clearTrigger = Stage.Trigger("Clear");
 		foreach (int id in new[] { 10420, 10440, 10430, 10450 })
 			Global.playerInfo.AddItem(id, 1);
 		dialLock.OnStart();
@@ -195,7 +186,7 @@ public class PuzzleTests
 			puzzle.pieces[i].maxPosition = new Vector3(1, 1, 0);
 			puzzle.piecePositions[i] = new Vector3(0.5f * i - 0.5f, 0.2f, 0);
 		}
-		puzzle.clearTrigger = Trigger("Clear");
+		puzzle.clearTrigger = Stage.Trigger("Clear");
 		Host.Frame();
 		Global.playerInfo.AddItem(10500, 1);
 		Global.playerInfo.AddItem(10511, 1);
@@ -223,7 +214,7 @@ public class PuzzleTests
 		GameManager gm = Game();
 		gm.UI.timeAttack = new GameObject("TimeAttack").AddComponent<TimeAttackAlarmBehaviour>();
 		MazePuzzleBehaviour maze = new GameObject("Maze").AddComponent<MazePuzzleBehaviour>();
-		maze.failedTrigger = Trigger("Failed");
+		maze.failedTrigger = Stage.Trigger("Failed");
 		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
 		maze.OnStart();
 		Assert.Equal(360f, gm.UI.timeAttack.maxTime);

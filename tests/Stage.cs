@@ -68,4 +68,12 @@ static class Stage
 		player.ignoreInput = false;
 		return player;
 	}
+
+	// A clear/fail trigger whose graph is a bare OnTrigger entry: firing it turns isTriggered on.
+	public static EventTrigger Trigger(string name)
+	{
+		EventTrigger trigger = new GameObject(name).AddComponent<EventTrigger>();
+		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new string[3] } };
+		return trigger;
+	}
 }
