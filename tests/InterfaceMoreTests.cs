@@ -178,4 +178,105 @@ public class InterfaceMoreTests
 		Assert.Same(side, shown.currIcon);
 		Assert.Same(side.icon, shown.image.sprite);
 	}
+
+	[Fact]
+	public void LetterboxSkipsOnlyOnceItsButtonShowsAndHudOverlaysFollowHpAndTime()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Stage.Game();
+		Stage.Player(gm);
+		GameObject box = Panel("LetterBox");
+		LetterBoxBehaviour letterbox = gm.UI.letterbox = box.AddComponent<LetterBoxBehaviour>();
+		letterbox._top_image = Widget<Image>("Top", box.transform);
+		letterbox._bottom_image = Widget<Image>("Bottom", box.transform);
+		letterbox._skip_button = Widget<Button>("Skip", box.transform);
+		letterbox._skip_button.gameObject.SetActive(false);
+		letterbox._skip_text = Widget<Text>("SkipText", box.transform);
+		letterbox._ending_info = new GameObject("EndingInfo");
+		box.SetActive(true);
+		Host.Frame();
+		Assert.Equal("Skip", letterbox._skip_text.text);
+		InputEventMessage cancel = new InputEventMessage { type = InputEventType.Cancel };
+		letterbox.SendMessage("OnInputEvent", cancel);
+		Assert.False(cancel.proceed, "no skip while the bars fade in");
+		Host.Seconds(1.1f);
+		Assert.Equal(Color.black, letterbox._top_image.color);
+		Assert.True(letterbox._skip_button.gameObject.activeSelf);
+		letterbox.SendMessage("OnInputEvent", cancel);
+		Assert.True(cancel.proceed);
+		box.SetActive(false);
+		Assert.False(letterbox._ending_info.activeSelf);
+
+		// Three blood images split 100 HP in quarters: at 60 HP the first shows.
+		GameObject rect = Panel("BloodyRect");
+		BloodyRectBehaviour bloody = rect.AddComponent<BloodyRectBehaviour>();
+		bloody.images = new[] { Widget<Image>("B1", rect.transform), Widget<Image>("B2", rect.transform), Widget<Image>("B3", rect.transform) };
+		rect.SetActive(true);
+		Global.playerInfo.curHP = 60f;
+		Host.Frame();
+		Assert.True(bloody.images[0].gameObject.activeSelf);
+		Assert.False(bloody.images[1].gameObject.activeSelf || bloody.images[2].gameObject.activeSelf);
+		Global.playerInfo.curHP = 20f;
+		Host.Frame();
+		Assert.True(bloody.images[2].gameObject.activeSelf);
+		gm.mainCamera.camera.enabled = false;
+		gm.pointCamera = Panel("PointCamera").AddComponent<PointCameraBehaviour>();
+		gm.pointCamera.camera = gm.pointCamera.gameObject.AddComponent<Camera>();
+		gm.pointCamera.camera.enabled = false;
+		Host.Frame();
+		Assert.False(bloody.images[0].enabled, "hidden with both cameras off");
+
+		// The clock starts at 10:00 in the main building; past 12:00 played time reads the new building.
+		Text clock = Panel("Clock").AddComponent<Text>();
+		TimeCalculationBehaviour time = clock.gameObject.AddComponent<TimeCalculationBehaviour>();
+		time.uiText = clock;
+		clock.gameObject.SetActive(true);
+		Host.Frame();
+		Assert.Equal("Main building", clock.text);
+		Global.playerInfo.playTime = 3 * 3600f;
+		clock.gameObject.SetActive(false);
+		time = clock.gameObject.AddComponent<TimeCalculationBehaviour>();
+		time.uiText = clock;
+		clock.gameObject.SetActive(true);
+		Host.Frame();
+		Assert.Equal("New building", clock.text);
+	}
+
+	[Fact]
+	public void LoadingScreenShowsTheMapsPictureAndFadesInANewTipEveryTenSeconds()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameObject go = Panel("Loading");
+		RandomLoadingImage loading = go.AddComponent<RandomLoadingImage>();
+		loading.Ceramic = new Texture2D(2, 2);
+		loading.Ending = new Texture2D(2, 2);
+		loading._loading_image = Widget<RawImage>("Picture", go.transform);
+		loading._texts = new[] { Widget<Text>("Title", go.transform), Widget<Text>("Tip", go.transform) };
+		Global.playerInfo.mapID = MapType.Ceramic;
+		go.SetActive(true);
+		Host.Frame();
+		Assert.Same(loading.Ceramic, loading._loading_image.texture);
+		Assert.StartsWith("Tip", loading._texts[1].text);
+		Host.Seconds(10.1f);
+		Assert.True(loading._texts[1].color.a < 0.5f, "the new tip fades in from clear");
+		Host.Seconds(0.6f);
+		Assert.True(loading._texts[1].color.a >= 1f);
+		Host.Seconds(0.5f);
+		Assert.True(loading._texts[1].color.a >= 1f, "no fade-out left running");
+
+		Stage.Fresh();
+		Global.Create();
+		go = Panel("Loading");
+		loading = go.AddComponent<RandomLoadingImage>();
+		loading.Ending = new Texture2D(2, 2);
+		loading._loading_image = Widget<RawImage>("Picture", go.transform);
+		loading._texts = new[] { Widget<Text>("Title", go.transform), Widget<Text>("Tip", go.transform) };
+		Global.playerInfo.mapID = MapType.Ending;
+		go.SetActive(true);
+		Host.Frame();
+		Assert.Same(loading.Ending, loading._loading_image.texture);
+		Assert.False(loading._texts[1].gameObject.activeSelf);
+	}
 }
