@@ -153,18 +153,9 @@ public class GameSceneTests
 	{
 		Stage.Fresh();
 		GameManager gm = Stage.Game();
-		GameObject actor = new GameObject("HeeMin");
-		actor.tag = "HeeMin";
+		GameObject actor;
+		GOTake take = Stage.MovingTake(30, out actor);
 		GOCinemaTimeline timeline = new GameObject("Cinema_Assets").AddComponent<GOCinemaTimeline>();
-		GOTake take = ScriptableObject.CreateInstance<GOTake>();
-		take._name = "T1";
-		take._frame_rate = 10;
-		take._number_of_frames = 30;
-		GOTranslationTrack move = ScriptableObject.CreateInstance<GOTranslationTrack>();
-		move.actor_index = 1;
-		take.add_track(move);
-		move.add_key(1, Vector3.zero);
-		move.add_key(11, new Vector3(10, 0, 0));
 		timeline._takes.Add(take);
 
 		EventTriggerMessage msg = new EventTriggerMessage { strParam = "T1" };

@@ -76,4 +76,21 @@ static class Stage
 		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new string[3] } };
 		return trigger;
 	}
+
+	// A take "T1" at 10 frames a second that moves the actor tagged HeeMin from x 0 to x 10 over frames 1–11.
+	public static GOTake MovingTake(int frames, out GameObject actor)
+	{
+		actor = new GameObject("HeeMin");
+		actor.tag = "HeeMin";
+		GOTake take = ScriptableObject.CreateInstance<GOTake>();
+		take._name = "T1";
+		take._frame_rate = 10;
+		take._number_of_frames = frames;
+		GOTranslationTrack move = ScriptableObject.CreateInstance<GOTranslationTrack>();
+		move.actor_index = 1;
+		take.add_track(move);
+		move.add_key(1, Vector3.zero);
+		move.add_key(11, new Vector3(10, 0, 0));
+		return take;
+	}
 }
