@@ -8,15 +8,10 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
+using static InterfaceTests;
 
 public class InterfaceMoreTests
 {
-	static T Widget<T>(string name, Transform parent = null) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent, false);
-		return go.AddComponent<T>();
-	}
 
 	static GameObject Panel(string name)
 	{

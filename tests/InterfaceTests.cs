@@ -12,7 +12,7 @@ using Xunit;
 
 public class InterfaceTests
 {
-	static T Widget<T>(string name, Transform parent = null) where T : Component
+	internal static T Widget<T>(string name, Transform parent = null) where T : Component
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent, false);

@@ -9,15 +9,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Scenes = UnityEngine.SceneManagement.SceneManager;
 using Xunit;
+using static InterfaceTests;
 
 public class InventoryPageTests
 {
-	static T Widget<T>(string name, Transform parent = null) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent, false);
-		return go.AddComponent<T>();
-	}
 
 	static InventoryList List(Transform parent)
 	{
