@@ -19,7 +19,7 @@ public class GuardAndCompanionTests
 	}
 
 	// A game scene's GameManager with its interface (inventory closed), main camera (its view, not its following) and a player's body standing at `at`.
-	static GameManager Scene(Vector3 at)
+	internal static GameManager Scene(Vector3 at)
 	{
 		Stage.Fresh();
 		Global.Create();
@@ -48,7 +48,7 @@ public class GuardAndCompanionTests
 	}
 
 	// The guard DalSu (NavMeshAgent, a mesh with its head bone) beside a ring of waypoints on the first floor.
-	static SecurityGuardBehaviour Guard(Vector3[] points, out WayPointBehaviour[] ring)
+	internal static SecurityGuardBehaviour Guard(Vector3[] points, out WayPointBehaviour[] ring)
 	{
 		Transform floor = Child("1F", new GameObject("WayPoints").transform).transform;
 		ring = new WayPointBehaviour[points.Length];
@@ -93,7 +93,7 @@ public class GuardAndCompanionTests
 	}
 
 	// A guard standing at its one waypoint (the origin, facing +z) and a player at `player`.
-	static SecurityGuardBehaviour Standing(Vector3 player, LevelofDifficulty difficulty)
+	internal static SecurityGuardBehaviour Standing(Vector3 player, LevelofDifficulty difficulty)
 	{
 		GameManager gm = Scene(player);
 		Global.playerInfo.difficulty = difficulty;
