@@ -1,0 +1,107 @@
+/*
+ * Ghosts, more: J35 the crazy EunMis acting by range and attacking, J38 the big-baby and lookback-girl
+ * time-attack puzzles.
+ */
+using StandIn;
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+public class GhostMoreTests
+{
+	static PlayerBehaviour Scene()
+	{
+		Stage.Fresh();
+		Global.Create();
+		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
+		GameManager gm = Stage.Game();
+		gm.UI.timeAttack = new GameObject("TimeAttack").AddComponent<TimeAttackAlarmBehaviour>();
+		if (gm.pointCamera == null)
+		{
+			gm.pointCamera = new GameObject("PointCamera").AddComponent<PointCameraBehaviour>();
+			gm.pointCamera.camera = gm.pointCamera.gameObject.AddComponent<Camera>();
+		}
+		PlayerBehaviour player = Stage.Player(gm);
+		player.ignoreInput = true;
+		return player;
+	}
+
+	static T Ghost<T>(string name, Vector3 at) where T : CharacterBehaviour
+	{
+		GameObject mesh = new GameObject(name + "_Mesh");
+		mesh.AddComponent<Animator>();
+		mesh.SetActive(false);
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.position = at;
+		go.AddComponent<NavMeshAgent>();
+		T ghost = go.AddComponent<T>();
+		ghost.meshPrefab = mesh;
+		go.SetActive(true);
+		Host.Frame();
+		return ghost;
+	}
+
+	static int InRange(MonoBehaviour ghost, float range)
+	{
+		EventTriggerMessage msg = new EventTriggerMessage();
+		msg.floatParam = range;
+		ghost.SendMessage("TRG_IsPlayerInRange", msg);
+		return msg.result;
+	}
+
+	// The event graph asks each crazy EunMi whether the player is in range (0 yes, 1 no); set on the
+	// player, the crazy EunMi runs it down and kills it.
+	[Fact]
+	public void CrazyEunMisAnswerRangeAndKillOnAttack()
+	{
+		PlayerBehaviour player = Scene();
+		CrazyEunMiBehaviour crazy = Ghost<CrazyEunMiBehaviour>("CrazyEunMi", new Vector3(0, 0, 4));
+		Assert.Equal(EventTriggerMessage.ResultOK, InRange(crazy, 5f));
+		Assert.Equal(EventTriggerMessage.ResultError, InRange(crazy, 3f));
+		NewCrazyEunMiBehaviour fresh = Ghost<NewCrazyEunMiBehaviour>("NewCrazyEunMi", new Vector3(0, 0, 6));
+		Assert.Equal(EventTriggerMessage.ResultOK, InRange(fresh, 7f));
+		Assert.Equal(EventTriggerMessage.ResultError, InRange(fresh, 5f));
+
+		// Its own Start hides the character's, so its mesh is loaded by hand.
+		crazy.ReloadMesh();
+		crazy.OnAttackPlayer();
+		Assert.True(Host.Until(() => player.isDead, 900), "kills");
+	}
+
+	// The big-baby puzzle runs its difficulty's clock from OnStart and fires its timeout trigger when
+	// the clock runs out; OnEnd hides the clock.
+	// The lookback-girl puzzle binds the talisman to the player only when the player holds item 10230.
+	[Fact]
+	public void BigBabyPuzzleTimesOutAndLookbackGirlPuzzleBindsTalismanWithItem()
+	{
+		PlayerBehaviour player = Scene();
+		GhostBigBabyPuzzleBehaviour baby = new GameObject("BigBabyPuzzle").AddComponent<GhostBigBabyPuzzleBehaviour>();
+		baby.timeoutTrigger = Stage.Trigger("BabyTimeout");
+		baby.SendMessage("OnStart", new EventTriggerMessage());
+		TimeAttackAlarmBehaviour clock = GameManager.instance.UI.timeAttack;
+		float time = Constants.saveMinJiTimeAttack[(int)Global.playerInfo.difficulty - 1];
+		Assert.True(clock.isOn);
+		Assert.Equal(time, clock.maxTime);
+		Host.Seconds(time - 1f);
+		Assert.False(Fired(baby.timeoutTrigger), "still running");
+		Host.Seconds(1.5f);
+		Assert.True(Fired(baby.timeoutTrigger), "times out");
+		baby.SendMessage("OnStart", new EventTriggerMessage());
+		baby.SendMessage("OnEnd");
+		Assert.False(clock.isOn);
+
+		GhostLookbackGirlPuzzleBehaviour girl = new GameObject("LookbackPuzzle").AddComponent<GhostLookbackGirlPuzzleBehaviour>();
+		girl.talismanTaegeuk = new GameObject("Talisman").AddComponent<TalismanTaegeukBehaviour>();
+		girl.SendMessage("OnStart");
+		Assert.Null(player.bindedObject);
+		Global.playerInfo.AddItem(10230, 1);
+		girl.SendMessage("OnStart");
+		Assert.Same(girl.talismanTaegeuk.gameObject, player.bindedObject);
+	}
+
+	static bool Fired(EventTrigger trigger)
+	{
+		return trigger.isBusy || trigger.isTriggered;
+	}
+}
