@@ -6,6 +6,7 @@ using StandIn;
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using static GhostTests;
 
 public class GhostMoreTests
 {
@@ -24,22 +25,6 @@ public class GhostMoreTests
 		PlayerBehaviour player = Stage.Player(gm);
 		player.ignoreInput = true;
 		return player;
-	}
-
-	static T Ghost<T>(string name, Vector3 at) where T : CharacterBehaviour
-	{
-		GameObject mesh = new GameObject(name + "_Mesh");
-		mesh.AddComponent<Animator>();
-		mesh.SetActive(false);
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		go.transform.position = at;
-		go.AddComponent<NavMeshAgent>();
-		T ghost = go.AddComponent<T>();
-		ghost.meshPrefab = mesh;
-		go.SetActive(true);
-		Host.Frame();
-		return ghost;
 	}
 
 	static int InRange(MonoBehaviour ghost, float range)

@@ -23,7 +23,7 @@ public class GhostTests
 	}
 
 	// A character with its agent and a mesh prefab holding the Animator.
-	static T Ghost<T>(string name, Vector3 at) where T : CharacterBehaviour
+	internal static T Ghost<T>(string name, Vector3 at) where T : CharacterBehaviour
 	{
 		GameObject mesh = new GameObject(name + "_Mesh");
 		mesh.AddComponent<Animator>();
