@@ -143,7 +143,7 @@ public class GuardAndCompanionTests
 	}
 
 	// A companion GO as the scene has them: NonPlayerBehaviour, NavMeshAgent, controller, face and Animator.
-	static GameObject Companion(string name)
+	internal static GameObject Companion(string name)
 	{
 		GameObject go = new GameObject(name);
 		go.SetActive(false);
