@@ -43,6 +43,7 @@ public class GuardRestroomSearchTests
 		wall.transform.position = new Vector3(0f, 1.2f, 10f);
 		wall.AddComponent<BoxCollider>().size = new Vector3(20f, 2.4f, 0.1f);
 		Transform restroom = new GameObject("Restroom").transform;
+		// The first door under the restroom is its gate, which the search leaves out.
 		Stall(restroom, new Vector3(-5f, 0f, 9f));
 		Transform hiding = Stall(restroom, new Vector3(0f, 0f, 9f));
 		Transform last = Stall(restroom, new Vector3(2f, 0f, 9f));
