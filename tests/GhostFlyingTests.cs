@@ -8,17 +8,13 @@ using Xunit;
 
 public class GhostFlyingTests
 {
+	// GhostTests' scene with a point camera, the player on its mesh.
 	static PlayerBehaviour Scene()
 	{
-		Stage.Fresh();
-		Global.Create();
-		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
-		GameManager gm = Stage.Game();
-		gm.UI.timeAttack = new GameObject("TimeAttack").AddComponent<TimeAttackAlarmBehaviour>();
+		PlayerBehaviour player = GhostTests.Scene();
+		GameManager gm = GameManager.instance;
 		gm.pointCamera = new GameObject("PointCamera").AddComponent<PointCameraBehaviour>();
 		gm.pointCamera.camera = gm.pointCamera.gameObject.AddComponent<Camera>();
-		PlayerBehaviour player = Stage.Player(gm);
-		player.ignoreInput = true;
 		player.ReloadMesh(new GameObject("HeeMin_Mesh"));
 		return player;
 	}

@@ -10,20 +10,16 @@ using static GhostTests;
 
 public class GhostMoreTests
 {
+	// GhostTests' scene with a point camera.
 	static PlayerBehaviour Scene()
 	{
-		Stage.Fresh();
-		Global.Create();
-		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
-		GameManager gm = Stage.Game();
-		gm.UI.timeAttack = new GameObject("TimeAttack").AddComponent<TimeAttackAlarmBehaviour>();
+		PlayerBehaviour player = GhostTests.Scene();
+		GameManager gm = GameManager.instance;
 		if (gm.pointCamera == null)
 		{
 			gm.pointCamera = new GameObject("PointCamera").AddComponent<PointCameraBehaviour>();
 			gm.pointCamera.camera = gm.pointCamera.gameObject.AddComponent<Camera>();
 		}
-		PlayerBehaviour player = Stage.Player(gm);
-		player.ignoreInput = true;
 		return player;
 	}
 

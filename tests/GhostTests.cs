@@ -10,7 +10,7 @@ using Xunit;
 public class GhostTests
 {
 	// A game scene with its player standing still and the time-attack display; difficulty Normal.
-	static PlayerBehaviour Scene()
+	internal static PlayerBehaviour Scene()
 	{
 		Stage.Fresh();
 		Global.Create();

@@ -8,17 +8,13 @@ using Xunit;
 
 public class ScareLastTests
 {
-	// A game scene whose player has a mesh with an Animator, standing still.
+	// GhostTests' scene, its player on a mesh with an Animator, the main camera current.
 	static PlayerBehaviour Scene()
 	{
-		Stage.Fresh();
-		Global.Create();
-		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
+		PlayerBehaviour player = GhostTests.Scene();
 		GameObject mesh = new GameObject("PlayerMesh");
-		mesh.SetActive(false);
 		mesh.AddComponent<Animator>();
-		PlayerBehaviour player = Stage.Player(Stage.Game(), mesh);
-		player.ignoreInput = true;
+		player.ReloadMesh(mesh);
 		GameManager.currentCamera = GameManager.instance.mainCamera.camera;
 		return player;
 	}

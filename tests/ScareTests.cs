@@ -8,22 +8,12 @@ using Xunit;
 
 public class ScareTests
 {
-	static PlayerBehaviour Scene()
-	{
-		Stage.Fresh();
-		Global.Create();
-		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
-		PlayerBehaviour player = Stage.Player(Stage.Game());
-		player.ignoreInput = true;
-		return player;
-	}
-
 	// The blackboard girl lifts her head when the player comes near, lunges, fires her clear trigger and
 	// leaves; the cursed room rises on OnStart, ignores a second start and hides itself after OnEnd.
 	[Fact]
 	public void BlackboardGirlClearsWithItsTriggerAndCursedRoomEndsHidden()
 	{
-		PlayerBehaviour player = Scene();
+		PlayerBehaviour player = GhostTests.Scene();
 		GhostBlackboardGirlBehaviour board = new GameObject("Blackboard").AddComponent<GhostBlackboardGirlBehaviour>();
 		board.transform.position = player.transform.position + new Vector3(0, 0, 1f);
 		board.blackboardGirl = new GameObject("Girl");
@@ -70,7 +60,7 @@ public class ScareTests
 	[Fact]
 	public void TrapAndProjectileHitOnceAndLeave()
 	{
-		PlayerBehaviour player = Scene();
+		PlayerBehaviour player = GhostTests.Scene();
 		TrapBehaviour trap = new GameObject("Trap").AddComponent<TrapBehaviour>();
 		trap.gameObject.SetActive(false);
 		trap.transform.position = player.transform.position;
@@ -103,7 +93,7 @@ public class ScareTests
 	[Fact]
 	public void BookGirlReactionSwapsMaterialAndSkinnyGirlStopsAfterFeeding()
 	{
-		Scene();
+		GhostTests.Scene();
 		GameObject book = new GameObject("BookGirl");
 		Animator animator = book.AddComponent<Animator>();
 		GameObject body = new GameObject("Body");
