@@ -49,7 +49,7 @@ public class GuardRestroomSearchTests
 		Transform last = Stall(restroom, new Vector3(2f, 0f, 9f));
 		Host.Seconds(0.5f);
 		// Half seen (above its forget threshold) as the player stood up behind the door.
-		typeof(SecurityGuardBehaviour).GetField("targetVisibility", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(guard, 0.5f);
+		Stage.Set(guard, "targetVisibility", 0.5f);
 		guard.CheckTolietHide();
 		guard.SetRestRoomObject(restroom);
 		Assert.Equal(AISecureGuard.State.RestRoom, guard.Fsm.nextState);

@@ -6,18 +6,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 using Xunit;
 
 public class RainAndPoolTests
 {
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
 	static Material Glass(float rainPower, float rainSpeed)
 	{
 		Material mat = new Material(Shader.Find("Standard"));
@@ -54,10 +48,10 @@ public class RainAndPoolTests
 		window.SetActive(false);
 		WindowGlass glass = window.AddComponent<WindowGlass>();
 		Material shared = Glass(0f, 0f);
-		Set(glass, "m_DefaultSharedMaterial", shared);
-		Set(glass, "m_DefaultMat", Glass(0f, 0f));
-		Set(glass, "m_DrizzleRainMat", Glass(1f, 0.5f));
-		Set(glass, "m_HeavyRainMat", Glass(2f, 1f));
+		Stage.Set(glass, "m_DefaultSharedMaterial", shared);
+		Stage.Set(glass, "m_DefaultMat", Glass(0f, 0f));
+		Stage.Set(glass, "m_DrizzleRainMat", Glass(1f, 0.5f));
+		Stage.Set(glass, "m_HeavyRainMat", Glass(2f, 1f));
 		outdoor.SetActive(true);
 		window.SetActive(true);
 
@@ -209,7 +203,7 @@ public class RainAndPoolTests
 		Transform hand = new GameObject("Hand").transform;
 		hand.SetParent(ghost.transform, false);
 		EffectLinker linker = ghost.AddComponent<EffectLinker>();
-		Set(linker, "m_LinkInfoList", new List<LinkInfo> {
+		Stage.Set(linker, "m_LinkInfoList", new List<LinkInfo> {
 			new LinkInfo { parentName = "Hand", prefab = new GameObject("Fire") },
 			new LinkInfo { parentName = "Head", prefab = new GameObject("Smoke") } });
 		ghost.SetActive(true);
@@ -240,7 +234,7 @@ public class RainAndPoolTests
 		rain.AddComponent<RainEffect>();
 		GameObject child = new GameObject("Sheet");
 		child.transform.SetParent(rain.transform, false);
-		Set(rain.AddComponent<RainDirectionCulling>(), "m_Child", child);
+		Stage.Set(rain.AddComponent<RainDirectionCulling>(), "m_Child", child);
 		rain.SetActive(true);
 		try
 		{

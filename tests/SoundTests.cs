@@ -26,18 +26,13 @@ public class SoundTests
 		return GameObject.Find("SoundManager").GetComponentsInChildren<SoundSource>(true).Where(s => s.used && s.soundName == sound).ToArray();
 	}
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
-
 	[Fact]
 	public void AnimationEventAndEnabledObjectPlayTheirSoundAndStopItOnDisable()
 	{
 		Stage.Fresh();
 		GameObject guard = new GameObject("Guard");
 		guard.SetActive(false);
-		Set(guard.AddComponent<AudioPlayComponent>(), "m_AudioName", "whistle");
+		Stage.Set(guard.AddComponent<AudioPlayComponent>(), "m_AudioName", "whistle");
 		guard.SetActive(true);
 		Host.Frames(2);
 		Assert.False(Global.IsInitialized);
@@ -207,7 +202,7 @@ public class SoundTests
 		go.SetActive(false);
 		AmbienceSoundForAssetBundle ambience = go.AddComponent<AmbienceSoundForAssetBundle>();
 		ambience.AudioName = "rain";
-		Set(ambience, "m_MinVolume", 0.2f);
+		Stage.Set(ambience, "m_MinVolume", 0.2f);
 		go.SetActive(true);
 		Host.Frame();
 		AudioSource source = go.GetComponent<AudioSource>();

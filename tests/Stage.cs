@@ -28,6 +28,12 @@ static class Stage
 		return dir;
 	}
 
+	// Sets a field the scene's data would hold (public or private, declared on the target's own class).
+	public static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
 	// The game scene's root: GameManager with its interface (a Canvas the loader turns on).
 	public static GameManager Game()
 	{

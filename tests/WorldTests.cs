@@ -181,7 +181,7 @@ public class WorldTests
 		DoorBehaviour door = Door("Door");
 		GameObject go = Hidden("Obstacle");
 		DoorObstacle obstacle = go.AddComponent<DoorObstacle>();
-		typeof(DoorObstacle).GetField("m_DoorBehaviour", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(obstacle, door);
+		Stage.Set(obstacle, "m_DoorBehaviour", door);
 		go.SetActive(true);
 		UnityEngine.AI.NavMeshObstacle navObstacle = go.GetComponent<UnityEngine.AI.NavMeshObstacle>();
 		door.ForcedOpenDoor(true);
