@@ -1,8 +1,10 @@
 /*
  * J31, the guard losing its target and its ambush: a player who gets out of its sight after a chase is lost
  * (searched for, then the guard patrols again); a player seen far off sends the guard to lie in wait at an ambush
- * point near it. The scene and the guard are set up by GuardAndCompanionTests' helpers.
+ * point near it, whistling there (its wait state's script). The scene and the guard are set up by
+ * GuardAndCompanionTests' helpers.
  */
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -45,8 +47,14 @@ public class GuardAmbushTests
 		AmbushPoint ambush = spot.AddComponent<AmbushPoint>();
 		ambush.AmbushWaitTime = 30f;
 		ambush.AnimationIndex = 2;
+		// Its controller's pose-2 wait state (entered by isAmbushWait 2) holds the whistling state script.
+		SM_SecurityGuardAmbush whistle = ScriptableObject.CreateInstance<SM_SecurityGuardAmbush>();
+		Stage.Set(whistle, "audioName", "whistle");
+		Host.AddStateScript(guard.animator, "AmbushWait2", whistle, "isAmbushWait", 2f);
 		Assert.True(Host.Until(() => guard.Fsm.currState == AISecureGuard.State.Ambush, 300), "goes to lie in wait");
 		Assert.True(Host.Until(() => guard.animator.GetInteger("isAmbushWait") == 2, 600), "waits at the point in its pose");
+		Assert.True(Host.Until(() => GameObject.Find("SoundManager").GetComponentsInChildren<Sound.SoundSource>(true)
+			.Any(s => s.used && s.soundName == "whistle"), 1200), "whistles while it waits");
 		Assert.True((guard.transform.position - spot.transform.position).magnitude < 0.5f);
 		// The player walking up close: it springs out.
 		player.position = new Vector3(3f, 0f, 5f);

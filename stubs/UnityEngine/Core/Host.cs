@@ -84,6 +84,9 @@ namespace StandIn
 		public static void SetMouseButton(int button, bool down) => Input.SetMouseButton(button, down);
 		public static void SetTouches(params Touch[] touches) => Input.SetTouches(touches);
 		public static void SetAcceleration(Vector3 value) => Input.acceleration = value;
+		// Attaches a state script to the named base-layer state of the animator, as its controller asset holds it; given a
+		// parameter, the state is also entered from any other when the parameter holds value (a trigger: is set, and is used up).
+		public static void AddStateScript(Animator animator, string state, StateMachineBehaviour script, string parameter = null, float value = 1f) => animator.AddStateScript(state, script, parameter, value);
 		// Records a crash report, as Unity finds one left by an earlier crash (CrashReport.reports).
 		public static void CrashReport(string text) => UnityEngine.CrashReport.Record(text);
 	}

@@ -1,10 +1,15 @@
 /* Stand-in for UnityEngine.Animator (engine) with AnimatorStateInfo, AnimatorClipInfo, AnimatorTransitionInfo,
  * RuntimeAnimatorController, AnimatorOverrideController, AnimatorControllerParameter(Type), StateMachineBehaviour,
  * Avatar, HumanBodyBones, AnimatorCullingMode and AnimatorUpdateMode. There are no clips: parameters are stored and
- * read back, Play/CrossFade make a state current at once (no transitions), and each state lasts a fixed 1 second,
+ * read back, Play/CrossFade make a state current at once (no blending), and each state lasts a fixed 1 second,
  * its normalizedTime advancing with Time.deltaTime * speed each frame (in the LateUpdate phase, after scripts' Update). A state named like a cycle (Idle, Walk, Run,
  * Move, Loop, Locomotion) loops; any other state, once played through, returns to the layer's default state
- * ("Idle"), as a controller's exit-time transition back to idle would. StringToHash is CRC-32, as in Unity. */
+ * ("Idle"), as a controller's exit-time transition back to idle would. StringToHash is CRC-32, as in Unity.
+ * The host attaches state scripts (StateMachineBehaviour) to a base-layer state, as a controller asset holds them, with
+ * the parameter value that enters that state from any other (StandIn.Host.AddStateScript): from a looping state, or
+ * at the end of a one-shot one (as with exit time); a state entered by a bool/int/float value lasts while the
+ * parameter holds it, then returns to the default state. A state's scripts get OnStateEnter/OnStateExit as it
+ * becomes current or is left, and OnStateUpdate each frame while it is current. */
 using System;
 using System.Collections.Generic;
 
@@ -127,9 +132,18 @@ namespace UnityEngine
 			public Layer Copy() { return (Layer)MemberwiseClone(); }
 		}
 
+		// A state with scripts, and the parameter value that enters it from any other state (none when parameter is null).
+		class State
+		{
+			public List<StateMachineBehaviour> scripts = new List<StateMachineBehaviour>();
+			public string parameter;
+			public float value;
+		}
+
 		Dictionary<int, AnimatorControllerParameter> f_Params = new Dictionary<int, AnimatorControllerParameter>();
 		Dictionary<int, object> f_Values = new Dictionary<int, object>();
 		List<Layer> f_Layers = new List<Layer>();
+		Dictionary<int, State> f_States = new Dictionary<int, State>();
 		int m_Owner;
 		// Instantiate copies fields by reference: a clone takes its own copy of the state on first use.
 		void Own()
@@ -138,11 +152,15 @@ namespace UnityEngine
 			f_Params = new Dictionary<int, AnimatorControllerParameter>(f_Params);
 			f_Values = new Dictionary<int, object>(f_Values);
 			f_Layers = f_Layers.ConvertAll(l => l.Copy());
+			var states = new Dictionary<int, State>();	// each animator runs its own instances of the scripts, as in Unity
+			foreach (var s in f_States) states[s.Key] = new State { scripts = s.Value.scripts.ConvertAll(b => Instantiate(b)), parameter = s.Value.parameter, value = s.Value.value };
+			f_States = states;
 			m_Owner = GetInstanceID();
 		}
 		Dictionary<int, AnimatorControllerParameter> m_Params { get { Own(); return f_Params; } }
 		Dictionary<int, object> m_Values { get { Own(); return f_Values; } }
 		List<Layer> m_Layers { get { Own(); return f_Layers; } }
+		Dictionary<int, State> m_States { get { Own(); return f_States; } }
 		static readonly Dictionary<int, string> s_Names = new Dictionary<int, string>();
 		static readonly uint[] s_Crc = MakeCrcTable();
 
@@ -261,8 +279,8 @@ namespace UnityEngine
 			{
 				int i = m_Layers.Count;
 				var l = new Layer { name = i == 0 ? "Base Layer" : "Layer " + i, weight = i == 0 ? 1f : 0f };
-				Enter(l, DefaultStateName, StringToHash(DefaultStateName), 0f);
 				m_Layers.Add(l);
+				Enter(l, DefaultStateName, StringToHash(DefaultStateName), 0f);
 			}
 			return m_Layers[layerIndex];
 		}
@@ -276,6 +294,7 @@ namespace UnityEngine
 
 		void Enter(Layer l, string state, int hash, float normalizedTime)
 		{
+			Call(l, (b, info, i) => b.OnStateExit(this, info, i));
 			// a hash may be a short name or a "Layer.State" path; keep the short name as the state
 			string name = state ?? NameOf(hash);
 			string shortName = name;
@@ -285,6 +304,33 @@ namespace UnityEngine
 			l.fullHash = shortName != null ? StringToHash(l.name + "." + shortName) : hash;
 			l.loop = Loops(shortName);
 			l.time = (float.IsInfinity(normalizedTime) || float.IsNaN(normalizedTime) ? 0f : normalizedTime) * StateLength;
+			Call(l, (b, info, i) => b.OnStateEnter(this, info, i));
+		}
+
+		// Calls each script of the layer's current state with the state's info and the layer's index.
+		void Call(Layer l, Action<StateMachineBehaviour, AnimatorStateInfo, int> call)
+		{
+			State s;
+			if (m_States.TryGetValue(l.shortHash, out s))
+				foreach (StateMachineBehaviour b in s.scripts.ToArray()) call(b, Info(l), m_Layers.IndexOf(l));
+		}
+
+		// Whether the state's parameter holds its value (a set trigger or a true bool holds 1); trigger tells a trigger.
+		bool Holds(State s, out bool trigger)
+		{
+			int id = StringToHash(s.parameter);
+			AnimatorControllerParameter p;
+			object v;
+			trigger = m_Params.TryGetValue(id, out p) && p.type == AnimatorControllerParameterType.Trigger;
+			return m_Values.TryGetValue(id, out v) && Convert.ToSingle(v) == s.value;
+		}
+
+		internal void AddStateScript(string state, StateMachineBehaviour script, string parameter, float value)
+		{
+			State s;
+			if (!m_States.TryGetValue(StringToHash(state), out s)) m_States[StringToHash(state)] = s = new State();
+			s.scripts.Add(script);
+			if (parameter != null) { s.parameter = parameter; s.value = value; }
 		}
 
 		void PlayState(string stateName, int hash, int layer, float normalizedTime)
@@ -310,9 +356,9 @@ namespace UnityEngine
 		public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
 		{ Play(stateHashName, layer, fixedTimeOffset / StateLength); }
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return Info(L(layerIndex)); }
+		static AnimatorStateInfo Info(Layer l)
 		{
-			Layer l = L(layerIndex);
 			return new AnimatorStateInfo { m_FullPath = l.fullHash, m_Short = l.shortHash, m_Time = l.time / StateLength, m_Length = StateLength, m_Speed = 1f, m_Loop = l.loop };
 		}
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) { return default(AnimatorStateInfo); }
@@ -347,8 +393,13 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T GetBehaviour<T>() where T : StateMachineBehaviour { return null; }
-		public T[] GetBehaviours<T>() where T : StateMachineBehaviour { return new T[0]; }
+		public T GetBehaviour<T>() where T : StateMachineBehaviour { T[] all = GetBehaviours<T>(); return all.Length > 0 ? all[0] : null; }
+		public T[] GetBehaviours<T>() where T : StateMachineBehaviour
+		{
+			var found = new List<T>();
+			foreach (State s in m_States.Values) foreach (StateMachineBehaviour b in s.scripts) if (b is T t) found.Add(t);
+			return found.ToArray();
+		}
 
 		public void Rebind() { m_Layers.Clear(); }
 		public void ResetControllerState() { m_Layers.Clear(); }
@@ -361,19 +412,35 @@ namespace UnityEngine
 		public void SetLookAtPosition(Vector3 lookAtPosition) { }
 		public void SetLookAtWeight(float weight, float bodyWeight = 0f, float headWeight = 1f, float eyesWeight = 0f, float clampWeight = 0.5f) { }
 
-		/* One frame of time in every layer's state; a played-through one-shot state returns to the default state. */
+		/* One frame of time in every layer's state; a played-through one-shot state (or one held by a value no longer
+		 * held) returns to the default state; from a looping or value-held state, the base layer takes the transition
+		 * whose parameter holds its state's value (using up a trigger); then the current state's scripts get OnStateUpdate. */
 		internal void Advance(float dt)
 		{
 			if (m_Layers.Count == 0) L(0);
-			foreach (Layer l in m_Layers)
+			for (int i = 0; i < m_Layers.Count; i++)
 			{
+				Layer l = m_Layers[i];
 				l.time += dt * speed;
-				if (!l.loop && l.time >= StateLength && l.shortHash != StringToHash(DefaultStateName))
+				State s;
+				bool trigger = true, held = false;
+				if (m_States.TryGetValue(l.shortHash, out s) && s.parameter != null) held = Holds(s, out trigger);
+				bool byValue = !trigger;
+				if (byValue ? !held : !l.loop && l.time >= StateLength && l.shortHash != StringToHash(DefaultStateName))
 				{
-					float over = l.time - StateLength;
+					float over = byValue ? 0f : l.time - StateLength;
 					Enter(l, DefaultStateName, StringToHash(DefaultStateName), 0f);
 					l.time = over;
 				}
+				if (i == 0 && (l.loop || byValue))
+					foreach (var to in m_States)
+						if (to.Key != l.shortHash && to.Value.parameter != null && Holds(to.Value, out trigger))
+						{
+							if (trigger) m_Values[StringToHash(to.Value.parameter)] = false;
+							Enter(l, NameOf(to.Key), to.Key, 0f);
+							break;
+						}
+				Call(l, (b, info, index) => b.OnStateUpdate(this, info, index));
 			}
 		}
 
