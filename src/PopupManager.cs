@@ -160,6 +160,25 @@ public class PopupManager : Singleton<PopupManager>
 			restoration.uiTextConfirm = AddChild<Text>(restoration.uiButtonConfirm.transform, "Text_Confirm", Vector2.zero);
 		}
 
+		UIPopupFAQ faq = popup as UIPopupFAQ;
+		if (faq != null)
+		{
+			faq.webviewObject = go.AddComponent<WebViewObject>();
+			faq.uiButtonClose = AddChild<Button>(go.transform, "Button_Close", new Vector2(0f, -300f));
+			faq.positionLT = AddChild<RectTransform>(go.transform, "Position_LT", new Vector2(-400f, 260f));
+			faq.positionRB = AddChild<RectTransform>(go.transform, "Position_RB", new Vector2(400f, -260f));
+		}
+
+		if (popup is UIPopupDownLoad)
+		{
+			UIPopupDownLoadVariable download = go.AddComponent<UIPopupDownLoadVariable>();
+			download.V_title = AddChild<Text>(go.transform, "Text_title", new Vector2(0f, 120f));
+			download.V_message = AddChild<Text>(go.transform, "Text_message", Vector2.zero);
+			download.V_Image_front = AddChild<Image>(go.transform, "Image_front", new Vector2(0f, -60f)).rectTransform;
+			download.V_Positive = AddChild<Button>(go.transform, "Button_Positive", new Vector2(0f, -120f));
+			download.V_negative = AddChild<Button>(go.transform, "Button_negative", new Vector2(0f, -120f));
+		}
+
 		return popup;
 	}
 

@@ -1,12 +1,16 @@
 /*
  * J3: the data managers load their tables and a language change (Global.LoadDataFiles) reloads
- * every one of them; J4: ResourceLoader and AssetBundleManager load, unload and clear bundles and
- * load a scene from its bundle. Then the rules they rest on: unknown ids, {ITEM:n}/{STR:k}
+ * every one of them, each language holding the same keys; every string key and sound the code
+ * names by a literal is shipped. J4: ResourceLoader and AssetBundleManager load, unload and clear
+ * bundles and load a scene from its bundle. Then the rules they rest on: unknown ids, {ITEM:n}/{STR:k}
  * expansion, a missing bundle or asset, a bundle loaded again after unloading, the bundle crypto.
  */
 using System.Collections;
+using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using StandIn;
 using UnityEngine;
 using Scenes = UnityEngine.SceneManagement.SceneManager;
@@ -52,13 +56,35 @@ public class DataTests
 		Assert.StartsWith("[FR]", Global.eventDataManager.GetData("EVT_01").Desc);
 		Assert.Equal("[FR] OK", DefaultStringManager.Instance.GetString("CONFIRM"));
 
+		string[] keys = Global.stringManager.strings.Keys.OrderBy(k => k).ToArray();
 		for (Language language = Language.Korean; language < Language.Max; language++)
 		{
 			Global.config.language = (int)language;
 			Global.LoadDataFiles();
-			Assert.True(Global.stringManager.IsExistString("UI_SAVE_MARKER_CNT"), language.ToString());
+			Assert.Equal(keys, Global.stringManager.strings.Keys.OrderBy(k => k));
 			Assert.Equal(17, Enumerable.Range(1, 17).Count(id => Global.tutorialManager.GetTutorialInfo(id) != null));
 			Assert.Equal(7, Global.costumeDataManager.GetCostumeDataList(AccountManager.Character.YooMinJi).Count);
+		}
+	}
+
+	static string Here([CallerFilePath] string file = "") { return file; }
+
+	// Every string key and sound name the code names by a literal is shipped: a missing row fails here.
+	[Fact]
+	public void EveryStringKeyAndSoundTheCodeNamesIsShipped()
+	{
+		Stage.Fresh();
+		Global.Create();
+		string src = Path.Combine(Path.GetDirectoryName(Here()), "..", "src");
+		string code = string.Concat(Directory.GetFiles(src, "*.cs", SearchOption.AllDirectories).Select(File.ReadAllText));
+		foreach (Match m in Regex.Matches(code, @"(stringManager\.GetString\(|argText\d = )""(\w+)""[);]"))
+			Assert.True(Global.stringManager.IsExistString(m.Groups[2].Value), m.Groups[2].Value);
+		foreach (Match m in Regex.Matches(code, @"DefaultStringManager\.Instance\.GetString\(""(\w+)"""))
+			Assert.NotEqual(m.Groups[1].Value, DefaultStringManager.Instance.GetString(m.Groups[1].Value));
+		foreach (Match m in Regex.Matches(code, @"(PlayAudio\w*|PlaySound|PlayBGM)\(\s*""(\w+)"""))
+		{
+			Assert.True(Global.soundManager.PlayAudioBypass(m.Groups[2].Value), m.Groups[2].Value);
+			Global.soundManager.StopAll(false);
 		}
 	}
 

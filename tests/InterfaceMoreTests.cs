@@ -222,20 +222,20 @@ public class InterfaceMoreTests
 		Host.Frame();
 		Assert.False(bloody.images[0].enabled, "hidden with both cameras off");
 
-		// The clock starts at 10:00 in the main building; past 12:00 played time reads the new building.
+		// The clock starts at 10:00 in the main building; past 12:00 it reads the new building and the hours since.
 		Text clock = Panel("Clock").AddComponent<Text>();
 		TimeCalculationBehaviour time = clock.gameObject.AddComponent<TimeCalculationBehaviour>();
 		time.uiText = clock;
 		clock.gameObject.SetActive(true);
 		Host.Frame();
-		Assert.Equal("Main building", clock.text);
+		Assert.Equal("Main building 10:00", clock.text);
 		Global.playerInfo.playTime = 3 * 3600f;
 		clock.gameObject.SetActive(false);
 		time = clock.gameObject.AddComponent<TimeCalculationBehaviour>();
 		time.uiText = clock;
 		clock.gameObject.SetActive(true);
 		Host.Frame();
-		Assert.Equal("New building", clock.text);
+		Assert.Equal("New building 1:00", clock.text);
 	}
 
 	[Fact]

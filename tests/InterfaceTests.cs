@@ -74,6 +74,7 @@ public class InterfaceTests
 
 		tutorial.TRG_ShowTutorial(new EventTriggerMessage { intParam = 1 });
 		Assert.True(tutorial.IsShowTutorial());
+		Assert.Equal("tutorial_01", tutorial.image.sprite.texture.name);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(player.ignoreInput);
 		Host.Frame();
@@ -223,16 +224,20 @@ public class InterfaceTests
 		row.AddComponent<InventoryBackpackListItem>().dataImage = row.AddComponent<Image>();
 		list.listItemPrefab = row;
 		backpack.itemName = Widget<Text>("Name", root.transform);
+		backpack.itemQuantity = Widget<Text>("Quantity", root.transform);
 		backpack.itemUse = new GameObject("Use");
 		root.SetActive(true);
 
 		Assert.Equal(2, list.GetItemCount());
 		Assert.Equal("First aid kit", backpack.itemName.text);
+		Assert.Equal(30020, gm.itemRenderer.curID);
 		backpack.SendMessage("OnInputEvent", new InputEventMessage { type = InputEventType.Submit });
+		Assert.Single(SoundTests.Playing("SFX_Item_FirstAidKit_Use"));
 		Assert.Equal(100f, Global.playerInfo.curHP);
 		Assert.Equal(1, list.GetItemCount());
 		Assert.DoesNotContain(Global.playerInfo.items, p => p.First == 30020);
 		Assert.Equal("Bandage", backpack.itemName.text);
+		Assert.Equal("Quantity : 2", backpack.itemQuantity.text);
 		root.SetActive(false);
 		Assert.Equal(2, InventoryCache.backPackTabMenuCurrentIndex);
 	}

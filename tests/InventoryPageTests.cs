@@ -45,7 +45,8 @@ public class InventoryPageTests
 		inventory.quitPopup.buttonGroup.selectAbles = new List<SelectableEx>();
 		inventory.quitPopup.gameObject.SetActive(false);
 
-		// Mail: one row per mail, timed by its position in MailTimes; the last is forced and read.
+		// Mail: one row per mail, timed by its position in MailTimes; the last is forced, read and shown on the mail model.
+		gm.itemRenderer = Widget<ItemRendererBehaviour>("ItemRenderer");
 		Global.playerInfo.mails.Clear();
 		Global.playerInfo.AddMail(1);
 		Global.playerInfo.AddMail(2);
@@ -64,6 +65,7 @@ public class InventoryPageTests
 		Assert.Equal(3, mail.mailList.GetItemCount());
 		Assert.Equal("22:00", ((MailListItemData)mail.mailList.GetListItem(2).GetData()).timeText);
 		Assert.Equal(2, InventoryCache.mailCurrentIndices[0]);
+		Assert.Equal(Global.mailManager.GetMailInfo(3).desc, gm.itemRenderer.item.GetComponentInChildren<Text>().text);
 		Assert.True(Global.playerInfo.mails[2].Second, "last mail read");
 		Assert.False(Global.playerInfo.mails[1].Second);
 		Assert.False(mail.IsShowLastItem, "forcing is one-shot");

@@ -42,6 +42,7 @@ public class LobbyViewTests
 		Host.Seconds(1f);
 		Assert.Equal(0.03f, percent.gaugeImage.fillAmount, 3);
 		Assert.Equal(3, percent.uiImageNumbers.value);
+		Assert.Equal("3", percent.uiImageNumbers.imageNumbers[0].sprite.name);
 		Assert.True(percent.effect0.activeSelf);
 		percent.SetPercent(100);
 		Assert.False(percent.effect0.activeSelf);
@@ -71,7 +72,7 @@ public class LobbyViewTests
 		go.SetActive(false);
 		Assert.False(owned.gameObject.activeSelf);
 
-		// Ghost entry: a found story shows the name; a ghost never met nor read is locked and ignores Select.
+		// Ghost entry: a met ghost with its story shows name and portrait; one never met nor read is locked and ignores Select.
 		GhostListItem item = UI<GhostListItem>("Ghost");
 		item.ghostImage = UI<Image>("Image", item.transform);
 		item.ghostNameText = UI<Text>("Name", item.transform);
@@ -79,15 +80,16 @@ public class LobbyViewTests
 		item.color = ColorBlock.defaultColorBlock;
 		item.color.disabledColor = Color.red;
 		item.color.fadeDuration = 0f;
-		CollectionGhostData ghost = new CollectionGhostData { NAMESTRING = "GHOST_NAME_1", GHOSTIMG = "ghost_1" };
-		item.SetData(new GhostCollectionData(ghost, false, true));
+		CollectionGhostData ghost = account.CollectionGhost.GetData(1);
+		item.SetData(new GhostCollectionData(ghost, true, true));
 		Assert.False(item.IsLock());
 		Assert.Equal(Global.stringManager.GetString("GHOST_NAME_1"), item.ghostNameText.text);
 		Assert.NotEqual("GHOST_NAME_1", item.ghostNameText.text);
-		Assert.False(item.ghostImage.enabled);
+		Assert.Equal("ghost_01", item.ghostImage.sprite.name);
 		item.SetData(new GhostCollectionData(ghost, false, false));
 		item.Select();
 		Assert.True(item.IsLock());
+		Assert.False(item.ghostImage.enabled);
 		Assert.Equal(string.Empty, item.ghostNameText.text);
 		Assert.Equal(Color.red, item.backgroundImage.canvasRenderer.GetColor());
 
@@ -130,19 +132,9 @@ public class LobbyViewTests
 		EventDispatcher.AddEventListener("POPUP_CLOSE", e => closes++);
 
 		// FAQ popup: the address loads one frame after Show; its close button closes and hides the view.
-		GameObject go = new GameObject("FAQ", typeof(RectTransform));
-		go.SetActive(false);
-		go.transform.SetParent(PopupManager.Instance.transform, false);
-		go.AddComponent<Canvas>();
-		go.AddComponent<GraphicRaycaster>();
-		go.AddComponent<CanvasGroup>();
-		WebViewObject web = go.AddComponent<WebViewObject>();
-		UIPopupFAQ faq = go.AddComponent<UIPopupFAQ>();
-		faq.uiButtonClose = UI<Button>("Close", go.transform);
-		faq.positionLT = UI<RectTransform>("LT", go.transform);
-		faq.positionRB = UI<RectTransform>("RB", go.transform);
-		go.SetActive(true);
-		go.SetActive(false);
+		UIPopupFAQ faq = PopupManager.Instance.Generate<UIPopupFAQ>();
+		WebViewObject web = faq.webviewObject;
+		GameObject go = faq.gameObject;
 		Assert.True(web.IsInitialized);
 		faq.SetURL("http://127.0.0.1/faq").Show();
 		Assert.False(web.GetVisibility());
@@ -180,21 +172,9 @@ public class LobbyViewTests
 		Assert.True(provision.leftRectTransform.gameObject.activeSelf && provision.rightRectTransform.gameObject.activeSelf);
 
 		// Download popup: only the negative button until a successful end; back runs the negative callback.
-		GameObject dl = new GameObject("DownLoad", typeof(RectTransform));
-		dl.SetActive(false);
-		dl.transform.SetParent(PopupManager.Instance.transform, false);
-		dl.AddComponent<Canvas>();
-		dl.AddComponent<GraphicRaycaster>();
-		dl.AddComponent<CanvasGroup>();
-		UIPopupDownLoadVariable dv = dl.AddComponent<UIPopupDownLoadVariable>();
-		dv.V_title = UI<Text>("Title", dl.transform);
-		dv.V_message = UI<Text>("Message", dl.transform);
-		dv.V_Positive = UI<Button>("Positive", dl.transform);
-		dv.V_negative = UI<Button>("Negative", dl.transform);
-		dv.V_Image_front = UI<RectTransform>("Front", dl.transform);
-		UIPopupDownLoad download = dl.AddComponent<UIPopupDownLoad>();
-		dl.SetActive(true);
-		dl.SetActive(false);
+		UIPopupDownLoad download = PopupManager.Instance.Generate<UIPopupDownLoad>();
+		UIPopupDownLoadVariable dv = download.GetComponent<UIPopupDownLoadVariable>();
+		GameObject dl = download.gameObject;
 		int positive = 0, negative = 0;
 		download.SetTitle("Voice").SetPositiveListener(() => positive++).SetNegativeListener(() => negative++).Show();
 		Assert.False(dv.V_Positive.gameObject.activeSelf);

@@ -54,6 +54,7 @@ public class SavePanelTests
 		opened = 0;
 		EventDispatcher.AddEventListener("POPUP_OPEN", e => opened++);
 		Global.playerInfo.playTime = 3725f;
+		Global.playerInfo.mapID = MapType.MainBuilding1;
 		Global.playerInfo.AddItem(40040, 1);
 		GameObject go = new GameObject("SavePanel");
 		go.SetActive(false);
@@ -72,12 +73,18 @@ public class SavePanelTests
 		Confirm().OnClickPositive();
 		Assert.NotNull(SaveAndLoadManager.GetSaveDataInfo(0));
 		Assert.Equal("01:02:05", slot.Find("Time").GetComponent<Text>().text);
+		Assert.Equal("ImgSaveSlotMap2", slot.Find("Image_pic").GetComponent<Image>().sprite.name);
 		Assert.Equal("Markers: 0", panel.uiTextMarkerCnt.text);
 		Assert.False(Global.playerInfo.HasItem(40040));
 
 		// No marker left: no popup.
 		panel.OnClickSaveSlot(0);
 		Assert.Equal(1, opened);
+
+		// Another marker: the saved slot asks to overwrite, naming its place and time.
+		Global.playerInfo.AddItem(40040, 1);
+		panel.OnClickSaveSlot(0);
+		Assert.Equal("Overwrite this save?\nMain building 1F 1:02:05", Confirm().GetComponent<UIPopupAlertVariable>().V_Text_Text_Content.text);
 	}
 
 	[Fact]

@@ -21,7 +21,7 @@ public class SoundTests
 		Global.Create();
 	}
 
-	static SoundSource[] Playing(string sound)
+	internal static SoundSource[] Playing(string sound)
 	{
 		return GameObject.Find("SoundManager").GetComponentsInChildren<SoundSource>(true).Where(s => s.used && s.soundName == sound).ToArray();
 	}
