@@ -1,8 +1,9 @@
 /*
  * The base of every character: the player, the NPCs, the security guard and the ghosts.
- * Awake takes the CharacterController and calls OnAwake; Start loads the mesh (the prefab that
- * OnLoadMesh names, if any, as a child at the character's origin) unless one is already loaded, then calls
- * OnStart, so a subclass's OnStart finds its mesh. OnEnable and OnDisable call OnEnabled and
+ * Awake takes the CharacterController and loads the mesh (the prefab that OnLoadMesh names, as a child
+ * at the character's origin; without one, the child already holding an Animator) unless one is already
+ * loaded, then calls OnAwake, so every subclass finds its mesh from its first OnEnable, even one whose
+ * own Start hides this one. Start calls OnStart. OnEnable and OnDisable call OnEnabled and
  * OnDisabled. Update calls OnUpdate, then OnUpdateAnimatorParam when there is an animator and
  * OnUpdateHeadTracer when there is a head tracer. OnLoadedMesh picks up the mesh's Animator, head
  * tracer, foot audio and root node, tells the facial animation about the new mesh, and puts a
@@ -62,15 +63,15 @@ public class CharacterBehaviour : MonoBehaviour, ZoneTriggerBehaviour.IOccupant
 	void Awake()
 	{
 		charController = GetComponent<CharacterController>();
+		if (mesh == null)
+		{
+			ReloadMesh();
+		}
 		OnAwake();
 	}
 
 	void Start()
 	{
-		if (mesh == null)
-		{
-			ReloadMesh();
-		}
 		OnStart();
 	}
 
@@ -106,9 +107,16 @@ public class CharacterBehaviour : MonoBehaviour, ZoneTriggerBehaviour.IOccupant
 
 	public void ReloadMesh(GameObject prefab)
 	{
-		// A character without a mesh prefab keeps whatever it has.
+		// A character without a mesh prefab keeps its mesh, or takes the one under it that holds its Animator.
 		if (prefab == null)
 		{
+			Animator child = GetComponentInChildren<Animator>(true);
+			if (mesh == null && child != null && child.gameObject != gameObject)
+			{
+				mesh = child.gameObject;
+				isMeshLoaded = true;
+				OnLoadedMesh(mesh);
+			}
 			return;
 		}
 		if (mesh != null)

@@ -11,11 +11,10 @@ public class GhostFlyingTests
 	// GhostTests' scene with a point camera, the player on its mesh.
 	static PlayerBehaviour Scene()
 	{
-		PlayerBehaviour player = GhostTests.Scene();
+		PlayerBehaviour player = GhostTests.Scene(true);
 		GameManager gm = GameManager.instance;
 		gm.pointCamera = new GameObject("PointCamera").AddComponent<PointCameraBehaviour>();
 		gm.pointCamera.camera = gm.pointCamera.gameObject.AddComponent<Camera>();
-		player.ReloadMesh(new GameObject("HeeMin_Mesh"));
 		return player;
 	}
 

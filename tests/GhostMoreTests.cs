@@ -31,23 +31,25 @@ public class GhostMoreTests
 		return msg.result;
 	}
 
-	// The event graph asks each crazy EunMi whether the player is in range (0 yes, 1 no); set on the
-	// player, the crazy EunMi runs it down and kills it.
+	// The event graph asks each crazy EunMi whether the player is in range (0 yes, 1 no), then sends it
+	// walking past the player (TRG_MoveTo): it sees the player ahead, runs it down and kills it.
 	[Fact]
-	public void CrazyEunMisAnswerRangeAndKillOnAttack()
+	public void CrazyEunMisAnswerRangeAndKillOnSight()
 	{
+		EventTriggerMessage past = new EventTriggerMessage { vector3Param = new Vector3(0, 0, -4) };
 		PlayerBehaviour player = Scene();
 		CrazyEunMiBehaviour crazy = Ghost<CrazyEunMiBehaviour>("CrazyEunMi", new Vector3(0, 0, 4));
 		Assert.Equal(EventTriggerMessage.ResultOK, InRange(crazy, 5f));
 		Assert.Equal(EventTriggerMessage.ResultError, InRange(crazy, 3f));
+		crazy.SendMessage("TRG_MoveTo", past);
+		Assert.True(Host.Until(() => player.isDead, 900), "crazy EunMi kills");
+
+		player = Scene();
 		NewCrazyEunMiBehaviour fresh = Ghost<NewCrazyEunMiBehaviour>("NewCrazyEunMi", new Vector3(0, 0, 6));
 		Assert.Equal(EventTriggerMessage.ResultOK, InRange(fresh, 7f));
 		Assert.Equal(EventTriggerMessage.ResultError, InRange(fresh, 5f));
-
-		// Its own Start hides the character's, so its mesh is loaded by hand.
-		crazy.ReloadMesh();
-		crazy.OnAttackPlayer();
-		Assert.True(Host.Until(() => player.isDead, 900), "kills");
+		fresh.SendMessage("TRG_MoveTo", past);
+		Assert.True(Host.Until(() => player.isDead, 900), "new crazy EunMi kills");
 	}
 
 	// The big-baby puzzle runs its difficulty's clock from OnStart and fires its timeout trigger when

@@ -9,15 +9,15 @@ using Xunit;
 
 public class GhostTests
 {
-	// A game scene with its player standing still and the time-attack display; difficulty Normal.
-	internal static PlayerBehaviour Scene()
+	// A game scene with its player (on a mesh prefab if asked) standing still and the time-attack display; difficulty Normal.
+	internal static PlayerBehaviour Scene(bool playerMesh = false)
 	{
 		Stage.Fresh();
 		Global.Create();
 		Global.playerInfo.difficulty = LevelofDifficulty.Normal;
 		GameManager gm = Stage.Game();
 		gm.UI.timeAttack = new GameObject("TimeAttack").AddComponent<TimeAttackAlarmBehaviour>();
-		PlayerBehaviour player = Stage.Player(gm);
+		PlayerBehaviour player = Stage.Player(gm, playerMesh ? new GameObject("HeeMin_Mesh") : null);
 		player.ignoreInput = true;
 		return player;
 	}
@@ -143,7 +143,7 @@ public class GhostTests
 		Assert.True(Host.Until(() => player.isDead, 900), "second kills");
 		Assert.Equal(GameInterface.e_DyingMessageType.BlackGhost, GameManager.instance.UI.dyingMessageType);
 
-		Scene().ReloadMesh(new GameObject("HeeMin_Mesh"));
+		Scene(true);
 		GameObject ball = new GameObject("BlackBall");
 		ball.SetActive(false);
 		ball.transform.position = new Vector3(0, 1, 3);
@@ -218,8 +218,6 @@ public class GhostTests
 		sungA.meshPrefab = mesh;
 		sungA.Seals = new[] { seal };
 		sungA.attackStateName = "Attack";
-		// The sight reads the head bone from its first frame: the mesh is loaded before SungA wakes.
-		sungA.InitData();
 		go.SetActive(true);
 		Assert.True(Host.Until(() => sungA.animator.GetBool("isAttack"), 600), "chases and attacks");
 		Assert.True(sungA.targetVisibility > 0f, "sees");

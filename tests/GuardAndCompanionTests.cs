@@ -1,9 +1,10 @@
 /*
  * The security guard and the companions: J31 the guard's patrol of its waypoint tree, its sight, chase and hit;
- * J32 a companion made by Companion.AddCompanion walking its waypoints and reacting to a touch, and lip sync on a
- * mesh loaded later; then the rules they rest on (sight by difficulty and cone, hearing distance, the nearest
- * waypoint to a given point, friendliness and its touch cool time).
+ * J32 a companion made by Companion.AddCompanion walking its waypoints and reacting to a touch, a voice on a
+ * mesh loaded later, and lip sync following the voice's spectrum; then the rules they rest on (sight by difficulty
+ * and cone, hearing distance, the nearest waypoint to a given point, friendliness and its touch cool time).
  */
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using UnityEngine.AI;
@@ -47,7 +48,7 @@ public class GuardAndCompanionTests
 		return gm;
 	}
 
-	// The guard DalSu (NavMeshAgent, a mesh with its head bone) beside a ring of waypoints on the first floor.
+	// The guard DalSu (NavMeshAgent, its mesh and head bone already its child) beside a waypoint ring on the first floor.
 	internal static SecurityGuardBehaviour Guard(Vector3[] points, out WayPointBehaviour[] ring)
 	{
 		Transform floor = Child("1F", new GameObject("WayPoints").transform).transform;
@@ -72,8 +73,8 @@ public class GuardAndCompanionTests
 		go.SetActive(false);
 		go.transform.position = new Vector3(0.5f, 0f, 0f);
 		go.AddComponent<NavMeshAgent>();
+		mesh.transform.SetParent(go.transform, false);
 		SecurityGuardBehaviour guard = go.AddComponent<SecurityGuardBehaviour>();
-		guard.ReloadMesh(mesh);
 		go.SetActive(true);
 		return guard;
 	}
@@ -192,5 +193,25 @@ public class GuardAndCompanionTests
 		Assert.False(facial.isPlayingVoice, "ends with its clip");
 		facial.Play("Smile");
 		Assert.Equal(Animator.StringToHash("Smile"), npc.animator.GetCurrentAnimatorStateInfo(0).shortNameHash);
+	}
+
+	// A blank placeholder voice leaves the face's mouth shut; a voice of a 3 kHz tone (a clip made with SetData in
+	// its place) opens it to the tone's pitch (lipSync eases to the log of the spectrum's peak frequency, ln 3000 = 8).
+	[Fact]
+	public void LipSyncFollowsTheSpectrumOfTheVoice()
+	{
+		Scene(Vector3.zero);
+		GameObject soYoung = Companion("SoYoung");
+		soYoung.SetActive(true);
+		Animator face = soYoung.GetComponentInChildren<Animator>();
+		soYoung.GetComponent<FacialAnimationBehaviour>().PlayVoiceSound("whistle");
+		Host.Seconds(0.2f);
+		Assert.Equal(0f, face.GetFloat("lipSync"));
+		AudioClip tone = AudioClip.Create("voice", 44100, 1, 44100, false);
+		tone.SetData(Enumerable.Range(0, 44100).Select(i => 0.5f * Mathf.Sin(2f * Mathf.PI * 3000f * i / 44100f)).ToArray(), 0);
+		AudioSource voice = Object.FindObjectsOfType<AudioSource>().First(s => s.isPlaying && s.clip.name == "whistle");
+		voice.clip = tone;
+		Host.Seconds(0.3f);
+		Assert.InRange(face.GetFloat("lipSync"), 7.5f, 8.5f);
 	}
 }

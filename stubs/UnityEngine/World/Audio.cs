@@ -1,7 +1,9 @@
 /* Stand-in for UnityEngine audio (engine): AudioSource, AudioClip, AudioListener, AudioSettings, AudioReverbZone, the
  * audio filters, their enums, and UnityEngine.Audio's AudioMixer, AudioMixerGroup and AudioMixerSnapshot. Nothing is
  * heard: an AudioSource plays its clip for the clip's length (isPlaying, time advancing each frame by the real frame
- * time * pitch, as audio ignores timeScale), wrapping when it loops; a mixer keeps the values set on it. */
+ * time * pitch, as audio ignores timeScale), wrapping when it loops; a mixer keeps the values set on it. A clip keeps
+ * the samples SetData gives it (a loaded placeholder clip has none: silence), and a playing source's GetSpectrumData is
+ * the spectrum of its clip's samples from the play position. */
 using System;
 using System.Collections.Generic;
 using UnityEngine.Audio;
@@ -40,8 +42,21 @@ namespace UnityEngine
 		public AudioDataLoadState loadState { get; private set; } = AudioDataLoadState.Loaded;
 		public bool LoadAudioData() { loadState = AudioDataLoadState.Loaded; return true; }
 		public bool UnloadAudioData() { loadState = AudioDataLoadState.Unloaded; return true; }
-		public bool GetData(float[] data, int offsetSamples) { if (data != null) Array.Clear(data, 0, data.Length); return true; }
-		public bool SetData(float[] data, int offsetSamples) { return true; }
+		/* Interleaved samples, wrapping at the clip's end as Unity's GetData/SetData do; null until SetData (silence). */
+		float[] m_Data;
+		public bool GetData(float[] data, int offsetSamples)
+		{
+			for (int i = 0; i < data.Length; i++) data[i] = m_Data != null ? m_Data[(offsetSamples * channels + i) % m_Data.Length] : 0f;
+			return true;
+		}
+		public bool SetData(float[] data, int offsetSamples)
+		{
+			if (m_Data == null) m_Data = new float[samples * channels];
+			for (int i = 0; i < data.Length; i++) m_Data[(offsetSamples * channels + i) % m_Data.Length] = data[i];
+			return true;
+		}
+		/* One channel's sample at sample index i; 0 outside the clip or without data. */
+		internal float Sample(int i, int channel) { return m_Data != null && i >= 0 && i < samples ? m_Data[i * channels + Math.Min(channel, channels - 1)] : 0f; }
 
 		public delegate void PCMReaderCallback(float[] data);
 		public delegate void PCMSetPositionCallback(int position);
@@ -129,8 +144,41 @@ namespace UnityEngine
 		public void Stop() { m_Playing = false; m_Paused = false; m_Time = 0f; m_Delay = 0f; m_OneShot = 0f; }
 		public void Pause() { if (m_Playing) m_Paused = true; }
 		public void UnPause() { m_Paused = false; }
-		public void GetSpectrumData(float[] samples, int channel, FFTWindow window) { if (samples != null) Array.Clear(samples, 0, samples.Length); }
-		public float[] GetSpectrumData(int numSamples, int channel, FFTWindow window) { return new float[numSamples]; }
+		/* The spectrum of what the source plays: 2n samples of the channel from the play position, taken at the output rate
+		 * (pitch applied), windowed; bin k (k * outputSampleRate / 2n Hz) is the DFT magnitude over the window's sum, so a
+		 * sine of amplitude a peaks near a / 2. A stopped source gives zeros. */
+		public void GetSpectrumData(float[] samples, int channel, FFTWindow window)
+		{
+			int n = samples.Length, m = 2 * n;
+			float[] x = new float[m];
+			float sum = 0f;
+			for (int j = 0; j < m && m_Playing && !m_Paused; j++)
+			{
+				float w = Window(window, j, m);
+				x[j] = w * m_Clip.Sample((int)((m_Time + j * pitch / AudioSettings.outputSampleRate) * m_Clip.frequency), channel);
+				sum += w;
+			}
+			for (int k = 0; k < n; k++)
+			{
+				double re = 0, im = 0;
+				for (int j = 0; j < m; j++) { re += x[j] * Math.Cos(Math.PI * k * j / n); im -= x[j] * Math.Sin(Math.PI * k * j / n); }
+				samples[k] = sum > 0f ? (float)(Math.Sqrt(re * re + im * im) / sum) : 0f;
+			}
+		}
+		public float[] GetSpectrumData(int numSamples, int channel, FFTWindow window) { float[] s = new float[numSamples]; GetSpectrumData(s, channel, window); return s; }
+		static float Window(FFTWindow window, int j, int m)
+		{
+			double a = 2 * Math.PI * j / (m - 1);
+			switch (window)
+			{
+				case FFTWindow.Triangle: return 1f - Math.Abs(2f * j / (m - 1) - 1f);
+				case FFTWindow.Hamming: return (float)(0.54 - 0.46 * Math.Cos(a));
+				case FFTWindow.Hanning: return (float)(0.5 - 0.5 * Math.Cos(a));
+				case FFTWindow.Blackman: return (float)(0.42 - 0.5 * Math.Cos(a) + 0.08 * Math.Cos(2 * a));
+				case FFTWindow.BlackmanHarris: return (float)(0.35875 - 0.48829 * Math.Cos(a) + 0.14128 * Math.Cos(2 * a) - 0.01168 * Math.Cos(3 * a));
+				default: return 1f;
+			}
+		}
 		public void GetOutputData(float[] samples, int channel) { if (samples != null) Array.Clear(samples, 0, samples.Length); }
 		public float[] GetOutputData(int numSamples, int channel) { return new float[numSamples]; }
 		public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { m_Curves[type] = curve; }
