@@ -1,5 +1,5 @@
 /*
- * J10 animator state scripts, attached to their states as the controller assets hold them and run by the Animator as
+ * Animator state scripts (J32, J37, J31), attached to their states as the controller assets hold them and run by the Animator as
  * the game enters those states: an event graph's CrossFade node (the book girl's reaction swaps her material; a
  * waiting companion's reaction and attack turn it to the player and back) and the companion's own Speed parameter (its
  * Stop state picks an idle after its wait). The guard's ambush state script, entered by its isAmbushWait parameter,

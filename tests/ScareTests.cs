@@ -1,6 +1,6 @@
 /*
  * Scares (J37): the blackboard girl and the cursed room from OnStart/OnEnd, the trap and the
- * projectile from Launch, the book girl's reaction state and the skinny girl's feeding count.
+ * projectile from Launch and the skinny girl's feeding count (the book girl's reaction state: AnimatorStateScriptTests).
  */
 using StandIn;
 using UnityEngine;
@@ -88,22 +88,11 @@ public class ScareTests
 		Assert.Equal(hp - 15f, Global.playerInfo.curHP, 2);
 	}
 
-	// Entering the book girl's reaction state swaps her material; the skinny girl stops appearing
-	// (result 0) once fed her limit, and her count survives a save and load.
+	// The skinny girl stops appearing (result 0) once fed her limit, and her count survives a save and load.
 	[Fact]
-	public void BookGirlReactionSwapsMaterialAndSkinnyGirlStopsAfterFeeding()
+	public void SkinnyGirlStopsAfterFeeding()
 	{
 		GhostTests.Scene();
-		GameObject book = new GameObject("BookGirl");
-		Animator animator = book.AddComponent<Animator>();
-		GameObject body = new GameObject("Body");
-		body.transform.SetParent(book.transform, false);
-		Renderer renderer = body.AddComponent<MeshRenderer>();
-		GhostBookGirlReactionSM reaction = ScriptableObject.CreateInstance<GhostBookGirlReactionSM>();
-		reaction.changeMaterial = new Material(Shader.Find("Standard"));
-		reaction.OnStateEnter(animator, new AnimatorStateInfo(), 0);
-		Assert.Same(reaction.changeMaterial, renderer.sharedMaterial);
-
 		GhostSkinnyGirlBehaviour skinny = new GameObject("Skinny").AddComponent<GhostSkinnyGirlBehaviour>();
 		EventTriggerMessage msg = new EventTriggerMessage();
 		for (int i = 0; i < 2; i++)
