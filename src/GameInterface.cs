@@ -2,7 +2,9 @@
  * The in-game interface on the UI canvas (GameManager.UI): the HUD parts, panels and prompts the
  * game code reaches through GameManager, the item icons matched by name, and the death screen with
  * the kind of message it shows. IsActivePanel tells whether a modal panel (inventory, tutorial,
- * QTE or death screen) is open, which stops the player moving.
+ * QTE or death screen) is open, which stops the player moving. A Menu input that no open panel
+ * took opens the inventory on its main menu while the game plays (loaded, no cut scene, no point
+ * camera view).
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -59,5 +61,14 @@ public class GameInterface : MonoBehaviour
 	static bool IsActive(GameObject go)
 	{
 		return go != null && go.activeInHierarchy;
+	}
+
+	void OnInputEvent(InputEventMessage msg)
+	{
+		GameManager game = GameManager.instance;
+		if (msg.type != InputEventType.Menu || IsActivePanel || !GameManager.isLoadingComplete || game.isCinemaState || game.isCinemaPlaying || game.pointCamera.isStarted)
+			return;
+		msg.proceed = true;
+		inventory.gameObject.SetActive(true);
 	}
 }

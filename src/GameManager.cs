@@ -4,7 +4,8 @@
  * loading (isLoadingComplete, set when LevelLoader calls OnLoadingCompleted), and keeps the active
  * view in currentCamera. It changes the player's breath and the guards' aggro, adds and removes
  * items, mails and documents (opening the inventory on the new entry when asked), starts QTEs,
- * switches to the cinema cameras, plays cinema takes and reloads the autosave after a death.
+ * switches to the cinema cameras, plays cinema takes and reloads the autosave after a death. Once
+ * loading is complete, each frame adds to the player's play time.
  */
 using UnityEngine;
 
@@ -91,6 +92,12 @@ public class GameManager : SceneManager
 			isLoadingComplete = false;
 			currentCamera = null;
 		}
+	}
+
+	void Update()
+	{
+		if (isLoadingComplete)
+			Global.playerInfo.playTime += Time.deltaTime;
 	}
 
 	public override void OnLoadingCompleted()
@@ -203,7 +210,8 @@ public class GameManager : SceneManager
 	}
 
 	/// <summary>
-	/// A cut scene's set-up: each command names an object of the scene and whether it is shown.
+	/// A cut scene's set-up: each command names an object of the loaded scenes, hidden or not, and
+	/// whether it is shown.
 	/// </summary>
 	public void ParseCommand(Command[] commands)
 	{
@@ -211,7 +219,7 @@ public class GameManager : SceneManager
 			return;
 		foreach (Command command in commands)
 		{
-			GameObject target = GameObject.Find(command.command);
+			GameObject target = GameObject.Find(command.command) ?? FindInactive(command.command);
 			if (target == null)
 			{
 				Utils.WDLogger.LogWarning("Command target not found : " + command.command);
@@ -219,6 +227,24 @@ public class GameManager : SceneManager
 			}
 			target.SetActive(command.GetValueBool());
 		}
+	}
+
+	/// <summary>
+	/// GameObject.Find sees only active objects; this walks every loaded scene, inactive ones included.
+	/// </summary>
+	static GameObject FindInactive(string name)
+	{
+		for (int i = 0; i < UnityEngine.SceneManagement.SceneManager.sceneCount; i++)
+		{
+			UnityEngine.SceneManagement.Scene scene = UnityEngine.SceneManagement.SceneManager.GetSceneAt(i);
+			if (!scene.isLoaded)
+				continue;
+			foreach (GameObject root in scene.GetRootGameObjects())
+				foreach (Transform t in root.GetComponentsInChildren<Transform>(true))
+					if (t.name == name)
+						return t.gameObject;
+		}
+		return null;
 	}
 
 	/// <summary>

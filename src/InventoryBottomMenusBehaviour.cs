@@ -48,7 +48,7 @@ public class InventoryBottomMenusBehaviour : MonoBehaviour {
 		spritesubim.sprite = StentadImage[2];
 		spritecancle.sprite = StentadImage[3];
 
-
+		StartCoroutine(StartCharSetCo());
 	}
 
 

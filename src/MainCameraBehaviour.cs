@@ -51,7 +51,7 @@ public class MainCameraBehaviour : MonoBehaviour
     /// <summary>
     /// SSAO 컴포넌트이다.
     /// </summary>
-    ScreenSpaceAmbientObscurance ssao;
+    public ScreenSpaceAmbientObscurance ssao;
     /// <summary>
     /// 왜곡 컴포넌트이다.
     /// </summary>

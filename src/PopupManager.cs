@@ -35,6 +35,8 @@ public class PopupManager : Singleton<PopupManager>
 		mPopupCamera.cullingMask = 1 << LayerMask.NameToLayer("UI");
 		mPopupCamera.orthographic = true;
 		mPopupCamera.depth = SORTING_ORDER_BASE;
+		// Above the pages' casters, so an open popup hears the input (Cancel) before the page beneath.
+		gameObject.AddComponent<StandaloneGameInputCaster>().sortingOrder = SORTING_ORDER_BASE;
 
 		EventDispatcher.AddEventListener("POPUP_OPEN", OnPopupOpen);
 		EventDispatcher.AddEventListener("POPUP_CLOSE", OnPopupClose);

@@ -120,6 +120,10 @@ public class UIIntro : MonoBehaviour
 
             Singleton<AccountManager>.Instance.Init(Plugins.GameCenter.GetAccountId());
 
+            // The gate fills the server addresses; unreached, the lobby waits until Request's error popup is closed.
+            if (!WebClient.OpenGate())
+                yield return new WaitWhile(() => Singleton<PopupManager>.Instance.Generate<UIPopupAlert>().gameObject.activeSelf);
+
             CommonUtil.ReleaseAudioResources();
 
             ResourceLoader.Instance.StartCoroutine(ResourceLoader.Instance.LoadLevelAsync("SceneLobbyLoader", false));

@@ -59,9 +59,10 @@ public class VibrationManager : Singleton<VibrationManager>
 	/// <summary>
 	/// Plays a pattern, replacing any pattern still playing. The pack index and vibration ID name
 	/// an authored waveform for pads that play one; an XInput pad plays the pattern's own pulses,
-	/// so they do not change what is played here.
+	/// so they do not change what is played here. The modifiers are added to the left and right
+	/// strengths, the sums clamped to 0-255 as the strengths are.
 	/// </summary>
-	public void StartVibration( VibrationData data, int packIndex, int vibrationID )
+	public void StartVibration( VibrationData data, int packIndex, int vibrationID, int modifierL = 0, int modifierR = 0 )
 	{
 		if (data == null)
 			return;
@@ -76,7 +77,7 @@ public class VibrationManager : Singleton<VibrationManager>
 			return;
 
 		isPlay = true;
-		mVibrationCoroutine = StartCoroutine(CoroutineVibration(data, totalTime));
+		mVibrationCoroutine = StartCoroutine(CoroutineVibration(data, totalTime, modifierL, modifierR));
 	}
 
 	/// <summary> Plays the pattern with this ID from the game's table. </summary>
@@ -122,10 +123,10 @@ public class VibrationManager : Singleton<VibrationManager>
 		SetColorLightBar(color.r, color.g, color.b);
 	}
 
-	IEnumerator CoroutineVibration( VibrationData data, float totalTime )
+	IEnumerator CoroutineVibration( VibrationData data, float totalTime, int modifierL, int modifierR )
 	{
-		float left = Mathf.Clamp(data.defaultVibrationL, 0, (int)MAX_VIBRATION) / MAX_VIBRATION;
-		float right = Mathf.Clamp(data.defaultVibrationR, 0, (int)MAX_VIBRATION) / MAX_VIBRATION;
+		float left = Mathf.Clamp(data.defaultVibrationL + modifierL, 0, (int)MAX_VIBRATION) / MAX_VIBRATION;
+		float right = Mathf.Clamp(data.defaultVibrationR + modifierR, 0, (int)MAX_VIBRATION) / MAX_VIBRATION;
 		bool pulsed = data.vibrationTime > 0f && data.intervalTime > 0f;
 		float cycleTime = data.vibrationTime + data.intervalTime;
 

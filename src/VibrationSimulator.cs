@@ -280,7 +280,7 @@ public class VibrationSimulator : MonoBehaviour {
 
         if (!VibrationManager.Instance.isPlay)
         {
-            VibrationManager.Instance.StartVibration(VD,modifierL,modifierR);
+            VibrationManager.Instance.StartVibration(VD,0,0,modifierL,modifierR);
         }
 
         m_totalTime = 0;

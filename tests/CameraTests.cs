@@ -28,6 +28,7 @@ public class CameraTests
 		gm.mainCamera.camera = main.AddComponent<Camera>();
 		gm.mainCamera.levels = main.AddComponent<CC_Levels>();
 		gm.mainCamera.bloom = main.AddComponent<Bloom>();
+		gm.mainCamera.ssao = main.AddComponent<ScreenSpaceAmbientObscurance>();
 		gm.mainCamera.radialBlur = main.AddComponent<CC_RadialBlur>();
 		main.SetActive(true);
 		GameObject point = new GameObject("PointCamera");
@@ -46,12 +47,17 @@ public class CameraTests
 		GameManager gm = Scene();
 		Global.config.gamma = 1f;
 		Global.config.bloomEffect = false;
+		Global.config.ssao = true;
 		Host.Frame();
 		MainCameraBehaviour main = gm.mainCamera;
 		Assert.Equal(new Vector3(1f, 1.6f, 2f), main.transform.position);
 		Assert.True(main.levels.enabled);
 		Assert.Equal(1.2f, main.levels.inputGammaB, 4);
 		Assert.False(main.bloom.enabled);
+		Assert.True(main.ssao.enabled);
+		Global.config.ssao = false;
+		Host.Frame();
+		Assert.False(main.ssao.enabled);
 
 		main.attachNode = new GameObject("Seat").transform;
 		main.attachNode.position = new Vector3(0f, 1f, 5f);

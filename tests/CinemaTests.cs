@@ -3,7 +3,7 @@
  * ending credits' dummies have their actors placed and played, and a selection action reaches
  * DialogCaptionManager at its frame. J45 from the event graph: a trigger's cut scene node plays a take
  * (moving its actor and showing a caption from the shipped Dialog_Caption table) and goes on only at
- * the take's end; CinemaObjectManager fires its listed triggers; the key, ease and wait rules.
+ * the take's end, and a cut scene's start command shows a hidden object; CinemaObjectManager fires its listed triggers; the key, ease and wait rules.
  */
 using StandIn;
 using UnityEngine;
@@ -117,6 +117,24 @@ public class CinemaTests
 		Assert.True(trigger.isBusy && !lamp.activeSelf, "waits for the take");
 		Assert.True(Host.Until(() => lamp.activeSelf, 400), "goes on after the take");
 		Assert.Equal(10f, actor.transform.position.x, 3);
+	}
+
+	[Fact]
+	public void CutSceneStartCommandShowsAHiddenObject()
+	{
+		Stage.Fresh();
+		Global.Create();
+		Stage.Player(Stage.Game());
+		GameObject door = new GameObject("Door_B");
+		door.transform.SetParent(new GameObject("Doors").transform, false);
+		door.SetActive(false);
+		EventTrigger trigger = new GameObject("Trigger").AddComponent<EventTrigger>();
+		EventNode start = new EventNode { id = "start", nodeType = EventNodeType.CutScene, intParam1 = (int)EventCutSceneType.Start, stringParam1 = "Door_B=true;", nextNode = new string[3] };
+		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new[] { "start", null, null } }, start };
+
+		trigger.Trigger();
+		Host.Frames(5);
+		Assert.True(door.activeSelf);
 	}
 
 	[Fact]

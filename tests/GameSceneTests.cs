@@ -99,20 +99,18 @@ public class GameSceneTests
 		return go;
 	}
 
-	// Input as the game's input module hands it to a caster.
-	static void Send(Component caster, InputEventType type)
-	{
-		caster.SendMessage("OnSendEvent", new InputEventMessage { type = type });
-	}
-
 	[Fact]
-	public void InventoryOpensOnMenuBarPausesAndClosesOnCancel()
+	public void MenuOpensInventoryOnMenuBarWhilePlayingPausesAndCancelClosesIt()
 	{
 		Stage.Fresh();
 		Global.Create();
-		GameObject root = new GameObject("Inventory");
+		GameManager gm = Stage.Game();
+		new GameObject("Input").AddComponent<StandaloneGameInputModule>();
+		gm.UI.gameObject.AddComponent<StandaloneGameInputCaster>();
+		gm.pointCamera = new GameObject("PointCamera").AddComponent<PointCameraBehaviour>();
+		gm.pointCamera.camera = gm.pointCamera.gameObject.AddComponent<Camera>();
+		GameObject root = Child("Inventory", gm.UI.transform);
 		root.SetActive(false);
-		StandaloneGameInputCaster caster = root.AddComponent<StandaloneGameInputCaster>();
 		GameObject bar = Child("MainMenu", root.transform);
 		Child("Menu_bar", bar.transform).AddComponent<Animator>().enabled = false;
 		InventoryMenu menu = bar.AddComponent<InventoryMenu>();
@@ -129,23 +127,37 @@ public class GameSceneTests
 		InventoryBehaviour inventory = root.AddComponent<InventoryBehaviour>();
 		inventory.mainMenu = menu;
 		inventory.pages = pages;
-
-		root.SetActive(true);
+		gm.UI.inventory = inventory;
 		Host.Frame();
+
+		// Still loading: the Menu key does nothing. Loaded: it opens the menu bar and pauses.
+		LobbyTests.Press(KeyCode.Tab);
+		Assert.False(root.activeSelf);
+		Stage.Player(gm);
+		LobbyTests.Press(KeyCode.Tab);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(bar.activeSelf);
 		Assert.False(pages[1].transform.parent.gameObject.activeSelf);
 
-		Send(caster, InputEventType.Right);
-		Send(caster, InputEventType.Submit);
+		LobbyTests.Press((KeyCode)Global.config.keyRight);
+		LobbyTests.Press(KeyCode.Return);
 		Assert.False(bar.activeSelf);
 		Assert.True(pages[1].gameObject.activeInHierarchy);
 		Assert.False(pages[0].gameObject.activeInHierarchy);
 
 		// The plain page leaves Cancel to the shell, which closes and resumes time.
-		Send(caster, InputEventType.Cancel);
+		LobbyTests.Press(KeyCode.Escape);
 		Assert.False(root.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
+
+		// No menu in a cut scene or a point camera view.
+		gm.isCinemaState = true;
+		LobbyTests.Press(KeyCode.Tab);
+		Assert.False(root.activeSelf);
+		gm.isCinemaState = false;
+		gm.pointCamera.StartPointCameraToFlying();
+		LobbyTests.Press(KeyCode.Tab);
+		Assert.False(root.activeSelf);
 	}
 
 	[Fact]

@@ -1,7 +1,7 @@
 /*
  * J21's remaining inventory pages: the mail list (rows timed by the shipped mail times, focus marks
  * mail read), the tutorial pages (paging clamps at both ends), the quit popup (Cancel stays, OK goes
- * to the lobby) and the bottom menu hints.
+ * to the lobby) and the bottom menu hints (icons, then the row laid out and centred).
  */
 using System.Collections.Generic;
 using StandIn;
@@ -93,10 +93,17 @@ public class InventoryPageTests
 		Assert.False(tutorial.rightButton.interactable);
 		Assert.True(tutorial.leftButton.interactable);
 
-		// Bottom menus: the hint icons come from the standard set in order.
+		// Bottom menus: the hint icons come from the standard set in order; a frame later the row is
+		// laid out left to right and centred on its parent.
 		GameObject menus = new GameObject("BottomMenus");
 		menus.SetActive(false);
+		menus.transform.position = new Vector3(100f, 0f, 0f);
 		InventoryBottomMenusBehaviour bottom = menus.AddComponent<InventoryBottomMenusBehaviour>();
+		bottom.IsShowCameraIcon = true;
+		bottom.Textcamera = Widget<Text>("CamText", menus.transform);
+		bottom.textmoveTap = Widget<Text>("TabText", menus.transform);
+		bottom.textsubmit = Widget<Text>("SubmitText", menus.transform);
+		bottom.textcancle = Widget<Text>("CancelText", menus.transform);
 		bottom.spritecamera = Widget<Image>("Cam", menus.transform);
 		bottom.spritemoveTap = Widget<Image>("Tab", menus.transform);
 		bottom.spritesubim = Widget<Image>("Submit", menus.transform);
@@ -107,6 +114,11 @@ public class InventoryPageTests
 		menus.SetActive(true);
 		Assert.Same(bottom.StentadImage[2], bottom.spritesubim.sprite);
 		Assert.Same(bottom.StentadImage[3], bottom.spritecancle.sprite);
+		Host.Frames(2);
+		float cam = bottom.Textcamera.transform.localPosition.x, tab = bottom.textmoveTap.transform.localPosition.x;
+		float submit = bottom.textsubmit.transform.localPosition.x, cancel = bottom.textcancle.transform.localPosition.x;
+		Assert.True(cam < tab && tab < submit && submit < cancel, "laid out left to right");
+		Assert.Equal(-(cam + cancel) / 2f, menus.transform.localPosition.x, 3);
 
 		// Quit popup: Cancel closes it and the game stays; OK leaves for the lobby.
 		ui.SetActive(true);

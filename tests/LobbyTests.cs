@@ -248,7 +248,7 @@ public class LobbyTests
 		return child.AddComponent<Receiver>();
 	}
 
-	static void Press(KeyCode key)
+	internal static void Press(KeyCode key)
 	{
 		Host.SetKey(key, true);
 		Host.Frame();

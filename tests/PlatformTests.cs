@@ -67,6 +67,14 @@ public class PlatformTests
 
 	static bool IsYellow(GameObject row) { return row.transform.Find("Text").GetComponent<Text>().color == Color.yellow; }
 
+	// Holds the stick down until the menu reaches the row.
+	static void Down(VibrationSimulator simulator, int row)
+	{
+		Host.SetAxis("JoystickAxis2", 1f);
+		Assert.True(Host.Until(() => IsYellow(simulator.menuObject[row]), 600));
+		Host.SetAxis("JoystickAxis2", 0f);
+	}
+
 	[Fact]
 	public void SimulatorPlaysAPatternOnTheConnectedPadUntilItEnds()
 	{
@@ -87,31 +95,30 @@ public class PlatformTests
 		}
 		Host.Frame();
 
-		// Left motor +10 twice, then down to the total time (row 4) and +0.1 s, then down to start (row 7).
+		// Left motor +10 twice, both modifiers (rows 2, 3) +10, then down to the total time (row 4) and
+		// +0.1 s, then down to start (row 7).
 		for (int i = 0; i < 2; i++)
+			LobbyTests.Press(KeyCode.JoystickButton5);
+		for (int row = 2; row < 4; row++)
 		{
-			Host.SetKey(KeyCode.JoystickButton5, true);
-			Host.Frame();
-			Host.SetKey(KeyCode.JoystickButton5, false);
-			Host.Frame();
+			Down(simulator, row);
+			LobbyTests.Press(KeyCode.JoystickButton5);
 		}
-		Host.SetAxis("JoystickAxis2", 1f);
-		Assert.True(Host.Until(() => IsYellow(simulator.menuObject[4]), 600));
-		Host.SetAxis("JoystickAxis2", 0f);
+		Down(simulator, 4);
 		Host.SetAxis("JoystickAxis7", 1f);
 		Host.Frame();
 		Host.SetAxis("JoystickAxis7", 0f);
-		Host.SetAxis("JoystickAxis2", 1f);
-		Assert.True(Host.Until(() => IsYellow(simulator.menuObject[7]), 600));
-		Host.SetAxis("JoystickAxis2", 0f);
+		Down(simulator, 7);
 		Assert.Equal("20", simulator.valueText[0].text);
+		Assert.Equal("10", simulator.valueText[2].text);
 		Assert.Equal("0.1", simulator.valueText[4].text);
 
 		Host.SetKey(KeyCode.JoystickButton0, true);
 		Host.Frame();
 		Host.SetKey(KeyCode.JoystickButton0, false);
 		Assert.True(VibrationManager.Instance.isPlay);
-		Assert.Equal(20f / 255f, GamePad.StandInVibration[0, 0], 3);
+		Assert.Equal(30f / 255f, GamePad.StandInVibration[0, 0], 3);
+		Assert.Equal(10f / 255f, GamePad.StandInVibration[0, 1], 3);
 		Assert.Equal(0f, GamePad.StandInVibration[1, 0]);
 		Host.Seconds(0.2f);
 		Assert.False(VibrationManager.Instance.isPlay);

@@ -1,6 +1,7 @@
 /*
  * J7: the save panels, in the game (SavePanelBehaviour) and in the options (SavePanelInOptionBehaviour),
- * save to a slot through the confirm popup, using up a save marker (item 40040).
+ * save to a slot through the confirm popup, using up a save marker (item 40040), with the play time
+ * run on in play; Escape reaches the open confirm popup, not the panel beneath.
  */
 using StandIn;
 using UnityEngine;
@@ -50,10 +51,14 @@ public class SavePanelTests
 	{
 		Stage.Fresh();
 		Global.Create();
-		Game();
+		GameManager gm = Game();
 		opened = 0;
 		EventDispatcher.AddEventListener("POPUP_OPEN", e => opened++);
-		Global.playerInfo.playTime = 3725f;
+		// Play time stands while the game loads and runs on with each frame once it has loaded.
+		Global.playerInfo.playTime = 3715.5f;
+		Host.Seconds(1f);
+		Stage.Player(gm);
+		Host.Seconds(10f);
 		Global.playerInfo.AddItem(40040, 1);
 		GameObject go = new GameObject("SavePanel");
 		go.SetActive(false);
@@ -87,8 +92,10 @@ public class SavePanelTests
 		Global.Create();
 		Game();
 		Global.playerInfo.AddItem(40040, 1);
+		new GameObject("Input").AddComponent<StandaloneGameInputModule>();
 		GameObject go = new GameObject("SavePanel");
 		go.SetActive(false);
+		go.AddComponent<StandaloneGameInputCaster>();
 		SavePanelBehaviour panel = go.AddComponent<SavePanelBehaviour>();
 		panel.canvasGroup = go.AddComponent<CanvasGroup>();
 		panel.blank = new GameObject("Blank").AddComponent<Image>();
@@ -101,8 +108,11 @@ public class SavePanelTests
 		go.SetActive(true);
 		Assert.Equal(0f, Time.timeScale);
 
+		// Escape reaches the confirm popup, not the panel beneath: the popup cancels, the panel stays.
 		panel.tabController.selected = 1;
-		Confirm().OnClickNegative();
+		LobbyTests.Press(KeyCode.Escape);
+		Assert.Null(Confirm());
+		Assert.True(go.activeSelf);
 		Assert.True(Global.playerInfo.HasItem(40040));
 		Assert.Null(SaveAndLoadManager.GetSaveDataInfo(1));
 

@@ -1,9 +1,10 @@
 /*
- * J5 scene flow, the parts in the build: the title (UIIntro) starts the account and loads the lobby
- * loader; the lobby loader loads SceneMainLobby; the lobby and the start screen fade out to SceneGame
- * through /ScreenFader; the replay flag. LevelLoader (map, base and cinema scenes) is tested with the
- * game scene in GameSceneTests, its Ending case (no base scene) here. The cinema scenes (intro,
- * opening, ending) load SceneGameBase over themselves and start their take.
+ * J5 scene flow, the parts in the build: the title (UIIntro) starts the account, opens the gate (on
+ * the school server stand-in; unreached, after its error popup) and loads the lobby loader; the lobby
+ * loader loads SceneMainLobby; the lobby and the start screen fade out to SceneGame through
+ * /ScreenFader; the replay flag. LevelLoader (map, base and cinema scenes) is tested with the game
+ * scene in GameSceneTests, its Ending case (no base scene) here. The cinema scenes (intro, opening,
+ * ending) load SceneGameBase over themselves and start their take.
  */
 using StandIn;
 using UnityEngine;
@@ -31,11 +32,9 @@ public class SceneFlowTests
 		return go.AddComponent<Animator>();
 	}
 
-	[Fact]
-	public void TitleKeysShowStartThenLoadLobbyLoader()
+	// The title screen (UIIntro and its fields); a first key shows the start button, a second one starts.
+	static UIIntro Title()
 	{
-		Stage.Fresh();
-		Global.Create();
 		GameObject root = new GameObject("UIIntro");
 		root.SetActive(false);
 		UIIntro intro = root.AddComponent<UIIntro>();
@@ -62,12 +61,35 @@ public class SceneFlowTests
 		Host.SetKey(KeyCode.Space, true);
 		Host.Frame();
 		Host.SetKey(KeyCode.Space, false);
-		Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneLobbyLoader").isLoaded, 600), "lobby");
-		Assert.Equal(Color.black, intro.fader.color);
-		// AccountManager.Init ran for real: the account file is written and its collections are read.
-		Assert.True(AccountManager.Initialized);
-		Assert.True(System.IO.File.Exists(CommonUtil.GetSaveFilePath(CollectionEndingMananger.FILE_NAME)));
-		Assert.NotEmpty(Singleton<AccountManager>.Instance.CollectionEnding.GetDataArray());
+		return intro;
+	}
+
+	[Fact]
+	public void TitleKeysShowStartThenOpenTheGateAndLoadLobbyLoader()
+	{
+		using (SchoolServer server = ServerTests.Serve())
+		{
+			server.AssetVersion = "7";
+			UIIntro intro = Title();
+			Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneLobbyLoader").isLoaded, 600), "lobby");
+			Assert.Equal(Color.black, intro.fader.color);
+			// AccountManager.Init ran for real: the account file is written and its collections are read.
+			Assert.True(AccountManager.Initialized);
+			Assert.True(System.IO.File.Exists(CommonUtil.GetSaveFilePath(CollectionEndingMananger.FILE_NAME)));
+			Assert.NotEmpty(Singleton<AccountManager>.Instance.CollectionEnding.GetDataArray());
+			// The gate answered: the support page's asset version and the school server's year.
+			Assert.Equal("7", WebClient.ASSET_VERSION);
+			Assert.Equal(server.Year, WebClient.SCHOOR_YEAR);
+		}
+
+		// Gate unreached: Request's error popup holds the title until it is closed.
+		ServerTests.Serve().Dispose();
+		Title();
+		Assert.True(Host.Until(() => Object.FindObjectOfType<UIPopupAlert>() != null, 600), "error popup");
+		Host.Frames(10);
+		Assert.False(Scenes.GetSceneByName("SceneLobbyLoader").isLoaded);
+		Object.FindObjectOfType<UIPopupAlert>().OnClickPositive();
+		Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneLobbyLoader").isLoaded, 600), "lobby after the popup");
 	}
 
 	// The lobby loader, unlike LevelLoader, loads only SceneMainLobby (in place of the game scene, so

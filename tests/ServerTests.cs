@@ -15,7 +15,7 @@ using Xunit;
 
 public class ServerTests
 {
-	static SchoolServer Serve()
+	internal static SchoolServer Serve()
 	{
 		Stage.Fresh();
 		Global.Create();
