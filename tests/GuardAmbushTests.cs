@@ -32,8 +32,12 @@ public class GuardAmbushTests
 	[Fact]
 	public void GuardSeeingThePlayerFarOffLiesInWaitAtAnAmbushPoint()
 	{
-		// Seen beyond its ambush radius by a player facing it (it would be noticed walking up).
-		SecurityGuardBehaviour guard = Standing(new Vector3(0f, 0f, 12f), LevelofDifficulty.VeryHard);
+		// Seen beyond its ambush radius by a player facing it (it would be noticed walking up). Its mesh prefab's
+		// controller: the pose-2 wait state (entered by isAmbushWait 2) holds the whistling state script.
+		SM_SecurityGuardAmbush whistle = ScriptableObject.CreateInstance<SM_SecurityGuardAmbush>();
+		Stage.Set(whistle, "audioName", "whistle");
+		SecurityGuardBehaviour guard = Standing(new Vector3(0f, 0f, 12f), LevelofDifficulty.VeryHard,
+			animator => Host.AddStateScript(animator, "AmbushWait2", whistle, "isAmbushWait", 2f));
 		Transform player = GameManager.instance.player.transform;
 		player.rotation = Quaternion.Euler(0f, 180f, 0f);
 		// Its flashlight, and an ambush point (a collider on the ExtraCollider layer) near it.
@@ -47,10 +51,6 @@ public class GuardAmbushTests
 		AmbushPoint ambush = spot.AddComponent<AmbushPoint>();
 		ambush.AmbushWaitTime = 30f;
 		ambush.AnimationIndex = 2;
-		// Its controller's pose-2 wait state (entered by isAmbushWait 2) holds the whistling state script.
-		SM_SecurityGuardAmbush whistle = ScriptableObject.CreateInstance<SM_SecurityGuardAmbush>();
-		Stage.Set(whistle, "audioName", "whistle");
-		Host.AddStateScript(guard.animator, "AmbushWait2", whistle, "isAmbushWait", 2f);
 		Assert.True(Host.Until(() => guard.Fsm.currState == AISecureGuard.State.Ambush, 300), "goes to lie in wait");
 		Assert.True(Host.Until(() => guard.animator.GetInteger("isAmbushWait") == 2, 600), "waits at the point in its pose");
 		Assert.True(Host.Until(() => GameObject.Find("SoundManager").GetComponentsInChildren<Sound.SoundSource>(true)

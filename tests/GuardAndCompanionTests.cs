@@ -48,8 +48,9 @@ public class GuardAndCompanionTests
 		return gm;
 	}
 
-	// The guard DalSu (NavMeshAgent, its mesh and head bone already its child) beside a waypoint ring on the first floor.
-	internal static SecurityGuardBehaviour Guard(Vector3[] points, out WayPointBehaviour[] ring)
+	// The guard DalSu (NavMeshAgent, its mesh and head bone already its child) beside a waypoint ring on the first floor;
+	// given a controller, its mesh is a prefab whose Animator the controller sets up.
+	internal static SecurityGuardBehaviour Guard(Vector3[] points, out WayPointBehaviour[] ring, System.Action<Animator> controller = null)
 	{
 		Transform floor = Child("1F", new GameObject("WayPoints").transform).transform;
 		ring = new WayPointBehaviour[points.Length];
@@ -64,7 +65,7 @@ public class GuardAndCompanionTests
 			ring[i].preWayPoint = ring[(i + ring.Length - 1) % ring.Length];
 		}
 		GameObject mesh = new GameObject("DalSu_Mesh");
-		mesh.AddComponent<Animator>();
+		Animator animator = mesh.AddComponent<Animator>();
 		// A biped's head bone: 1.6 m up, its up axis looking forward.
 		Transform head = Child("Bip001 Head", mesh.transform).transform;
 		head.localPosition = new Vector3(0f, 1.6f, 0f);
@@ -73,8 +74,14 @@ public class GuardAndCompanionTests
 		go.SetActive(false);
 		go.transform.position = new Vector3(0.5f, 0f, 0f);
 		go.AddComponent<NavMeshAgent>();
-		mesh.transform.SetParent(go.transform, false);
 		SecurityGuardBehaviour guard = go.AddComponent<SecurityGuardBehaviour>();
+		if (controller == null) mesh.transform.SetParent(go.transform, false);
+		else
+		{
+			mesh.SetActive(false);
+			controller(animator);
+			guard.meshPrefab = mesh;
+		}
 		go.SetActive(true);
 		return guard;
 	}
@@ -94,12 +101,12 @@ public class GuardAndCompanionTests
 	}
 
 	// A guard standing at its one waypoint (the origin, facing +z) and a player at `player`.
-	internal static SecurityGuardBehaviour Standing(Vector3 player, LevelofDifficulty difficulty)
+	internal static SecurityGuardBehaviour Standing(Vector3 player, LevelofDifficulty difficulty, System.Action<Animator> controller = null)
 	{
 		GameManager gm = Scene(player);
 		Global.playerInfo.difficulty = difficulty;
 		WayPointBehaviour[] ring;
-		SecurityGuardBehaviour guard = Guard(new[] { Vector3.zero }, out ring);
+		SecurityGuardBehaviour guard = Guard(new[] { Vector3.zero }, out ring, controller);
 		guard.transform.position = Vector3.zero;
 		return guard;
 	}

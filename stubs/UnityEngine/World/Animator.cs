@@ -140,12 +140,12 @@ namespace UnityEngine
 			public float value;
 		}
 
-		Dictionary<int, AnimatorControllerParameter> f_Params = new Dictionary<int, AnimatorControllerParameter>();
-		Dictionary<int, object> f_Values = new Dictionary<int, object>();
-		List<Layer> f_Layers = new List<Layer>();
-		Dictionary<int, State> f_States = new Dictionary<int, State>();
+		// Serialized, so Instantiate hands them to the copy by reference; a clone takes its own copy of them on first use.
+		[SerializeField] Dictionary<int, AnimatorControllerParameter> f_Params = new Dictionary<int, AnimatorControllerParameter>();
+		[SerializeField] Dictionary<int, object> f_Values = new Dictionary<int, object>();
+		[SerializeField] List<Layer> f_Layers = new List<Layer>();
+		[SerializeField] Dictionary<int, State> f_States = new Dictionary<int, State>();
 		int m_Owner;
-		// Instantiate copies fields by reference: a clone takes its own copy of the state on first use.
 		void Own()
 		{
 			if (m_Owner == GetInstanceID()) return;
