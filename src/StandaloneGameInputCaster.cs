@@ -23,6 +23,11 @@ public class StandaloneGameInputCaster : MonoBehaviour {
     module.AddCaster(this, sortOrder);
   }
 
+  // A caster kept across scene loads (PopupManager's) registers with the module of the scene loaded.
+  void Update() {
+    if (!module && StandaloneGameInputModule.current) Start();
+  }
+
   void OnDestroy() {
     if (module) {
       module.RemoveCaster(this);

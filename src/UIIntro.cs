@@ -120,9 +120,8 @@ public class UIIntro : MonoBehaviour
 
             Singleton<AccountManager>.Instance.Init(Plugins.GameCenter.GetAccountId());
 
-            // The gate fills the server addresses; unreached, the lobby waits until Request's error popup is closed.
-            if (!WebClient.OpenGate())
-                yield return new WaitWhile(() => Singleton<PopupManager>.Instance.Generate<UIPopupAlert>().gameObject.activeSelf);
+            // The gate fills the server addresses; unreached, Request's error popup stays up over the lobby.
+            WebClient.OpenGate();
 
             CommonUtil.ReleaseAudioResources();
 

@@ -1,7 +1,7 @@
 /*
  * J7: the save panels, in the game (SavePanelBehaviour) and in the options (SavePanelInOptionBehaviour),
  * save to a slot through the confirm popup, using up a save marker (item 40040), with the play time
- * run on in play; Escape reaches the open confirm popup, not the panel beneath.
+ * run on in play; after a scene load, Escape reaches the open confirm popup, not the panel beneath.
  */
 using StandIn;
 using UnityEngine;
@@ -97,9 +97,15 @@ public class SavePanelTests
 	{
 		Stage.Fresh();
 		Global.Create();
+		// The scene before, with its own EventSystem, shows a popup that stays up while the game scene loads.
+		new GameObject("EventSystem").AddComponent<StandaloneGameInputModule>();
+		CommonUtil.ShowServerErrorPopup(-9999, "Retry?");
+		Host.Frame();
+		UnityEngine.SceneManagement.SceneManager.LoadScene("SceneGame");
+		Host.Frame();
 		Game();
 		Global.playerInfo.AddItem(40040, 1);
-		new GameObject("Input").AddComponent<StandaloneGameInputModule>();
+		new GameObject("EventSystem").AddComponent<StandaloneGameInputModule>();
 		GameObject go = new GameObject("SavePanel");
 		go.SetActive(false);
 		go.AddComponent<StandaloneGameInputCaster>();

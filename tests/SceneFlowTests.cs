@@ -1,6 +1,6 @@
 /*
  * J5 scene flow, the parts in the build: the title (UIIntro) starts the account, opens the gate (on
- * the school server stand-in; unreached, after its error popup) and loads the lobby loader; the lobby
+ * the school server stand-in; unreached, its error popup stays up) and loads the lobby loader; the lobby
  * loader loads SceneMainLobby; the lobby and the start screen fade out to SceneGame through
  * /ScreenFader; the replay flag. LevelLoader (map, base and cinema scenes) is tested with the game
  * scene in GameSceneTests, its Ending case (no base scene) here. The cinema scenes (intro, opening,
@@ -82,14 +82,14 @@ public class SceneFlowTests
 			Assert.Equal(server.Year, WebClient.SCHOOR_YEAR);
 		}
 
-		// Gate unreached: Request's error popup holds the title until it is closed.
+		// Gate unreached: the lobby loads with Request's error popup still up, closed there by its keys.
 		ServerTests.Serve().Dispose();
 		Title();
-		Assert.True(Host.Until(() => Object.FindObjectOfType<UIPopupAlert>() != null, 600), "error popup");
-		Host.Frames(10);
-		Assert.False(Scenes.GetSceneByName("SceneLobbyLoader").isLoaded);
-		Object.FindObjectOfType<UIPopupAlert>().OnClickPositive();
-		Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneLobbyLoader").isLoaded, 600), "lobby after the popup");
+		Assert.True(Host.Until(() => Scenes.GetSceneByName("SceneLobbyLoader").isLoaded, 600), "lobby");
+		Assert.NotNull(Object.FindObjectOfType<UIPopupAlert>());
+		new GameObject("EventSystem").AddComponent<StandaloneGameInputModule>();
+		LobbyTests.Press(KeyCode.Escape);
+		Assert.Null(Object.FindObjectOfType<UIPopupAlert>());
 	}
 
 	// The lobby loader, unlike LevelLoader, loads only SceneMainLobby (in place of the game scene, so
