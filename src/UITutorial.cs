@@ -77,14 +77,13 @@ public class UITutorial : MonoBehaviour
 			gameObject.SetActive(true);
 		}
 
+		// A tutorial that can't show now changes neither the cursor nor the input lock.
+		if (GameManager.isLoadingComplete == false || GameManager.instance.isCinemaState == true || GameManager.instance.player.isDead == true)
+			return;
+
 		Global.cursorManager.SetVisible (true);
 		GameManager.instance.mouse.SetVisible (false);
 		GameManager.instance.player.ignoreInput = true;
-
-		// When this returns, the cursor and input lock above have already been applied, but the
-		// panel is not shown.
-		if (GameManager.isLoadingComplete == false || GameManager.instance.isCinemaState == true || GameManager.instance.player.isDead == true)
-			return;
 
 
 		// Sets the control guide to a centred cancel prompt while the popup is open.

@@ -1,5 +1,5 @@
 /*
- * The in-game interface: J26 the keyboard QTE started by GameManager, J22 the tutorial popup,
+ * The in-game interface: J26 the keyboard QTE started by GameManager, J22 the tutorial popup (not while loading or in a cut scene),
  * J25 HUD text (dialog captions from the Dialog_* tables, the monologue bar, the time-attack alarm),
  * J23 a click through the virtual pad, J26 the touch QTE's drop target ending it through QteManager,
  * J21 the backpack listing a tab's items and using a consumable.
@@ -16,6 +16,13 @@ public class InterfaceTests
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent, false);
+		return go.AddComponent<T>();
+	}
+
+	static T Waiting<T>(string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
 		return go.AddComponent<T>();
 	}
 
@@ -58,8 +65,16 @@ public class InterfaceTests
 		Stage.Fresh();
 		Global.Create();
 		GameManager gm = Stage.Game();
-		PlayerBehaviour player = Stage.Player(gm);
-		if (gm.mouse == null) gm.mouse = Widget<MouseIcon>("Mouse");
+		gm.mouse = Widget<MouseIcon>("Mouse");
+		PlayerBehaviour player = Stage.Player(gm, null, false);
+		// The cast a cut scene's end brings back, waiting inactive.
+		gm.dalSu = Waiting<SecurityGuardBehaviour>("DalSu");
+		gm.bonGu = Waiting<SecurityGuardBehaviour>("BonGu");
+		gm.sungA = Waiting<SungABehaviour>("SungA");
+		gm.soYoung = Waiting<CharacterBehaviour>("SoYoung");
+		gm.jiHyeon = Waiting<CharacterBehaviour>("JiHyeon");
+		gm.minJi = Waiting<CharacterBehaviour>("MinJi");
+		SceneFlowTests.Fader();
 		GameObject root = new GameObject("Tutorial");
 		root.SetActive(false);
 		UITutorial tutorial = root.AddComponent<UITutorial>();
@@ -71,6 +86,32 @@ public class InterfaceTests
 		tutorial.uiButtonClose = Widget<Button>("Close", tutorial.panel.transform);
 		tutorial.BackPanel = new GameObject("Back");
 		root.SetActive(true);
+
+		// Sent while the level loads, then during a cut scene: neither shows, nor keeps the cursor or the input lock.
+		tutorial.TRG_ShowTutorial(new EventTriggerMessage { intParam = 1 });
+		Assert.False(tutorial.IsShowTutorial());
+		Assert.False(Cursor.visible || player.ignoreInput);
+		gm.OnLoadingCompleted();
+		EventTrigger trigger = new GameObject("Trigger").AddComponent<EventTrigger>();
+		EventNode tell = new EventNode { id = "tell", nodeType = EventNodeType.SendMessage, targetObjectType = EventTargetObjectType.GameObject, objectParam = root,
+			stringParam1 = "TRG_ShowTutorial", intParam1 = 1, nextNode = new[] { "end", null, null } };
+		trigger.nodes = new[] { new EventNode { id = "entry", nodeType = EventNodeType.None, intParam1 = (int)EventHandleType.OnTrigger, nextNode = new[] { "start", null, null } },
+			new EventNode { id = "start", nodeType = EventNodeType.CutScene, intParam1 = (int)EventCutSceneType.Start, boolParam = true, nextNode = new[] { "tell", null, null } }, tell,
+			new EventNode { id = "end", nodeType = EventNodeType.CutScene, intParam1 = (int)EventCutSceneType.End, nextNode = new string[3] } };
+		trigger.Trigger();
+		Assert.True(Host.Until(() => !trigger.isBusy, 300), "cut scene ends");
+		Assert.False(tutorial.IsShowTutorial());
+		Assert.False(Cursor.visible || player.ignoreInput);
+		// The player walks and turns again.
+		Vector3 at = player.transform.position;
+		float yaw = player.transform.eulerAngles.y;
+		Host.SetKey((KeyCode)Global.config.keyForward, true);
+		Host.SetAxis("Mouse X", 1f);
+		Host.Frames(30);
+		Host.SetKey((KeyCode)Global.config.keyForward, false);
+		Host.SetAxis("Mouse X", 0f);
+		Assert.True((player.transform.position - at).magnitude > 0.5f, "walks");
+		Assert.NotEqual(yaw, player.transform.eulerAngles.y);
 
 		tutorial.TRG_ShowTutorial(new EventTriggerMessage { intParam = 1 });
 		Assert.True(tutorial.IsShowTutorial());

@@ -14,7 +14,7 @@ using Xunit;
 
 public class SceneFlowTests
 {
-	static ScreenFaderBehaviour Fader()
+	internal static ScreenFaderBehaviour Fader()
 	{
 		GameObject go = new GameObject("ScreenFader");
 		go.SetActive(false);

@@ -47,9 +47,9 @@ static class Stage
 		return gm;
 	}
 
-	// A loaded game scene with its player (body, controller, the given mesh prefab), main camera and
+	// A loaded game scene (unless `loaded` is false) with its player (body, controller, the given mesh prefab), main camera and
 	// virtual pad, input released as the opening cut scene's end releases it.
-	public static PlayerBehaviour Player(GameManager gm, GameObject meshPrefab = null)
+	public static PlayerBehaviour Player(GameManager gm, GameObject meshPrefab = null, bool loaded = true)
 	{
 		GameObject go = new GameObject("Player");
 		go.SetActive(false);
@@ -68,7 +68,7 @@ static class Stage
 		gm.mainCamera.camera = gm.mainCamera.gameObject.AddComponent<Camera>();
 		gm.UI.virtualPad = new GameObject("VirtualPad").AddComponent<VirtualPadBehaviour>();
 		go.SetActive(true);
-		gm.OnLoadingCompleted();
+		if (loaded) gm.OnLoadingCompleted();
 		Cursor.visible = false;
 		Host.Frame();
 		player.ignoreInput = false;
