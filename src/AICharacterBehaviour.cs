@@ -269,6 +269,7 @@ public class AICharacterBehaviour : CharacterBehaviour
                                         transform.rotation = Quaternion.Lerp(start, end, Mathf.Min(t / 0.5f, 1f));
                                         yield return null;
                                     }
+                                    transform.rotation = end;
                                 }
                             }
                             break;

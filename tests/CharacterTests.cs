@@ -328,8 +328,8 @@ public class CharacterTests
 		Assert.True(npc.isRun);
 		Assert.True(Host.Until(() => npc.IsArrived(), 300));
 		Host.Seconds(0.6f);
-		// The turn's last step lands within a frame's share of the heading.
-		Assert.InRange(npc.transform.eulerAngles.y, 175f, 180.5f);
+		// The turn ends on the heading.
+		Assert.Equal(180f, npc.transform.eulerAngles.y, 2);
 
 		npc.Move(new Vector3(1, 0, 10), 0f);
 		Assert.False(npc.isRun);
