@@ -386,6 +386,7 @@ public class AISecureGuard : CharacterBehaviour {
 								transform.rotation = Quaternion.Lerp(startRotation, endRotation, Mathf.Min(deltaTime / (0.5f/1.0f), 1.0f));
 								yield return null;
 							}
+							transform.rotation = endRotation;
 						}
 					}
 					break;
