@@ -472,8 +472,8 @@ public class AccountManager : Singleton<AccountManager>
 		for (int iIndex = 0 ; iIndex < purchasedCostumeIDList.Count ; iIndex++)
 		{
 			int iCostumeID = purchasedCostumeIDList[iIndex];
-			// 502 * 0.01f is about 5.02, which Convert.ToInt32 rounds to 5.
-			int iCharacter = Convert.ToInt32(iCostumeID * 0.01f);
+			// Integer division gives the character; for example, 502 / 100 = 5.
+			int iCharacter = iCostumeID / 100;
 			Character eCharacter = (Character)iCharacter;
 			List<int> availableCostumeList = mCostumeDic[eCharacter];
 			
