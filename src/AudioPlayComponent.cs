@@ -20,6 +20,7 @@ public class AudioPlayComponent : MonoBehaviour {
 	void OnEnable()
 	{
 		base.StartCoroutine("PlaySoundCoroutine");
+		coroutineUpdate = true;
 	}
 
 	/// <summary>
