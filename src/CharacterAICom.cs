@@ -34,9 +34,11 @@ public class CharacterAICom : CharacterBehaviour {
 		set{
 			istargetdetect = value;
 
-			// Without running, detection selects gait 3 and no detection selects gait 1; the 0 for
-			// running is set only by the movement calls.
-			if(istargetdetect == true)
+			// Running selects gait 0; otherwise detection selects gait 3 and no detection selects
+			// gait 1.
+			if(isRun)
+				isWalk = 0;
+			else if(istargetdetect == true)
 				isWalk = 3;
 			else
 				isWalk = 1;

@@ -370,6 +370,8 @@ public class CharacterTests
 		Assert.Equal(3, ai.isWalk);
 		ai.Move(new Vector3(0, 0, 3), Mathf.Infinity);
 		Assert.Equal(0, ai.isWalk);
+		ai.IsTargetDetect = false;
+		Assert.Equal(0, ai.isWalk);
 		Assert.True(Host.Until(() => !ai.isMoving, 300), "arrives");
 		Assert.Equal(3f, go.transform.position.z, 3);
 		Assert.False(ai.GetNavMeshAgent().enabled);
