@@ -202,7 +202,8 @@ public class CollectionEndingMananger
     public int GetEndingClearCount(LevelofDifficulty level)
     {
         // A difficulty that was never cleared reads as 0.
-        if (!mEndingCollectionSaveData.endingLevelClearCountDic.ContainsKey(level))
+        if (mEndingCollectionSaveData.endingLevelClearCountDic == null
+            || !mEndingCollectionSaveData.endingLevelClearCountDic.ContainsKey(level))
             return 0;
         return mEndingCollectionSaveData.endingLevelClearCountDic[level];
     }
