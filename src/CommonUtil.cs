@@ -22,7 +22,7 @@ public class CommonUtil
     public static FootAudioType GetFootAudioTypeAtMapType(MapType mapType)
     {
         FootAudioType footAudioType = FootAudioType.Wood;
-        switch (Global.playerInfo.mapID)
+        switch (mapType)
         {
             case MapType.MainBuilding1:
             case MapType.MainBuilding2:
@@ -241,19 +241,23 @@ public class CommonUtil
     public static void BinarySerialize<T>(T endingCollectionSaveData, string filePath)
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = new FileStream(filePath, FileMode.Create);
-        bf.Serialize(file, endingCollectionSaveData);
-        file.Close();
+        using (FileStream file = new FileStream(filePath, FileMode.Create))
+        {
+            bf.Serialize(file, endingCollectionSaveData);
+            file.Close();
+        }
     }
 
     public static T BinaryDeserialize<T>(string filePath)
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = new FileStream(filePath, FileMode.Open);
-        T endingCollectionSaveData = (T)bf.Deserialize(file);
-        file.Close();
+        using (FileStream file = new FileStream(filePath, FileMode.Open))
+        {
+            T endingCollectionSaveData = (T)bf.Deserialize(file);
+            file.Close();
 
-        return endingCollectionSaveData;
+            return endingCollectionSaveData;
+        }
     }
 
     /// <summary>
@@ -268,7 +272,7 @@ public class CommonUtil
         using (MemoryStream ms = new MemoryStream())
         {
             bf.Serialize(ms, SaveData);
-            return ms.GetBuffer();
+            return ms.ToArray();
         }
     }
 
@@ -579,7 +583,7 @@ public class CommonUtil
             
             if (c && 
                 c.enabled&&
-                (c.gameObject.layer & layer) != 0)
+                c.gameObject.layer == layer)
                 return c;
         }
         return null;
@@ -1081,7 +1085,7 @@ public class CommonUtil
         Vector3 transPos = a.position;
         Vector3 dir = transPos - b.position;
 
-        Vector3 result = Vector3.Cross(transPos, dir);
+        Vector3 result = Vector3.Cross(dir, b.forward);
         return result.y > 0.0f;
     }
 
