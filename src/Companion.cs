@@ -61,6 +61,7 @@ public partial class Companion : MonoBehaviour
 		}
 	}
 	private bool m_bBlockMove = false;
+	private Coroutine m_MovePauseCoroutine = null;
 	protected bool BlockMove
 	{
 		get { return m_bBlockMove; }
@@ -70,9 +71,9 @@ public partial class Companion : MonoBehaviour
 			{
 				m_bBlockMove = value;
 				if(m_bBlockMove)
-					StartCoroutine(CoMovePauseReaction());
+					m_MovePauseCoroutine = StartCoroutine(CoMovePauseReaction());
 				else
-					StopCoroutine(CoMovePauseReaction());
+					StopCoroutine(m_MovePauseCoroutine);
 			}
 		}
 	}
