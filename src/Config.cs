@@ -217,6 +217,9 @@ public class Config
 		case SystemLanguage.Korean:
 			return Language.Korean;
 
+		case SystemLanguage.Japanese:
+			return Language.Japanese;
+
 		case SystemLanguage.French:
 			return Language.French;
 

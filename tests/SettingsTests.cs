@@ -35,6 +35,20 @@ public class SettingsTests
 	}
 
 	[Fact]
+	public void JapaneseSystemGetsJapaneseDefaults()
+	{
+		Stage.Fresh();
+		Environment.SetEnvironmentVariable("STANDIN_SYSTEM_LANGUAGE", "Japanese");
+		try
+		{
+			Config config = new Config();
+			Assert.Equal((int)Language.Japanese, config.language);
+			Assert.Equal((int)Voice.Japanese, config.voice);
+		}
+		finally { Environment.SetEnvironmentVariable("STANDIN_SYSTEM_LANGUAGE", null); }
+	}
+
+	[Fact]
 	public void PlayerAndAudioSettingsAreApplied()
 	{
 		Stage.Fresh();
