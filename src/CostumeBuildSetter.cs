@@ -183,7 +183,7 @@ public class CostumeBuildSetter : MonoBehaviour {
             DynamicBone dbNew = tar.AddComponent<DynamicBone>();
             dbNew.ExCopyFrom( db );
 
-            Transform t_root = tar.transform.HasChild( db.m_Root.name ) ? tar.transform.Find( db.m_Root.name ) : null;
+            Transform t_root = HardFindTransform( tar.transform, db.m_Root.name );
             if ( t_root == null )
             {
                 t_root = HardFindGameObject(tar.transform, "body_def" ).transform;
@@ -192,29 +192,37 @@ public class CostumeBuildSetter : MonoBehaviour {
 
             if ( dbNew.m_Exclusions != null )
                 if ( dbNew.m_Exclusions.Count > 0 )
-                    dbNew.m_Exclusions[0].transform = tar.transform.Find( dbNew.m_Exclusions[0].transform.name );
+                    dbNew.m_Exclusions[0].transform = HardFindTransform( tar.transform, dbNew.m_Exclusions[0].transform.name );
+
+            DestroyImmediate( db );
         }
 
         if ( HardFindGameObject( tar.transform, "non_affected_joints" ) != null )
         {
             CollectionableRabbitBehaviour crb = CollectionableRabbitBehaviour.GetInstance();
-            crb.non_affected_joints[0]._joint = tar.transform.Find( "Bip001 Ponytail11" );
-            crb.non_affected_joints[1]._joint = tar.transform.Find( "Bip001 Ponytail12" );
-            crb.non_affected_joints[2]._joint = tar.transform.Find( "Bip001 Hair16" );
-            crb.non_affected_joints[3]._joint = tar.transform.Find( "Bip001 Hair13" );
-            crb.non_affected_joints[4]._joint = tar.transform.Find( "Bip001 Hair4" );
-            crb.non_affected_joints[5]._joint = tar.transform.Find( "Bip001 Hair8" );
-            crb.non_affected_joints[6]._joint = tar.transform.Find( "Bip001 Hair26" );
-            crb.non_affected_joints[7]._joint = tar.transform.Find( "Bip001 Hair31" );
-            crb.non_affected_joints[8]._joint = tar.transform.Find( "Bip001 Hair21" );
-            crb.non_affected_joints[9]._joint = tar.transform.Find( "Bip001 Ponytail11" );
-            crb.non_affected_joints[10]._joint = tar.transform.Find( "Bip001 Ponytail12" );
-            Transform nonAffectNew = tar.transform.Find( "non_affected_joints" ); 
+            crb.non_affected_joints[0]._joint = HardFindTransform( tar.transform, "Bip001 Ponytail11" );
+            crb.non_affected_joints[1]._joint = HardFindTransform( tar.transform, "Bip001 Ponytail12" );
+            crb.non_affected_joints[2]._joint = HardFindTransform( tar.transform, "Bip001 Hair16" );
+            crb.non_affected_joints[3]._joint = HardFindTransform( tar.transform, "Bip001 Hair13" );
+            crb.non_affected_joints[4]._joint = HardFindTransform( tar.transform, "Bip001 Hair4" );
+            crb.non_affected_joints[5]._joint = HardFindTransform( tar.transform, "Bip001 Hair8" );
+            crb.non_affected_joints[6]._joint = HardFindTransform( tar.transform, "Bip001 Hair26" );
+            crb.non_affected_joints[7]._joint = HardFindTransform( tar.transform, "Bip001 Hair31" );
+            crb.non_affected_joints[8]._joint = HardFindTransform( tar.transform, "Bip001 Hair21" );
+            crb.non_affected_joints[9]._joint = HardFindTransform( tar.transform, "Bip001 Ponytail11" );
+            crb.non_affected_joints[10]._joint = HardFindTransform( tar.transform, "Bip001 Ponytail12" );
+            Transform nonAffectNew = HardFindTransform( tar.transform, "non_affected_joints" ); 
             nonAffectNew.ExCopyFrom( crb.gameObject.transform );
         }
 #endif
     }
 
+
+    private Transform HardFindTransform( Transform parent, string name )
+    {
+        GameObject go = HardFindGameObject( parent, name );
+        return go != null ? go.transform : null;
+    }
 
     private GameObject HardFindGameObject( Transform parent, string name )
     {
