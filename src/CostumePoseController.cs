@@ -63,7 +63,7 @@ public class CostumePoseController : StateMachineBehaviour
                     {
                         if( mCostumeData.Bundle == 5 )
                         {
-                            triggerCnt += 1;
+                            triggerCnt = initTriggerCnt + 1;
                         }
                         else
                         {
