@@ -70,7 +70,7 @@ public class DialLockBehaviour : MonoBehaviour
         
         for (int i=0; i<currNum.Length; ++i)
         {
-            if (currNum[i] != password[i])
+            if (currNum[i] != password[i] || password[i] < 0)
             {
                 valid = false;
                 break;
@@ -132,7 +132,7 @@ public class DialLockBehaviour : MonoBehaviour
                 
                 for (int i=0; i<currNum.Length; ++i)
                 {
-                    if (currNum[i] != password[i])
+                    if (currNum[i] != password[i] || password[i] < 0)
                     {
                         valid = false;
                         break;

@@ -124,6 +124,12 @@ public class PuzzleTests
 		dialLock.passwordBook3 = new[] { 5, 6 };
 		dialLock.passwordBook4 = new[] { 25, 26 };
 		dialLock.clearTrigger = Stage.Trigger("Clear");
+		// Without the code's items the untouched dial is no valid code.
+		dialLock.OnStart();
+		EventTriggerMessage check = new EventTriggerMessage();
+		dialLock.SendMessage("OnCheckValid", check);
+		Assert.Equal(EventTriggerMessage.ResultError, check.result);
+		dialLock.OnEnd();
 		foreach (int id in new[] { 10420, 10440, 10430, 10450 })
 			Global.playerInfo.AddItem(id, 1);
 		dialLock.OnStart();
