@@ -38,8 +38,8 @@ public class DragObjectPosition : MonoBehaviour
 		{
 			Vector3 DragObjectPos = GameManager.instance.pointCamera.camera.WorldToScreenPoint(DragObjectMousePosition[i].transform.position);
 			
-			// A zero distance is used as the marker for no candidate yet.
-			if (distanceFar == 0.0f)
+			// An index of int.MaxValue is used as the marker for no candidate yet.
+			if (distanceFarIndex == int.MaxValue)
 			{
 				distanceFarIndex = i;
 				// Squared screen distances are compared, which ranks the same as real distances
