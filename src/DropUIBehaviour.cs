@@ -64,7 +64,8 @@ public class DropUIBehaviour : MonoBehaviour, IPointerExitHandler, IPointerEnter
 	public void OnDrop (PointerEventData data)
 	{
 		// The tint is cleared on every drop, even when the drop is not accepted.
-		_container_image.color = _normal_color;
+		if (_container_image != null)
+			_container_image.color = _normal_color;
 		
 		if (_receiving_image == null)
 			return;
