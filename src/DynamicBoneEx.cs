@@ -103,9 +103,10 @@ public class DynamicBoneEx : MonoBehaviour
         // previous result when no usable camera is current.
         if (disabledDistance > Mathf.Epsilon)
         {
-            if (Camera.current != null && !GameHelper.IsSceneViewCamera(Camera.current))
+            Camera cam = Camera.main;
+            if (cam != null && !GameHelper.IsSceneViewCamera(cam))
             {
-                distantDisabled = (Camera.current.transform.position - root.position).sqrMagnitude > disabledDistance*
+                distantDisabled = (cam.transform.position - root.position).sqrMagnitude > disabledDistance*
                                   disabledDistance;
             }
         }

@@ -112,16 +112,17 @@ public class OutdoorEnvironmentBehaviour : MonoBehaviour
     // update
     void Update()
     {
-        if (Camera.current == null) {
+        Camera cam = Camera.main;
+        if (cam == null) {
             return;
         }
 
-        if (GameHelper.IsSceneViewCamera(Camera.current)) {
+        if (GameHelper.IsSceneViewCamera(cam)) {
             return;
         }
 
         for (int i = 0; i < treeInfos.Count; ++i) {
-            diff = GameHelper.ProjectPlaneXZ(Camera.current.transform.position - treeInfos[i].transform.position);
+            diff = GameHelper.ProjectPlaneXZ(cam.transform.position - treeInfos[i].transform.position);
             if (diff.sqrMagnitude < 225.0f)
             {
                 treeInfos[i].transform.rotation = Quaternion.LookRotation(diff);
