@@ -20,9 +20,10 @@ public class DynamicCharacterBehaviour : MonoBehaviour {
         }
         public void OnDisable() {
             OnInvisible();
-            if (mesh == null) return;
-            Destroy(mesh);
-            mesh = null;
+            if (mesh != null) {
+                Destroy(mesh);
+                mesh = null;
+            }
             isEnter = false;
             OnDisabled();
         }
@@ -67,7 +68,8 @@ public class DynamicCharacterBehaviour : MonoBehaviour {
             if (isEnter != this.isEnter || checkEnter) {
                 this.isEnter = isEnter;
                 checkEnter = false;
-                mesh.SetActive(isEnter);
+                if (mesh != null)
+                    mesh.SetActive(isEnter);
                 if (isEnter)
                     OnVisible();
                 else

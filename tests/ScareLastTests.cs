@@ -49,6 +49,12 @@ public class ScareLastTests
 		go.SetActive(false);
 		Host.Seconds(31f);
 		Assert.False(quake.activeSelf, "ends when hidden");
+		// One placed without a mesh prefab turns visible by the camera with no mesh to show.
+		GhostBigBabyBehaviour bare = new GameObject("BareBaby").AddComponent<GhostBigBabyBehaviour>();
+		bare.transform.position = player.transform.position;
+		Host.Frame();
+		Assert.True(bare.isEnter);
+		Object.Destroy(bare.gameObject);
 
 		GhostLookbackGirlPuzzleBehaviour girl = new GameObject("LookbackPuzzle").AddComponent<GhostLookbackGirlPuzzleBehaviour>();
 		TalismanTaegeukBehaviour talisman = new GameObject("Talisman").AddComponent<TalismanTaegeukBehaviour>();
