@@ -26,14 +26,14 @@ public class EnviormentOneshotTrigger : EnviormentAudioTrigger {
                         m_PlayCnt++;
 					}
 				}
-                if (m_LerpT < 1.2f)
+                if (audioGroup.use && m_Time - Time.deltaTime - audioGroup.delay < 1.2f * audioGroup.fadeTime)
                 {
                     if (audioGroup.fadeTime > 0f)
                     {
-                        // One shared m_LerpT is advanced once per fading group each frame; with
-                        // two groups of fadeTime 1 it gains 2 * deltaTime per frame.
-                        m_LerpT += Time.deltaTime / audioGroup.fadeTime;
-                        float t = Mathf.Lerp(0f, audioGroup.maxVolume, m_LerpT);
+                        // Each group fades in from the moment its own delay has passed; the frame it
+                        // starts always sets its volume, however long that frame was.
+                        float lerpT = (m_Time - audioGroup.delay) / audioGroup.fadeTime;
+                        float t = Mathf.Lerp(0f, audioGroup.maxVolume, lerpT);
                         audioGroup.audioSourceCache.volume = t;
                     }
                 }

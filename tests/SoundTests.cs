@@ -242,10 +242,14 @@ public class SoundTests
 		Host.Frame();
 		Assert.False(oneshot.IsPlaying);
 		oneshot.SendMessage("OnTriggerEnter", player);
-		Host.Seconds(0.5f);
+		Host.Seconds(0.25f);
+		Assert.InRange(oneshot.EnviormentAudioGroupList[0].audioSourceCache.volume, 0.4f, 0.6f);
+		Host.Seconds(0.25f);
 		Assert.True(oneshot.EnviormentAudioGroupList[0].audioSourceCache.isPlaying);
 		Assert.False(oneshot.EnviormentAudioGroupList[1].audioSourceCache.isPlaying);
-		Host.Seconds(1.5f);
+		Host.Seconds(1.25f);
+		Assert.InRange(oneshot.EnviormentAudioGroupList[1].audioSourceCache.volume, 0.4f, 0.6f);
+		Host.Seconds(0.25f);
 		Assert.True(oneshot.IsPlaying);
 		Assert.True(oneshot.EnviormentAudioGroupList[1].audioSourceCache.isPlaying);
 		Host.Seconds(1f);
