@@ -120,7 +120,7 @@ public class FuseBox01Behaviour : MonoBehaviour
 
         // Because this is checked every frame, a solved board whose activeObject or trigger is
         // inactive waits, then fires as soon as both are active in the hierarchy.
-        if (lamps[2].activeSelf && lamps[3].activeSelf && !completed && activeObject != null && activeObject.activeInHierarchy && completeTrigger != null && completeTrigger.gameObject.activeInHierarchy)
+        if (lamps[2] != null && lamps[3] != null && lamps[2].activeSelf && lamps[3].activeSelf && !completed && activeObject != null && activeObject.activeInHierarchy && completeTrigger != null && completeTrigger.gameObject.activeInHierarchy)
         {
             completeTrigger.Trigger();
             completed = true;
