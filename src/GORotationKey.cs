@@ -64,8 +64,8 @@ public class GORotationKey: GOKey
         // key's list untouched.
         n._custom_ease = new List<float>(_custom_ease);
 
-		// A clone always starts with instant invoke off, whatever this key holds.
-		n._instant_invoke = false;
+		// A clone carries over this key's instant invoke flag.
+		n._instant_invoke = _instant_invoke;
 
         return n;
     }
