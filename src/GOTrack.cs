@@ -128,7 +128,7 @@ public class GOTrack : ScriptableObject
 				int _previous_frame = -1;
 				for(int i=0; i<_keys.Count; i++)
 				{
-						if(_keys[i]._frame == _previous_frame)
+						if(i > 0 && _keys[i]._frame == _previous_frame)
 						{
 							_keys[i].destroy();
 							_keys.RemoveAt(i);							
