@@ -65,11 +65,12 @@ public class GlobePuzzleBehaviour : MonoBehaviour
         StartCoroutine("CoroutineUpdate");
 
         // On gamepad, clearing the tag turns off tag-based dragging while PuzzleInput drives the
-        // rotation; PadStateChange then returns early because IsPadState is still false.
+        // rotation; PadStateChange then returns early because IsPadState is false.
         if (WDStandaloneInputCheckup.Instance.IsJoyPadState)
         {
             dragObject.tag = "Untagged";
             StartCoroutine(nameof(PuzzleInput));
+            IsPadState = false;
         }
         PadStateChange();
 

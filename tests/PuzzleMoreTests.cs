@@ -129,6 +129,14 @@ public class PuzzleMoreTests
 		globe.OnStart();
 		Assert.All(globe.pins, p => Assert.False(p.activeSelf));
 		Assert.Equal("DragObject", globe.dragObject.tag);
+		// A second session on the pad: holding run turns the globe 4 degrees every other frame.
+		globe.OnEnd();
+		Host.SetKey((KeyCode)Global.config.joypadRun, true);
+		Host.Frame();
+		globe.OnStart();
+		Host.Frames(10);
+		Host.SetKey((KeyCode)Global.config.joypadRun, false);
+		Assert.Equal(20f, globe.dragObject.transform.localEulerAngles.z, 0);
 		globe.pins[0].SetActive(true);
 		Assert.Equal(0, Answer(globe, "OnCheckPinStickable"));
 		globe.pins[1].SetActive(true);
