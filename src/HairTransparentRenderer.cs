@@ -24,6 +24,7 @@ public class HairTransparentRenderer : MonoBehaviour
 		// transparent copies.
 		if(trans_hair != null)
 		{
+			Destroy(trans_hair.GetComponent<SkinnedMeshRenderer>().sharedMaterial);
 			Destroy(trans_hair);
 			trans_hair = null;
 		}
@@ -62,6 +63,8 @@ public class HairTransparentRenderer : MonoBehaviour
 	{
 		isDissolve = true;
 		
+		if(trans_hair != null)
+			Destroy(trans_hair.GetComponent<SkinnedMeshRenderer>().sharedMaterial);
 		DestroyObject(trans_hair);
 		
 		this.enabled = false;
