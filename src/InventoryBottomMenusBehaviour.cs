@@ -82,7 +82,7 @@ public class InventoryBottomMenusBehaviour : MonoBehaviour {
             // row chains leftward from there.
             textcancle.transform.localPosition -= new Vector3(0f, -IntervalX, 0f);
             textsubmit.transform.localPosition = textcancle.transform.localPosition - new Vector3(LayoutUtility.GetPreferredWidth(textcancle.rectTransform) + spritecancle.preferredWidth + IntervalX, 0f, 0f);
-            textmoveTap.transform.localPosition = textsubmit.transform.localPosition - new Vector3(LayoutUtility.GetPreferredWidth(textsubmit.rectTransform) + textsubmit.preferredWidth + IntervalX, 0f, 0f);
+            textmoveTap.transform.localPosition = textsubmit.transform.localPosition - new Vector3(LayoutUtility.GetPreferredWidth(textsubmit.rectTransform) + spritesubim.preferredWidth + IntervalX, 0f, 0f);
             Textcamera.transform.localPosition = textmoveTap.transform.localPosition - new Vector3(LayoutUtility.GetPreferredWidth(textmoveTap.rectTransform) + spritemoveTap.preferredWidth + IntervalX, 0f, 0f);
         }
 

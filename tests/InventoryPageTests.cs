@@ -121,6 +121,16 @@ public class InventoryPageTests
 		float submit = bottom.textsubmit.transform.localPosition.x, cancel = bottom.textcancle.transform.localPosition.x;
 		Assert.True(cam < tab && tab < submit && submit < cancel, "laid out left to right");
 		Assert.Equal(-(cam + cancel) / 2f, menus.transform.localPosition.x, 3);
+		// Right-down: equal labels with equal icons chain leftward from cancel at equal steps.
+		menus.SetActive(false);
+		bottom.direction = ARRAY_DIRECTION.DIRECTION_RIGHTDOWN;
+		foreach (Text label in new[] { bottom.Textcamera, bottom.textmoveTap, bottom.textsubmit, bottom.textcancle })
+			label.text = "Hint";
+		menus.SetActive(true);
+		Host.Frames(2);
+		float step = bottom.textcancle.transform.localPosition.x - bottom.textsubmit.transform.localPosition.x;
+		Assert.Equal(step, bottom.textsubmit.transform.localPosition.x - bottom.textmoveTap.transform.localPosition.x, 3);
+		Assert.Equal(step, bottom.textmoveTap.transform.localPosition.x - bottom.Textcamera.transform.localPosition.x, 3);
 
 		// Quit popup: Cancel closes it and the game stays; OK leaves for the lobby.
 		ui.SetActive(true);
