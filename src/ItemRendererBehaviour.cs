@@ -41,6 +41,7 @@ public class ItemRendererBehaviour : MonoBehaviour {
         if (item != null) {
             DestroyImmediate(item);
             item = null;
+            curID = -1;
         }
 
         ItemInfo item_info = Global.itemManager.GetItemInfo(id);
@@ -76,7 +77,7 @@ public class ItemRendererBehaviour : MonoBehaviour {
 
         item_obj.transform.parent = itemNode.transform;
         item_obj.transform.position = transform.position + transform.TransformDirection(item_mesh.transform.localPosition);
-        item_obj.transform.rotation = item_mesh.transform.localRotation * transform.rotation;
+        item_obj.transform.rotation = transform.rotation * item_mesh.transform.localRotation;
         item_obj.transform.localScale = new Vector3(scale, scale, scale);
 
         // Starts smaller and yawed by 30 degrees; Update grows the scale back to one.
