@@ -174,8 +174,8 @@ public class JoystickButtonBinderBehaviour : MonoBehaviour
 		switch (inputType) {
 		case InputType.Horizontal2:
 		case InputType.Vertical2:
-			// For the two axis types GetKeyCode returns the fixed values 1 and 2, so the label
-			// reads Axis 1 or Axis 2.
+			// For the two axis types GetKeyCode returns the bound axis number from config, so the
+			// label reads Axis followed by that number.
 			text.text = "Axis " + GetKeyCode(inputType);
 			break;
 				
@@ -189,9 +189,9 @@ public class JoystickButtonBinderBehaviour : MonoBehaviour
 	{
 		switch (btnType) {
 		case InputType.Horizontal2:
-			return 1;
+			return Global.config.joypadHor2;
 		case InputType.Vertical2:
-			return 2;
+			return Global.config.joypadVer2;
 		case InputType.Run:
 			return Global.config.joypadRun;
 		case InputType.Hide:

@@ -385,6 +385,15 @@ public class LobbyTests
 		Assert.Equal((int)KeyCode.JoystickButton5, Global.config.joypadHide);
 		Assert.Equal("JoystickButton7", label.text);
 
+		// An axis binder's label names the bound axis.
+		Global.config.joypadHor2 = 6;
+		GameObject axis = new GameObject("AxisBinder");
+		axis.SetActive(false);
+		axis.AddComponent<JoystickButtonBinderBehaviour>().inputType = JoystickButtonBinderBehaviour.InputType.Horizontal2;
+		Text axisLabel = UI<Text>("Text", UI<Button>("Button", axis.transform).transform);
+		axis.SetActive(true);
+		Assert.Equal("Axis 6", axisLabel.text);
+
 		GameObject page = new GameObject("Joypad");
 		page.SetActive(false);
 		UILobbyJoypad joypad = page.AddComponent<UILobbyJoypad>();
