@@ -48,6 +48,7 @@ public class LightSmoothIntensityBehaviour : MonoBehaviour
 	{
 		if ((bool)light)
 		{
+			StopCoroutine("CoroutineUpdateTurnOff");
 			light.intensity = 0f;
 			StartCoroutine("CoroutineUpdateTurnOn");
 		}

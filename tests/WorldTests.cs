@@ -279,6 +279,13 @@ public class WorldTests
 		Assert.True(lamp.intensity < 2f, "the smooth lamp fades in");
 		Host.Seconds(1f);
 		Assert.Equal(2f, lamp.intensity, 2);
+
+		controller.TurnOff(false);
+		Host.Frames(5);
+		controller.TurnOn(false);
+		Host.Seconds(1f);
+		Assert.True(lamp.enabled, "turned on during its fade-out, the lamp stays on");
+		Assert.Equal(2f, lamp.intensity, 2);
 	}
 
 	[Fact]
