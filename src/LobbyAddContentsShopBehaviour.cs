@@ -69,7 +69,7 @@ public class LobbyAddContentsShopBehaviour : MonoBehaviour {
 	{
 		// Ignores back requests while a fade is running, so repeated Cancel presses do not restart
 		// it.
-		if (fader.isBusy) 
+		if (fader != null && fader.isBusy) 
 		{
 			return;
 		}
