@@ -174,7 +174,7 @@ public class LobbyNewGameBehaviour : MonoBehaviour
 
     public void OnBack()
     {
-        if (fader.isBusy)
+        if (fader != null && fader.isBusy)
         {
             return;
         }

@@ -82,7 +82,7 @@ public class LobbySettingsBehaviour : MonoBehaviour
 
     public void OnBack()
     {
-        if(fader.isBusy)
+        if(fader != null && fader.isBusy)
         {
             return;
         }
