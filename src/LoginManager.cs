@@ -20,7 +20,8 @@ public class LoginManager : SceneManager
 		yield return null;
 		GameObject logo = GameObject.Find("/UI/Image-Logo");
 		GameObject image = GameObject.Find("/UI/Image-Image");
-		ScreenFaderBehaviour screenFader = GameObject.Find("/ScreenFader").GetComponent<ScreenFaderBehaviour>();
+		GameObject screenFaderObject = GameObject.Find("/ScreenFader");
+		ScreenFaderBehaviour screenFader = screenFaderObject != null ? screenFaderObject.GetComponent<ScreenFaderBehaviour>() : null;
 		// If any of the three objects is missing, the whole sequence is skipped.
 		if (logo == null || image == null || screenFader == null)
 			yield break;
