@@ -42,7 +42,7 @@ public class OptionInterfaceBehaviour : MonoBehaviour {
         highQualityTexture.isOn = Global.config.textureQuality == 0;
         antiAliasing.isOn = Global.config.antiAliasing;
         anisotropicFiltering.isOn = Global.config.anisotropicFiltering > 0;
-        animationBlend.isOn = Global.config.blendWeights > 1;
+        animationBlend.isOn = Global.config.blendWeights > 2;
         screenEffect.isOn = Global.config.screenEffect;
         gamma.value = Global.config.gamma;
     }
@@ -62,7 +62,7 @@ public class OptionInterfaceBehaviour : MonoBehaviour {
         Global.config.textureQuality = highQualityTexture.isOn ? 0 : 1;
         Global.config.antiAliasing = antiAliasing.isOn;
         Global.config.anisotropicFiltering = anisotropicFiltering.isOn ? 1 : 0;
-        // Blend weights are stored as 4 when on and 2 when off, which matches the greater-than-one
+        // Blend weights are stored as 4 when on and 2 when off, which matches the greater-than-two
         // test in UpdateUI.
         Global.config.blendWeights = animationBlend.isOn ? 4 : 2;
         Global.config.screenEffect = screenEffect.isOn;

@@ -362,6 +362,31 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void OptionsPanelKeepsAnimationBlendingOffWhenReopened()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameObject go = new GameObject("Options", typeof(RectTransform));
+		go.SetActive(false);
+		OptionInterfaceBehaviour options = go.AddComponent<OptionInterfaceBehaviour>();
+		foreach (System.Reflection.FieldInfo f in typeof(OptionInterfaceBehaviour).GetFields())
+			if (!f.FieldType.IsArray)
+				f.SetValue(options, UI<RectTransform>(f.Name, go.transform).gameObject.AddComponent(f.FieldType));
+		options.languages = new Toggle[Global.config.language + 1];
+		for (int i = 0; i < options.languages.Length; i++)
+			options.languages[i] = UI<Toggle>("Language" + i, go.transform);
+		options.controlTypes = new Toggle[0];
+		go.SetActive(true);
+		options.animationBlend.isOn = false;
+		Host.Frame();
+		go.SetActive(false);
+		go.SetActive(true);
+		Host.Frame();
+		Assert.False(options.animationBlend.isOn);
+		Assert.Equal(2, Global.config.blendWeights);
+	}
+
+	[Fact]
 	public void PadButtonRebindTakesTheHeldButtonAndTheLobbyPageSwapsItsOldSlot()
 	{
 		Lobby();
