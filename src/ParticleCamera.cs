@@ -22,6 +22,15 @@ public class ParticleCamera : MonoBehaviour {
 		StartCoroutine(RenderParticles());
 	}
 
+	void OnDestroy () {
+		if (_renderTexture != null)
+		{
+			_renderTexture.Release();
+			Destroy(_renderTexture);
+			_renderTexture = null;
+		}
+	}
+
 	// Use this for initialization
 	void Start () {
         
