@@ -27,6 +27,7 @@ public class PianoPuzzleBehaviour : MonoBehaviour
         if (isStart)
         {
             pianoAudio.SetActive(true);
+            OnPlayAudio();
         }
     }
 
