@@ -1,6 +1,6 @@
 /*
- * Zooms a horizontally scrolling rect with two fingers. It acts only on a frame where both touches
- * are in the Began phase, compares the current finger distance with the distance between their
+ * Zooms a horizontally scrolling rect with two fingers. It acts on a frame where a touch has moved
+ * and neither has just begun, compares the current finger distance with the distance between their
  * previous positions, and steps the scale by 0.07 between 0.4 and 1. The first such frame turns
  * off horizontal scrolling and moves the pivot to the point under the fingers. Once the touch
  * count is no longer two, scrolling comes back.
@@ -23,9 +23,9 @@ public class PinchZoom : MonoBehaviour
     {
         if (Input.touchCount == 2)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Began)
+            if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
             {
-                if (Input.GetTouch(1).phase == TouchPhase.Began)
+                if (Input.GetTouch(0).phase != TouchPhase.Began && Input.GetTouch(1).phase != TouchPhase.Began)
                 {
                     // 각 터치의 이전 위치를 구한다.
                     Touch newTouch1 = Input.GetTouch(0);

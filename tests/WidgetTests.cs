@@ -132,6 +132,29 @@ public class WidgetTests
 	}
 
 	[Fact]
+	public void TwoFingersSpreadingZoomIn()
+	{
+		Stage.Fresh();
+		GameObject go = new GameObject("Map", typeof(RectTransform));
+		go.SetActive(false);
+		PinchZoom zoom = go.AddComponent<PinchZoom>();
+		zoom.scrollRect = go.AddComponent<ScrollRect>();
+		zoom.rectTransform = UI<RectTransform>("Content", go.transform);
+		zoom.rectTransform.sizeDelta = new Vector2(1280f, 720f);
+		zoom.rectTransform.localScale = new Vector3(0.5f, 0.5f, 1f);
+		go.SetActive(true);
+		Host.SetTouches(new Touch { position = new Vector2(500f, 300f), phase = TouchPhase.Began }, new Touch { fingerId = 1, position = new Vector2(700f, 300f), phase = TouchPhase.Began });
+		Host.Frame();
+		Host.SetTouches(new Touch { position = new Vector2(480f, 300f), deltaPosition = new Vector2(-20f, 0f), phase = TouchPhase.Moved }, new Touch { fingerId = 1, position = new Vector2(720f, 300f), deltaPosition = new Vector2(20f, 0f), phase = TouchPhase.Moved });
+		Host.Frame();
+		Assert.Equal(0.57f, zoom.rectTransform.localScale.x, 3);
+		Assert.False(zoom.scrollRect.horizontal);
+		Host.SetTouches();
+		Host.Frame();
+		Assert.True(zoom.scrollRect.horizontal);
+	}
+
+	[Fact]
 	public void AlertShowsOneOrTwoButtonsAndClosesOnce()
 	{
 		Stage.Fresh();
