@@ -194,7 +194,8 @@ public class PluginsGameCenterForSteam : PluginsGameCenter
             if (SteamApps.BGetDLCDataByIndex(i, out DLCAppID, out bAvailable, out bName, 1024))
             {
                 string message = string.Format("({0}) {1} {2} \n installed={3}", i, bName, DLCAppID, SteamApps.BIsDlcInstalled(DLCAppID));
-                int costumeID = entitlementIDCostumeIDDict[DLCAppID.ToString()];
+                int costumeID;
+                entitlementIDCostumeIDDict.TryGetValue(DLCAppID.ToString(), out costumeID);
             }
         }
     }
