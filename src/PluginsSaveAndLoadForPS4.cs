@@ -57,6 +57,10 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
                 }
                 break;
             default:
+                if (Save_SecondCallback != null)
+                {
+                    Save_SecondCallback(false, null);
+                }
                 break;
             }
         }
@@ -445,6 +449,7 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
     public void SaveGameData(bool useDialogs, System.Int32 saveSlot, byte[] bytes, System.String title, System.String subtitle, SaveAndLoadManager.SaveDelegate callback) 
     {
         ps4SaveDone = callback;
+        ps4LoadDone = null;
 
         selectedIndex = saveSlot;
 
