@@ -76,6 +76,10 @@ public class QteButtonClickBehaviour : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // While the game is paused (time scale zero) the event neither drains nor times out.
+        if (Time.timeScale <= 0.0f)
+            return;
+
         //check standard point
         _timer += Time.deltaTime;
         _decrease_timer += Time.deltaTime;

@@ -234,6 +234,28 @@ public class InterfaceTests
 	}
 
 	[Fact]
+	public void ButtonMashQteWaitsWhileTheGameIsPaused()
+	{
+		Stage.Fresh();
+		QteManager manager = Widget<QteManager>("QteManager");
+		QteButtonClickBehaviour mash = Widget<QteButtonClickBehaviour>("ClickPanel", manager.transform);
+		mash._left_button = Widget<Image>("Left", mash.transform);
+		mash._right_button = Widget<Image>("Right", mash.transform);
+		mash._left_bg = Widget<Image>("LeftBg", mash.transform);
+		mash._right_bg = Widget<Image>("RightBg", mash.transform);
+		Host.Seconds(0.5f);
+		// A popup pauses the game (time scale 0): the points neither drain nor time out meanwhile.
+		Time.timeScale = 0f;
+		Host.Frames(60);
+		Assert.True(mash.gameObject.activeSelf);
+		Assert.Equal(50, mash._current_point);
+		Time.timeScale = 1f;
+		for (int i = 0; i < 4; i++) mash.Left_add_point();
+		Host.Frame();
+		Assert.True(manager.result && !mash.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void BackpackListsTheTabsItemsAndUsingAFirstAidKitHealsAndRemovesIt()
 	{
 		Stage.Fresh();
