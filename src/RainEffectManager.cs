@@ -7,6 +7,8 @@ public class RainEffectManager : MonoBehaviour
     public GameObject heavyRain;
     public GameObject commonRain;
 
+    ERainState mRainState;
+
     void Awake()
     {
         normalRain.SetActive(false);
@@ -28,6 +30,7 @@ public class RainEffectManager : MonoBehaviour
     {
         var rainState = (ERainState)e.Data;
 
+        mRainState = rainState;
         StartCoroutine("ChangeRainEffect", rainState);
     }
 
@@ -67,7 +70,12 @@ public class RainEffectManager : MonoBehaviour
 
         yield return new WaitForSeconds(3.0f);
 
-        prevRainTransform.gameObject.SetActive(false);
+        // A later change may have turned this rain on again; only a rain the last state doesn't show goes.
+        if (!(mRainState == ERainState.Normal && prevRainTransform == normalRain.transform) &&
+            !(mRainState == ERainState.Heavy && prevRainTransform == heavyRain.transform))
+        {
+            prevRainTransform.gameObject.SetActive(false);
+        }
     }
 
 }

@@ -107,6 +107,20 @@ public class RainAndPoolTests
 		Rain(ERainState.None);
 		Host.Seconds(3.1f);
 		Assert.False(manager.heavyRain.activeSelf);
+
+		Rain(ERainState.Normal);
+		Host.Frame();
+		Rain(ERainState.Heavy);
+		Host.Seconds(3.1f);
+		Assert.True(manager.heavyRain.activeSelf, "a change within three seconds keeps the rain it turned on");
+		Assert.False(manager.normalRain.activeSelf);
+		Rain(ERainState.Normal);
+		Host.Seconds(3.1f);
+		Rain(ERainState.Heavy);
+		Host.Frame();
+		Rain(ERainState.None);
+		Host.Seconds(3.1f);
+		Assert.False(manager.normalRain.activeSelf || manager.heavyRain.activeSelf, "no rain is left on");
 	}
 
 	[Fact]
