@@ -230,6 +230,7 @@ public static class SaveDataFormat3000
         list[1] = slotIndex;
         list[8] = applyToGame;
         list[7] = levelInfos;
+        list[6] = fname;
         Load_SecondCallback = _Callback;
 
         bool isSuccess = false;
@@ -267,6 +268,10 @@ public static class SaveDataFormat3000
         if( list == null || list.Length < 1 )
         {
             return;
+        }
+        if( list.Length > 6 )
+        {
+            fileName = list[6] as string;
         }
 
         // [7]自動セーブでセーブデータを壊さないように変数に受け取っておく
@@ -563,7 +568,7 @@ public static class SaveDataFormat3000
         int ptr = 0;
         int loopNum = 0;
 
-        if( list != null && list.Length > 0)
+        if( list != null && list.Length > 0 && list[5] != null )
         {
             byteArray = (byte[])list[5];
             string fileName = (string)list[6];
@@ -681,6 +686,10 @@ public static class SaveDataFormat3000
             {
                 Save_SecondCallback( isBuckupSuccess, saveinfo );
             }
+        }
+        else if( Save_SecondCallback != null )
+        {
+            Save_SecondCallback( isBuckupSuccess, saveinfo );
         }
     }
 

@@ -49,6 +49,7 @@ public class SaveTests
 		Assert.Equal(321f, SaveAndLoadManager.GetSaveDataInfo(2).playTime);
 		SaveAndLoadManager.Load(2, Done);
 		Assert.True(ok);
+		Assert.Equal(Path.Combine(dir, "gamedata2.wdf"), ((SaveSlotInfo)result[0]).filename);
 		Assert.True(door.locked);
 		Assert.Equal(MapType.MainBuilding2, Global.playerInfo.mapID);
 		Assert.Equal(2, Global.playerInfo.GetItemQuantity(40040));
