@@ -35,7 +35,10 @@ public class SoundsFloorPuzzleBehaviour : MonoBehaviour
 		// and fires the trigger again.
 		if (curTreadCount >= maxTreadCount)
 		{
-			floor.SetActive(true);
+			if (floor != null)
+			{
+				floor.SetActive(true);
+			}
 			if (clearTrigger != null && clearTrigger.gameObject.activeInHierarchy)
 			{
 				clearTrigger.Trigger();
