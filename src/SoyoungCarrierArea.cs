@@ -32,6 +32,8 @@ public class SoyoungCarrierArea : MonoBehaviour
 		}
 		else 
 		{
+			if ( bindSoyoung.enabled && GameManager.instance.soYoung )
+				GameManager.instance.soYoung.charController.enabled = true;
 			bindSoyoung.enabled = false;
 			icon.SetActive( false );
 		}

@@ -101,6 +101,12 @@ public class ScareLastTests
 		player.transform.position = new Vector3(0, 0, 5);
 		Host.Frame();
 		Assert.False(area.icon.activeSelf, "outside");
+		// Walking out while facing the back frees her too.
+		player.transform.position = new Vector3(0, 0, -3);
+		Host.Frame();
+		player.transform.position = new Vector3(0, 0, 5);
+		Host.Frame();
+		Assert.True(GameManager.instance.soYoung.charController.enabled, "freed outside");
 	}
 
 	// Losing SungA's detection fades the ambience in over half of SungA's LimitTime, detection fades it
