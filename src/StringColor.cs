@@ -7,5 +7,5 @@ public enum StringColor
     Black = 0xFF,
     Blue = 0xFFFF,
     lime = 0xFF00FF,
-    Red = 0xFF0000
+    Red = unchecked((int)0xFF0000FF)
 }
