@@ -881,13 +881,13 @@ public class SungABehaviour : CharacterAICom
 			{
 				if( targetVisibility > 0.0f )
 				{
-					lookPos = headTransform != null ? headTransform.position : transform.forward + Vector3.up;
+					lookPos = headTransform != null ? headTransform.position : transform.position + Vector3.up;
 					lookDir = headTransform != null ? headTransform.up : transform.forward;
 					lookDir.y = 0.0f;
 					targetPos = GameManager.instance.player.transform.position + 
 						(GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing ?
 					 Vector3.up * 0.8f : Vector3.up * 0.4f);
-					targetDir = targetPos - headTransform.position;
+					targetDir = targetPos - lookPos;
 					if (Physics.SphereCast(lookPos, 0.03f, targetDir, out hitInfo,
 					                       Constants.securityGuardFarDistance[(int)Global.playerInfo.difficulty - 1], layerMask) &&
 					    hitInfo.collider.gameObject == GameManager.instance.player.gameObject) {
@@ -896,13 +896,13 @@ public class SungABehaviour : CharacterAICom
 				}
 				else
 				{
-					lookPos = headTransform != null ? headTransform.position : transform.forward + Vector3.up;
+					lookPos = headTransform != null ? headTransform.position : transform.position + Vector3.up;
 					lookDir = headTransform != null ? headTransform.up : transform.forward;
 					lookDir.y = 0.0f;
 					targetPos = GameManager.instance.player.transform.position + 
 						(GameManager.instance.player.standingState == PlayerBehaviour.StandingState.Standing ?
 					 Vector3.up * 0.8f : Vector3.up * 0.4f);
-					targetDir = targetPos - headTransform.position;
+					targetDir = targetPos - lookPos;
 					float distance = targetDir.sqrMagnitude;
 					if (distance < GameHelper.Pow2(Constants.securityGuardFarDistance[(int)Global.playerInfo.difficulty - 1]) &&
 					    Physics.SphereCast(lookPos, 0.03f, targetDir, out hitInfo,
@@ -1085,7 +1085,7 @@ public class SungABehaviour : CharacterAICom
 		NavMesh.SamplePosition(pPosition, out hit, a_Radious, 1);
 			hitTest = hit.position;
 			
-		float aa = Vector3.Distance( hit.position, diff );
+		float aa = Vector3.Distance( hit.position, a_Position );
 		if( aa > 9.5f )
 		{
 			continue;
@@ -1316,7 +1316,7 @@ public class SungABehaviour : CharacterAICom
             }
             if(IsMoveNextPos)
             {
-                CurrentTime += LimitTime;
+                CurrentTime += Time.deltaTime;
 
                 if (CurrentTime > LimitTime)
                 {

@@ -241,6 +241,12 @@ public class GhostTests
 		Host.Seconds(1f);
 		ambush.OnTriggerExit(body);
 		Assert.False(sungA.IsEnterGhostTrigger, "resumed");
+
+		// Spawned again with its seal away from the world's origin, it takes a patrol point by the seal.
+		seal.transform.position = new Vector3(20, 0, 0);
+		go.SetActive(false);
+		go.SetActive(true);
+		Assert.True(sungA.IsEnabledAI(), "patrols again");
 	}
 
 	// The giant EunMi comes to the waypoint of the danger zone the player entered: it looks, attacks and
