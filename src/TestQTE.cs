@@ -21,8 +21,8 @@ public class TestQTE : Singleton<TestQTE>
     // Update is called once per frame
     void Update()
     {
-        // Does nothing until start_qte has found a target, or while Camera.current is null.
-        if (target && Camera.current != null)
+        // Does nothing until start_qte has found a target, or while the cinema camera is null.
+        if (target && GameManager.instance.cinemaCamera != null)
         {
             Vector3 screenPos = GameManager.instance.cinemaCamera.WorldToScreenPoint(target.transform.position);
 
