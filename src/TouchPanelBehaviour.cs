@@ -90,7 +90,7 @@ public class TouchPanelBehaviour : UnityEngine.EventSystems.EventTrigger
         {
 			if(!(bool)GameManager.instance.mainCamera.camera && !(bool)GameManager.instance.pointCamera.camera) return;
 
-			ray = (GameManager.instance.mainCamera.camera.enabled ? GameManager.instance.mainCamera.camera : GameManager.instance.pointCamera.camera).ScreenPointToRay(eventData.position);
+			ray = ((bool)GameManager.instance.mainCamera.camera && GameManager.instance.mainCamera.camera.enabled ? GameManager.instance.mainCamera.camera : GameManager.instance.pointCamera.camera).ScreenPointToRay(eventData.position);
 
             if (Physics.Raycast(ray, out raycastHit, 2.0f, layerMask))
             {
@@ -261,7 +261,7 @@ public class TouchPanelBehaviour : UnityEngine.EventSystems.EventTrigger
 						dragObjectVelocity = Vector3.zero;
 						isMouseInput = false;
 					}
-                if (GameManager.instance.pointCamera.enabled && JoyStickObjectType == TouchObjectType.None)
+                if (GameManager.instance.pointCamera.enabled && JoyStickObjectType == TouchObjectType.None && Input.GetKey((KeyCode)Global.config.joypadSelect))
                 {
 					ray = GameManager.instance.pointCamera.camera.ScreenPointToRay(GameManager.instance.mouse.GetPos());
                     if (Physics.Raycast(ray, out raycastHit, 2.0f, layerMask) && raycastHit.collider.CompareTag("DragObject"))
@@ -276,7 +276,7 @@ public class TouchPanelBehaviour : UnityEngine.EventSystems.EventTrigger
                         dragObjectPoint = raycastHit.point;
                     }
                 }
-                else if (JoyStickObjectType == TouchObjectType.DragObject)
+                else if (JoyStickObjectType == TouchObjectType.DragObject && !Input.GetKey((KeyCode)Global.config.joypadSelect))
                 {
 					GameManager.instance.mouse.SetDragState(false);
 					

@@ -175,6 +175,45 @@ public class InterfaceMoreTests
 	}
 
 	[Fact]
+	public void PadDragsAnObjectOnlyWhileSelectIsHeld()
+	{
+		Stage.Fresh();
+		Global.Create();
+		GameManager gm = Stage.Game();
+		gm.mouse = Widget<MouseIcon>("Mouse");
+		Stage.Player(gm);
+		GameObject point = Panel("PointCamera");
+		gm.pointCamera = point.AddComponent<PointCameraBehaviour>();
+		gm.pointCamera.camera = point.AddComponent<Camera>();
+		point.SetActive(true);
+		GameObject piece = new GameObject("Piece");
+		piece.tag = "DragObject";
+		piece.transform.position = new Vector3(5f, 1f, 5f);
+		piece.AddComponent<BoxCollider>().size = Vector3.one * 0.2f;
+		DragObjectBehaviour drag = piece.AddComponent<DragObjectBehaviour>();
+		drag.minPosition = piece.transform.position - Vector3.one;
+		drag.maxPosition = piece.transform.position + Vector3.one;
+		TouchPanelBehaviour panel = Widget<TouchPanelBehaviour>("TouchPanel");
+		gm.pointCamera.StartPointCameraToObserver(piece.transform, true, 1f, Vector2.zero, Vector2.zero, Vector2.zero, 1f, false);
+		Host.SetMouse(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
+		Host.SetAxis(Global.config.joypadHorizontal, 1f);
+		// The pointer on the piece grabs nothing until select is held; then the stick moves it every frame.
+		Host.Frames(3);
+		Assert.Equal(new Vector3(5f, 1f, 5f), piece.transform.position);
+		Host.SetKey((KeyCode)Global.config.joypadSelect, true);
+		for (int i = 0; i < 4; i++)
+		{
+			float x = piece.transform.position.x;
+			Host.Frame();
+			Assert.Equal(TouchPanelBehaviour.TouchObjectType.DragObject, panel.JoyStickObjectType);
+			Assert.True(piece.transform.position.x > x);
+		}
+		Host.SetKey((KeyCode)Global.config.joypadSelect, false);
+		Host.Frame();
+		Assert.Equal(TouchPanelBehaviour.TouchObjectType.None, panel.JoyStickObjectType);
+	}
+
+	[Fact]
 	public void LetterboxSkipsOnlyOnceItsButtonShowsAndHudOverlaysFollowHpAndTime()
 	{
 		Stage.Fresh();
