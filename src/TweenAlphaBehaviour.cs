@@ -25,8 +25,10 @@ public class TweenAlphaBehaviour : MonoBehaviour
         if(_fade_out != fadeout)
         {
             _fade_out = fadeout;
-            flip_curve();
+            _curve = flip_curve();
         }
+
+        StartCoroutine(tween_play());
     }
 
     private IEnumerator tween_play()

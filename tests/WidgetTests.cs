@@ -155,6 +155,21 @@ public class WidgetTests
 	}
 
 	[Fact]
+	public void AlphaTweenFadesOutAndHides()
+	{
+		Stage.Fresh();
+		TweenAlphaBehaviour tween = UI<Image>("Dim").gameObject.AddComponent<TweenAlphaBehaviour>();
+		tween._image = tween.GetComponent<Image>();
+		tween._curve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		tween.TweenPlay(true);
+		Host.Seconds(0.1f);
+		Assert.InRange(tween._image.color.a, 0.6f, 0.95f);
+		Host.Seconds(0.5f);
+		Assert.False(tween.gameObject.activeSelf);
+		Assert.Equal(0f, tween._image.color.a, 3);
+	}
+
+	[Fact]
 	public void AlertShowsOneOrTwoButtonsAndClosesOnce()
 	{
 		Stage.Fresh();
