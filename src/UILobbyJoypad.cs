@@ -56,6 +56,10 @@ public class UILobbyJoypad : MonoBehaviour
 
 	private void OnDisable()
 	{
+		if (inputKey != ControlKey.None)
+		{
+			Cancel();
+		}
 		Global.config.Save();
 	}
 

@@ -444,6 +444,13 @@ public class LobbyTests
 		Config saved = new Config();
 		saved.Load();
 		Assert.Equal((int)KeyCode.JoystickButton7, saved.joypadHide);
+
+		// Closing the page while a button waits for input saves the bindings, not the blanked ones.
+		joypad.OnClickButton(hide);
+		page.SetActive(false);
+		saved.Load();
+		Assert.Equal((int)KeyCode.JoystickButton7, saved.joypadHide);
+		Assert.Equal(Global.config.joypadSelect, saved.joypadSelect);
 	}
 
 	[Fact]
