@@ -34,8 +34,9 @@ public class UILobbySurpport : MonoBehaviour
     {
         RectTransform parent = variable.V_Text_userid.transform.parent.GetComponent<RectTransform>();
 
-        // If the id is wider than its parent at the current size, the font drops to 26; otherwise
+        // If the id is wider than its parent at size 32, the font drops to 26; otherwise
         // it is 32.
+        variable.V_Text_userid.fontSize = 32;
         if (variable.V_Text_userid.preferredWidth > parent.rect.width)
         {
             variable.V_Text_userid.fontSize = 26;

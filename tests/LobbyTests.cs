@@ -219,6 +219,15 @@ public class LobbyTests
 		go.SetActive(true);
 		Assert.Contains(WDVersion.CLIENT_VERSION + "." + WebClient.ASSET_VERSION, v.V_Text_clientVersion.text);
 		Assert.Contains(v.V_Text_userid.fontSize, new[] { 26, 32 });
+		// An id wider than its box at 32 stays at 26 on every enable.
+		float at32 = v.V_Text_userid.preferredWidth * 32f / v.V_Text_userid.fontSize;
+		((RectTransform)v.V_Text_userid.transform.parent).sizeDelta = new Vector2(at32 - 1f, 50f);
+		for (int i = 0; i < 2; i++)
+		{
+			go.SetActive(false);
+			go.SetActive(true);
+			Assert.Equal(26, v.V_Text_userid.fontSize);
+		}
 
 		UIImageNumbers numbers = UI<UIImageNumbers>("Numbers");
 		numbers.imageNumbers = new[] { UI<Image>("D0", numbers.transform), UI<Image>("D1", numbers.transform), UI<Image>("D2", numbers.transform) };
