@@ -41,6 +41,17 @@ public class WCanvasGroupCrossFader : MonoBehaviour {
         InitCanvasGroup();
     }
 
+    void OnDestroy() {
+        if (mIsBusy && blockEventSystem) {
+            runned--;
+            if (runned == 0 && eventSystem != null) {
+                eventSystem.enabled = true;
+            }
+        }
+        mIsBusy = false;
+        mState = State.None;
+    }
+
     public void FadeIn() {
 
         InitCanvasGroup();

@@ -291,6 +291,20 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void FaderDestroyedWhileFadingGivesInputBack()
+	{
+		Stage.Fresh();
+		EventSystem events = UI<EventSystem>("EventSystem");
+		WCanvasGroupCrossFader fader = Fader("Page");
+		fader.FadeOut();
+		Assert.False(events.enabled);
+		Host.Frame();
+		Object.Destroy(fader.gameObject);
+		Host.Frame();
+		Assert.True(events.enabled);
+	}
+
+	[Fact]
 	public void PadPageShowsConfigChangesItAndSavesOnClose()
 	{
 		Lobby();
