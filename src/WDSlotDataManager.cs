@@ -223,6 +223,7 @@ public class WDSlotDataManager
 	public void WDSlotDataInit()
 	{
 		PlayerPrefs.DeleteAll();
+		if (_slotDataDic != null) _slotDataDic.Clear();
 	}
 	
 	public bool IsWDSlotDataExist(int slotIndex)
@@ -288,19 +289,19 @@ public class WDSlotDataManager
 		}
 		Dictionary<int, byte[]> group = CommonUtil.BinaryToDeserialize<Dictionary<int, byte[]>>(bytes);
 
-		byte[] serialAccountInfo = group[6];
-		byte[] collectionFigure = group[7];
-		byte[] collectionEnding = group[8];
-		byte[] collectionGhost = group[9];
-		byte[] collectionRank = group[10];
-		byte[] achievement = group[11];
+		byte[] serialAccountInfo; group.TryGetValue(6, out serialAccountInfo);
+		byte[] collectionFigure; group.TryGetValue(7, out collectionFigure);
+		byte[] collectionEnding; group.TryGetValue(8, out collectionEnding);
+		byte[] collectionGhost; group.TryGetValue(9, out collectionGhost);
+		byte[] collectionRank; group.TryGetValue(10, out collectionRank);
+		byte[] achievement; group.TryGetValue(11, out achievement);
 
-		WDSlotDataManager.Instance.SetSlotInfo(6, serialAccountInfo);
-		WDSlotDataManager.Instance.SetSlotInfo(7, collectionFigure);
-		WDSlotDataManager.Instance.SetSlotInfo(8, collectionEnding);
-		WDSlotDataManager.Instance.SetSlotInfo(9, collectionGhost);
-		WDSlotDataManager.Instance.SetSlotInfo(10, collectionRank);
-		WDSlotDataManager.Instance.SetSlotInfo(11, achievement);
+		if (serialAccountInfo != null) WDSlotDataManager.Instance.SetSlotInfo(6, serialAccountInfo);
+		if (collectionFigure != null) WDSlotDataManager.Instance.SetSlotInfo(7, collectionFigure);
+		if (collectionEnding != null) WDSlotDataManager.Instance.SetSlotInfo(8, collectionEnding);
+		if (collectionGhost != null) WDSlotDataManager.Instance.SetSlotInfo(9, collectionGhost);
+		if (collectionRank != null) WDSlotDataManager.Instance.SetSlotInfo(10, collectionRank);
+		if (achievement != null) WDSlotDataManager.Instance.SetSlotInfo(11, achievement);
 	}
 
 	/// <summary>
