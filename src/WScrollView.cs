@@ -62,6 +62,8 @@ public class WScrollView : Selectable
 		if (!Application.isPlaying)
 			return;
 
+		StopCoroutine("CoroutineUpdateKey");
+
 		// Clears both flags so a re-enabled panel does not start highlighted or keep capturing
 		// navigation.
 		isFocused = false;
