@@ -82,6 +82,7 @@ public class WSelectButton : Selectable, IPointerClickHandler
 	{
 		base.OnDisable();
 		isFocused = false;
+		StopCoroutine("CoroutineUpdate");
 	}
 
 	public override void OnSelect(BaseEventData eventData)

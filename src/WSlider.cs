@@ -70,6 +70,8 @@ public class WSlider : Slider
 		isFocused = false;
 		isMouseOver = false;
 		isSliderRectDown = false;
+
+		StopCoroutine("CoroutineUpdate");
 	}
 
 	//OnPointerEnter
@@ -175,8 +177,10 @@ public class WSlider : Slider
 				WGUI.TransitionColorTint(targetGraphic, currentState, colors, instant);
 				// Tints the fill and handle images with the same state, so the whole slider
 				// changes colour together.
-				WGUI.TransitionColorTint(fillRect.GetComponent<Image>(), currentState, colors, instant);
-				WGUI.TransitionColorTint(handleRect.GetComponent<Image>(), currentState, colors, instant);
+				if (fillRect != null)
+					WGUI.TransitionColorTint(fillRect.GetComponent<Image>(), currentState, colors, instant);
+				if (handleRect != null)
+					WGUI.TransitionColorTint(handleRect.GetComponent<Image>(), currentState, colors, instant);
 				break;
 			//SpriteSwap
 			case Selectable.Transition.SpriteSwap:

@@ -170,6 +170,22 @@ public class WidgetTests
 	}
 
 	[Fact]
+	public void SliderWithoutHandleTintsItsFill()
+	{
+		Stage.Fresh();
+		UI<EventSystem>("EventSystem");
+		GameObject go = new GameObject("Bar", typeof(RectTransform));
+		go.SetActive(false);
+		WSlider slider = UI<WSlider>("Slider", go.transform);
+		Image fill = UI<Image>("Fill", slider.transform);
+		slider.fillRect = fill.rectTransform;
+		go.SetActive(true);
+		slider.Select();
+		Host.Seconds(0.5f);
+		Assert.Equal(slider.colors.highlightedColor, fill.canvasRenderer.GetColor());
+	}
+
+	[Fact]
 	public void AlertShowsOneOrTwoButtonsAndClosesOnce()
 	{
 		Stage.Fresh();
