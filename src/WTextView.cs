@@ -64,6 +64,8 @@ public class WTextView : Selectable
         base.OnDisable();
         if(!Application.isPlaying){ return; }
 
+        StopCoroutine("CoroutineUpdateKey");
+
         // Clears both flags so a re-enabled view starts unfocused and not hovered.
         isFocused = false;
         isMouseOver = false;
