@@ -129,6 +129,8 @@ public class WindowGlass : MonoBehaviour
                 break;
         }
 
+        if (m_Update)
+            mCurrentMatValue = new RainWindowMatProperties(m_DefaultSharedMaterial);
         m_Update = true;
         m_LerpT = 0.0f;
     }

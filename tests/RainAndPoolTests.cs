@@ -73,6 +73,12 @@ public class RainAndPoolTests
 		Assert.Equal(1f, sky.GetFloat("_Exposure"));
 		Rain(ERainState.Normal);
 		Assert.False(Host.Until(() => lightning.GetFloat("_Intensity") > 0f, 60));
+
+		// A change halfway through the glass's fade goes on from where the glass is.
+		Host.Seconds(1.5f);
+		Rain(ERainState.Heavy);
+		Host.Frame();
+		Assert.InRange(shared.GetFloat("_RainPower"), 0.45f, 0.6f);
 	}
 
 	[Fact]
