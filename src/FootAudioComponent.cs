@@ -25,7 +25,7 @@ public class FootAudioComponent : MonoBehaviour
 				return;
 			}
 			Global.soundManager.GetAudioSource3D(name, string.Empty, out source);
-			if ((bool)source)
+			if (source)
 			{
 				source.transform.position = position;
 			}
@@ -39,7 +39,7 @@ public class FootAudioComponent : MonoBehaviour
 			}
 			Global.soundManager.GetAudioSource2D(name, string.Empty, out source);
 		}
-		if ((bool)source)
+		if (source)
 		{
 			source.audioSource.volume *= 0.5f;
 			source.audioSource.pitch = 0.7f;

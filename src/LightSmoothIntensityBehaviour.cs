@@ -46,7 +46,7 @@ public class LightSmoothIntensityBehaviour : MonoBehaviour
 
 	public void TurnOn()
 	{
-		if ((bool)light)
+		if (light)
 		{
 			StopCoroutine("CoroutineUpdateTurnOff");
 			light.intensity = 0f;
@@ -72,7 +72,7 @@ public class LightSmoothIntensityBehaviour : MonoBehaviour
 
 	public void TurnOff()
 	{
-		if ((bool)light && light.enabled)
+		if (light && light.enabled)
 		{
 			StartCoroutine("CoroutineUpdateTurnOff");
 		}

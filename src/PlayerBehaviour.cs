@@ -111,7 +111,7 @@ public class PlayerBehaviour : CharacterBehaviour
 		base.OnStart();
 		layerMask = LayerMask.GetMask("Default", "ExtraDynamicLighting", "MoveCollision");
 		layerPhysics = LayerMask.GetMask("PhysicsObject");
-		if ((bool)charController)
+		if (charController)
 		{
 			charController.radius = m_MinControllerRadius;
 		}
@@ -299,7 +299,7 @@ public class PlayerBehaviour : CharacterBehaviour
 
 	private void AttachCharacterRootNodeAtHead()
 	{
-		if ((bool)GetCharacterRootNodeBehaviour())
+		if (GetCharacterRootNodeBehaviour())
 		{
 			GetCharacterRootNodeBehaviour().transform.parent = nodeHeadCamera;
 			GetCharacterRootNodeBehaviour().transform.localPosition = Vector3.zero;
@@ -308,7 +308,7 @@ public class PlayerBehaviour : CharacterBehaviour
 
 	private void AttachCharacterRootNodeAtBody()
 	{
-		if ((bool)GetCharacterRootNodeBehaviour())
+		if (GetCharacterRootNodeBehaviour())
 		{
 			GetCharacterRootNodeBehaviour().transform.parent = mCharacterRootNodeParent;
 			GetCharacterRootNodeBehaviour().transform.localPosition = Vector3.zero;
@@ -351,11 +351,11 @@ public class PlayerBehaviour : CharacterBehaviour
 			GameManager.instance.UpdateBreath(-3f);
 			if (standingState == StandingState.Standing)
 			{
-				if ((bool)GameManager.instance.dalSu.transform)
+				if (GameManager.instance.dalSu.transform)
 				{
 					GameManager.instance.dalSu.CheckTolietHide();
 				}
-				if ((bool)GameManager.instance.bonGu.transform)
+				if (GameManager.instance.bonGu.transform)
 				{
 					GameManager.instance.bonGu.CheckTolietHide();
 				}
@@ -391,7 +391,7 @@ public class PlayerBehaviour : CharacterBehaviour
 		}
 		bindedObject = bindObject;
 		mHoldableObject = bindedObject.GetComponent<HoldableObject>();
-		if ((bool)mHoldableObject && mHoldableObject.GetHoldableObjectType() == HoldableObject.HoldObjectTypes.Carried)
+		if (mHoldableObject && mHoldableObject.GetHoldableObjectType() == HoldableObject.HoldObjectTypes.Carried)
 		{
 			ignoreInput = true;
 		}
@@ -421,7 +421,7 @@ public class PlayerBehaviour : CharacterBehaviour
 		{
 			return;
 		}
-		if ((bool)mHoldableObject)
+		if (mHoldableObject)
 		{
 			if (mHoldableObject.GetHoldableObjectType() == HoldableObject.HoldObjectTypes.Carried)
 			{
@@ -711,7 +711,7 @@ public class PlayerBehaviour : CharacterBehaviour
 		animator.SetBool("isRun", isRun);
 		int bindObjectIndex = GetBindObjectIndex();
 		animator.SetInteger("holdType", bindObjectIndex);
-		if ((bool)charController)
+		if (charController)
 		{
 			charController.radius = Mathf.Lerp(m_MinControllerRadius, m_MaxControllerRadius, bindObjectIndex);
 		}
@@ -791,7 +791,7 @@ public class PlayerBehaviour : CharacterBehaviour
 				{
 					Sound.SoundSource output = null;
 					Global.soundManager.GetAudioSource2D(footstepName.ToString(), string.Empty, out output);
-					if ((bool)output)
+					if (output)
 					{
 						output.audioSource.volume *= 0.5f;
 						output.audioSource.pitch = 0.7f;
@@ -879,7 +879,7 @@ public class PlayerBehaviour : CharacterBehaviour
 				return 1;
 			}
 		}
-		else if ((bool)mHoldableObject)
+		else if (mHoldableObject)
 		{
 			return (int)mHoldableObject.GetHoldableObjectType();
 		}
@@ -904,7 +904,7 @@ public class PlayerBehaviour : CharacterBehaviour
 
 	private void HoldObject()
 	{
-		if ((bool)mHoldableObject)
+		if (mHoldableObject)
 		{
 			mHoldableObject.SetTarget(nodeRightHand);
 			if (mHoldableObject.GetHoldableObjectType() == HoldableObject.HoldObjectTypes.Carried)
@@ -916,7 +916,7 @@ public class PlayerBehaviour : CharacterBehaviour
 
 	private void HoldObjectStart()
 	{
-		if ((bool)mHoldableObject)
+		if (mHoldableObject)
 		{
 			animator.SetBool("IsHoldObject", true);
 			if (mHoldableObject.GetHoldableObjectType() == HoldableObject.HoldObjectTypes.Carried)
@@ -929,7 +929,7 @@ public class PlayerBehaviour : CharacterBehaviour
 
 	private void HoldObjectEnd()
 	{
-		if ((bool)mHoldableObject && mHoldableObject.GetHoldableObjectType() == HoldableObject.HoldObjectTypes.Carried)
+		if (mHoldableObject && mHoldableObject.GetHoldableObjectType() == HoldableObject.HoldObjectTypes.Carried)
 		{
 			ignoreInput = false;
 		}

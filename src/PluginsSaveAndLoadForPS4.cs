@@ -94,7 +94,7 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
             Utils.WDLogger.LogError("ERROR : Cannot save data");
             if (Save_SecondCallback != null)
             {
-                Save_SecondCallback((bool)isSuccess, null);
+                Save_SecondCallback(isSuccess, null);
             }
             return;
         }
@@ -172,7 +172,7 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
 
                 if (Load_SecondCallback != null)
                 {
-                    Load_SecondCallback((bool)isSuccess1, null);
+                    Load_SecondCallback(isSuccess1, null);
                 }
                 return;
             }

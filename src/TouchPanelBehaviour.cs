@@ -88,9 +88,9 @@ public class TouchPanelBehaviour : UnityEngine.EventSystems.EventTrigger
 
         if (enableDragObject)
         {
-			if(!(bool)GameManager.instance.mainCamera.camera && !(bool)GameManager.instance.pointCamera.camera) return;
+			if(!GameManager.instance.mainCamera.camera && !GameManager.instance.pointCamera.camera) return;
 
-			ray = ((bool)GameManager.instance.mainCamera.camera && GameManager.instance.mainCamera.camera.enabled ? GameManager.instance.mainCamera.camera : GameManager.instance.pointCamera.camera).ScreenPointToRay(eventData.position);
+			ray = (GameManager.instance.mainCamera.camera && GameManager.instance.mainCamera.camera.enabled ? GameManager.instance.mainCamera.camera : GameManager.instance.pointCamera.camera).ScreenPointToRay(eventData.position);
 
             if (Physics.Raycast(ray, out raycastHit, 2.0f, layerMask))
             {
