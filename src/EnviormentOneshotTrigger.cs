@@ -9,7 +9,6 @@ public class EnviormentOneshotTrigger : EnviormentAudioTrigger {
 	
 	[SerializeField]
 	private float m_Time;
-    private float m_LerpT;
     private int m_PlayCnt;
 
 	#region MonoBehaviours
@@ -59,7 +58,6 @@ public class EnviormentOneshotTrigger : EnviormentAudioTrigger {
 			return;
 		}
 		m_Time = 0f;
-        m_LerpT = 0f;
         m_PlayCnt = 0;
 		for(int i = 0; i < EnviormentAudio.EnviormentAudioGroupList.Count; i++){
 			EnviormentAudioGroup audioGroup = EnviormentAudio.EnviormentAudioGroupList[i];
@@ -75,7 +73,6 @@ public class EnviormentOneshotTrigger : EnviormentAudioTrigger {
 	
 	public override void OnInit(){
 		m_Time = 0f;
-        m_LerpT = 0f;
         m_PlayCnt = 0;
 	}
 	#endregion
