@@ -12,9 +12,13 @@ public class SettingsTests
 	public void DefaultsFollowSystemLanguageAndSaveLoadRoundTrips()
 	{
 		Stage.Fresh();
-		Environment.SetEnvironmentVariable("STANDIN_SYSTEM_LANGUAGE", "Korean");
+		Environment.SetEnvironmentVariable("STANDIN_SYSTEM_LANGUAGE", "Japanese");
 		try
 		{
+			Config japanese = new Config();
+			Assert.Equal((int)Language.Japanese, japanese.language);
+			Assert.Equal((int)Voice.Japanese, japanese.voice);
+			Environment.SetEnvironmentVariable("STANDIN_SYSTEM_LANGUAGE", "Korean");
 			Config config = new Config();
 			Assert.Equal((int)Language.Korean, config.language);
 			Assert.Equal((int)Voice.Korean, config.voice);
@@ -32,20 +36,6 @@ public class SettingsTests
 		Assert.Equal(0.25f, loaded.masterVolume);
 		Assert.Equal((int)KeyCode.RightShift, loaded.keyRun);
 		Assert.False(loaded.enableBGM);
-	}
-
-	[Fact]
-	public void JapaneseSystemGetsJapaneseDefaults()
-	{
-		Stage.Fresh();
-		Environment.SetEnvironmentVariable("STANDIN_SYSTEM_LANGUAGE", "Japanese");
-		try
-		{
-			Config config = new Config();
-			Assert.Equal((int)Language.Japanese, config.language);
-			Assert.Equal((int)Voice.Japanese, config.voice);
-		}
-		finally { Environment.SetEnvironmentVariable("STANDIN_SYSTEM_LANGUAGE", null); }
 	}
 
 	[Fact]
