@@ -1075,7 +1075,6 @@ public class SungABehaviour : CharacterAICom
 	{
 		NavMeshHit hit;
 		RaycastHit raycastHit;
-		Vector3 diff = Vector3.zero;
 		do
 		{
 		Vector3 pPosition = Random.insideUnitSphere * a_Radious;
@@ -1085,8 +1084,8 @@ public class SungABehaviour : CharacterAICom
 		NavMesh.SamplePosition(pPosition, out hit, a_Radious, 1);
 			hitTest = hit.position;
 			
-		float aa = Vector3.Distance( hit.position, a_Position );
-		if( aa > 9.5f )
+		float distance = Vector3.Distance( hit.position, a_Position );
+		if( distance > 9.5f )
 		{
 			continue;
 		}
