@@ -269,10 +269,7 @@ public static class SaveDataFormat3000
         {
             return;
         }
-        if( list.Length > 6 )
-        {
-            fileName = list[6] as string;
-        }
+        fileName = (string)list[6];
 
         // [7]自動セーブでセーブデータを壊さないように変数に受け取っておく
         Dictionary<byte[],byte[]> NewtempLevelInfos = new Dictionary<byte[], byte[]>(new ByteArrayComparer());
