@@ -61,7 +61,8 @@ internal class CryptoPlayerPrefs : CryptoBase
 
 		MemoryStream ms = new MemoryStream (bt);
 		CryptoStream cs = new CryptoStream (ms, ict, CryptoStreamMode.Read);
-		cs.Read (result, 0, result.Length);
+		int length = cs.Read (result, 0, result.Length);
+		Array.Resize (ref result, length);
 
 		return result;
 	}

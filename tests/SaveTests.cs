@@ -50,6 +50,8 @@ public class SaveTests
 		SaveAndLoadManager.Load(2, Done);
 		Assert.True(ok);
 		Assert.Equal(Path.Combine(dir, "gamedata2.wdf"), ((SaveSlotInfo)result[0]).filename);
+		byte[] data = (byte[])result[5];
+		Assert.Equal(BitConverter.ToInt32(data, 0), data.Length); // decrypted to the length it was saved with
 		Assert.True(door.locked);
 		Assert.Equal(MapType.MainBuilding2, Global.playerInfo.mapID);
 		Assert.Equal(2, Global.playerInfo.GetItemQuantity(40040));
