@@ -1,7 +1,7 @@
 /*
  * Keeps a single listener delegate that CallEvent invokes, and keeps a component that survives
  * scene loads and, on every GUI pass, sends each Unity crash report's time and log text to a
- * collection server (REPORTER_URL, a setting) as an escaped query string.
+ * collection server (REPORTER_URL, a setting) as an escaped query string, once: a sent report is removed.
  */
 using UnityEngine;
 
@@ -38,6 +38,7 @@ public class Crashes : MonoBehaviour
 		foreach (CrashReport report in reports)
 		{
 			new WWW(REPORTER_URL + "/reporter.jsp?error="+WWW.EscapeURL(string.Format("Crash time : {0}, log:{1}", report.time, report.text)));
+			report.Remove();
 		}
 	}
 }

@@ -200,6 +200,7 @@ public class ServerTests
 			Crashes.REPORTER_URL = server.Url;
 			Host.CrashReport("NullReferenceException at Update");
 			new GameObject("Crashes").AddComponent<Crashes>().SendMessage("OnGUI");
+			Assert.Empty(CrashReport.reports); // sent once, not again on the next GUI pass
 			Assert.True(System.Threading.SpinWait.SpinUntil(() => { lock (server) return server.CrashReports.Count > 0; }, 5000));
 			Assert.Contains("log:NullReferenceException at Update", server.CrashReports[0]);
 		}
