@@ -83,7 +83,7 @@ public class InventoryBackpackBehaviour : MonoBehaviour
 	{
         if (GameManager.instance != null)
         {
-            if (GameManager.instance.itemRenderer.item != null)
+            if (GameManager.instance.itemRenderer != null && GameManager.instance.itemRenderer.item != null)
             {
                 if (mBeginItemRotation == false)
                 {

@@ -303,5 +303,9 @@ public class InterfaceTests
 		Assert.Equal("Quantity : 2", backpack.itemQuantity.text);
 		root.SetActive(false);
 		Assert.Equal(2, InventoryCache.backPackTabMenuCurrentIndex);
+		gm.itemRenderer = null; // a scene without the item view
+		root.SetActive(true);
+		Host.Frame();
+		root.SetActive(false);
 	}
 }
