@@ -508,7 +508,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
         UnityEngine.Vector3 diff = GameManager.instance.player.transform.position - this.transform.position;
         UnityEngine.Vector3 dir = diff.normalized;
 
-        float sqrMagnitude = lng;
+        float sqrMagnitude = lng * lng;
         if (sqrMagnitude == 0)
             sqrMagnitude = GameHelper.ProjectPlaneXZ(diff).sqrMagnitude;
 
@@ -529,7 +529,7 @@ public class NewCrazyEunMiBehaviour : AICharacterBehaviour
             if (sqrMagnitude < GameHelper.Pow2(1.5f))
                 if (casted) return true;
         }
-        else if (LimitRange[0] >= sqrMagnitude)
+        else if (GameHelper.Pow2(LimitRange[0]) >= sqrMagnitude)
             if (casted) return true;
         float HalfsightRangeSqr = GameHelper.Pow2(sightRange * 0.5f);
         float sightRangeSqr = GameHelper.Pow2(sightRange);
