@@ -105,6 +105,20 @@ public class DataTests
 		loader.UnloadAssetBundle(ResourceLoader.ASSETBUNDLE.AT_ITEMS);
 		Assert.False(Loaded("items.unity3d"));
 
+		// A bundle with a dependency (sound1) and two assets loaded keeps both through one unload, drops both at the second.
+		string manifest = Path.Combine(Application.persistentDataPath, "Windows.unity3d");
+		Directory.CreateDirectory(manifest);
+		File.WriteAllText(Path.Combine(manifest, "AssetBundleManifest.json"), "{\"bundles\":{\"costume_image.unity3d\":[\"sound1.unity3d\"]}}");
+		AssetBundle manifestBundle = AssetBundle.LoadFromFile(manifest);
+		Stage.Set(loader.GetComponent<WDAssetbundle.AssetBundleManager>(), "mAssetBundleManifest", manifestBundle.LoadAsset<AssetBundleManifest>("AssetBundleManifest"));
+		manifestBundle.Unload(false);
+		Assert.NotNull(loader.Load<Texture2D>(ResourceLoader.ASSETBUNDLE.AT_COSTUME_IMAGE, "icon_costume_101"));
+		Assert.NotNull(loader.Load<Texture2D>(ResourceLoader.ASSETBUNDLE.AT_COSTUME_IMAGE, "icon_costume_202"));
+		loader.UnloadAssetBundle(ResourceLoader.ASSETBUNDLE.AT_COSTUME_IMAGE);
+		Assert.True(Loaded("costume_image.unity3d") && Loaded("sound1.unity3d"));
+		loader.UnloadAssetBundle(ResourceLoader.ASSETBUNDLE.AT_COSTUME_IMAGE);
+		Assert.False(Loaded("costume_image.unity3d") || Loaded("sound1.unity3d"));
+
 		Run(loader.LoadLevelAsync("SceneLobby"));
 		Assert.True(Scenes.GetSceneByName("SceneLobby").isLoaded);
 		Assert.True(Loaded("scene_scenelobby.unity3d"));

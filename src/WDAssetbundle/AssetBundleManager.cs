@@ -374,8 +374,8 @@ namespace WDAssetbundle
                 kAssetBundleReference.AssetBundle.Unload(false);
                 kAssetBundleReference.AssetBundle = null;
                 mLoadedAssetBundles.Remove(assetBundleName);
+                UnloadDependencies(assetBundleName);
             }
-            UnloadDependencies(assetBundleName);
             System.GC.Collect();
         }
 
