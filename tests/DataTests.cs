@@ -101,6 +101,9 @@ public class DataTests
 		AudioClip clip = null;
 		Run(loader.LoadAsync<AudioClip>("sound0.unity3d", "start_game", c => clip = c));
 		Assert.Equal("start_game", clip.name);
+		Object any = null;
+		Run(loader.LoadAsync<Object>("sound0.unity3d", "start_game", o => any = o));
+		Assert.Same(clip, any);
 
 		loader.UnloadAssetBundle(ResourceLoader.ASSETBUNDLE.AT_ITEMS);
 		Assert.False(Loaded("items.unity3d"));

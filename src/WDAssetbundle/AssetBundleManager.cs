@@ -245,7 +245,7 @@ namespace WDAssetbundle
                 }
                 kAssetBundleReference.RefCount++;
             }
-            T asset = (T)System.Convert.ChangeType(request.asset, typeof(T));
+            T asset = request != null ? (T)request.asset : null;
             callback(asset);
         }
 
