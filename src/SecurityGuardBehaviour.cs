@@ -1013,7 +1013,7 @@ public class SecurityGuardBehaviour : AISecureGuard
 					}
 					else
 					{
-						targetPoint = zone.lightController.transform.position + watchingZone.lightController.transform.TransformDirection(0.0f, 0.0f, 0.7f);
+						targetPoint = zone.lightController.transform.position + zone.lightController.transform.TransformDirection(0.0f, 0.0f, 0.7f);
           				targetPoint.y = (GameHelper.GetCurrentFloor(targetPoint) - 1) * 3.0f;
         
 					}

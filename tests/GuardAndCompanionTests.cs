@@ -98,6 +98,11 @@ public class GuardAndCompanionTests
 		Assert.True(Host.Until(() => guard.GetDestPos() == ring[2].transform.position, 600), "goes on to the third");
 		Assert.True((guard.transform.position - ring[1].transform.position).magnitude < 1f, "after reaching the second");
 		Assert.Equal(ring[2], guard.GetNearestWaypoint(new Vector3(5f, 0f, 7f), 1000f));
+		// The first waypoint's own room, not a watched one, has its light on and no waypoints: the guard runs to the light.
+		ring[0].zoneTrigger = new GameObject("Room").AddComponent<ZoneTriggerBehaviour>();
+		ring[0].zoneTrigger.lightController = new GameObject("Light").AddComponent<LightControllerBehaviour>();
+		ring[0].zoneTrigger.lightController.transform.position = new Vector3(0f, 0f, -2f);
+		Assert.True(Host.Until(() => guard.GetDestPos() == new Vector3(0f, 0f, -1.3f), 1200), "runs to the lit room's light");
 	}
 
 	// A guard standing at its one waypoint (the origin, facing +z) and a player at `player`.
