@@ -1193,7 +1193,7 @@ public class SecurityGuardBehaviour : AISecureGuard
 				if(this.wayPoint != null)
 				{
 					float currentWayDistance =  (wayPoint.transform.position - this.transform.position).sqrMagnitude;
-					float currentNextWayDistance =  (wayPoint.nextWayPoint.transform.position - this.transform.position).sqrMagnitude;
+					float currentNextWayDistance =  wayPoint.nextWayPoint != null ? (wayPoint.nextWayPoint.transform.position - this.transform.position).sqrMagnitude : float.MaxValue;
 					
 					if(currentNextWayDistance < currentWayDistance)
 					{

@@ -98,6 +98,14 @@ public class GuardAndCompanionTests
 		Assert.True(Host.Until(() => guard.GetDestPos() == ring[2].transform.position, 600), "goes on to the third");
 		Assert.True((guard.transform.position - ring[1].transform.position).magnitude < 1f, "after reaching the second");
 		Assert.Equal(ring[2], guard.GetNearestWaypoint(new Vector3(5f, 0f, 7f), 1000f));
+		// Its chain ending at the third waypoint, the guard entering a room (as the room's trigger sets it) goes on to that waypoint.
+		ring[2].nextWayPoint = null;
+		guard.zoneTrigger = new GameObject("ClassRoom").AddComponent<ZoneTriggerBehaviour>();
+		guard.zoneTrigger.zone = ZoneType.ClassRoom2_1;
+		Assert.True(Host.Until(() => (guard.transform.position - ring[2].transform.position).magnitude < 0.1f, 600), "reaches the last waypoint in the room");
+		Assert.Equal(ring[2].transform.position, guard.GetDestPos());
+		guard.zoneTrigger = null;
+		ring[2].nextWayPoint = ring[0];
 		// The first waypoint's own room, not a watched one, has its light on and no waypoints: the guard runs to the light.
 		ring[0].zoneTrigger = new GameObject("Room").AddComponent<ZoneTriggerBehaviour>();
 		ring[0].zoneTrigger.lightController = new GameObject("Light").AddComponent<LightControllerBehaviour>();
