@@ -2378,16 +2378,16 @@ public class SecurityGuardBehaviour : AISecureGuard
 			{
 				
 				tempValue = Constants.React_H_Add / (GameHelper.Pow2(CurrentDistance) + Constants.React_H_Add ) * 300f;
-				H_Current = Time.fixedDeltaTime * tempValue;
-				Hearability += Time.fixedDeltaTime * tempValue;
+				H_Current = Time.deltaTime * tempValue;
+				Hearability += Time.deltaTime * tempValue;
 				Hearability = Mathf.Clamp(Hearability, 0f, React_H);
 			}
 			else
 			{
 				tempValue = Mathf.Sqrt(CurrentDistance) / Constants.React_H_Sub * 50f;
 
-				H_Current = Time.fixedDeltaTime * tempValue;
-				Hearability -= Time.fixedDeltaTime * tempValue;
+				H_Current = Time.deltaTime * tempValue;
+				Hearability -= Time.deltaTime * tempValue;
 				Hearability = Mathf.Clamp(Hearability, 0f, React_H);
 			}
 			
@@ -2730,9 +2730,9 @@ public class SecurityGuardBehaviour : AISecureGuard
 					CurrentVisible /= CurrentReactV;
 				}
 			
-				V_Current = Time.fixedDeltaTime * CurrentVisible;
+				V_Current = Time.deltaTime * CurrentVisible;
 
-				targetVisibility += Time.fixedDeltaTime * CurrentVisible;
+				targetVisibility += Time.deltaTime * CurrentVisible;
 				targetVisibility = Mathf.Clamp(targetVisibility, 0.0f, 1.0f);
 				NowClose = targetDir2.x * targetDir2.x + targetDir2.z * targetDir2.z < GameHelper.Pow2(Constants.securityGuardCloseDistance[(int)Global.playerInfo.difficulty - 1]);
 
@@ -2777,11 +2777,11 @@ public class SecurityGuardBehaviour : AISecureGuard
 				{
 					CurrentVisible /= Constants.React_V[(int)Global.playerInfo.difficulty - 1];
 				}
-				V_Current = Time.fixedDeltaTime * CurrentVisible;
+				V_Current = Time.deltaTime * CurrentVisible;
 			
 				if(IsInPlayerRestRoom())
 				{
-					targetVisibility -= Time.fixedDeltaTime * (CurrentVisible * Constants.RestRoomMoveSpeed);
+					targetVisibility -= Time.deltaTime * (CurrentVisible * Constants.RestRoomMoveSpeed);
 					targetVisibility = Mathf.Clamp(targetVisibility, 0.0f, 1.0f);
 					if(targetVisibility <= CurrentTraceV)
 					{
@@ -2791,7 +2791,7 @@ public class SecurityGuardBehaviour : AISecureGuard
 				}
 				else
 				{
-					targetVisibility -= Time.fixedDeltaTime * CurrentVisible;
+					targetVisibility -= Time.deltaTime * CurrentVisible;
 					targetVisibility = Mathf.Clamp(targetVisibility, 0.0f, 1.0f);
 					if(targetVisibility <= CurrentTraceV)
 					{

@@ -148,9 +148,18 @@ public class GuardAndCompanionTests
 			Host.Seconds(4f);
 			Assert.True(c.seen == (guard.TargetVisibility > 0f), c.level + " " + c.at);
 		}
+		// Visibility builds by game time at any frame rate: 10 m off, very hard, 25 / (10² + 25) * 300 / 100 = 0.6 a second.
+		foreach (float frame in new[] { 1f / 30f, 1f / 120f })
+		{
+			SecurityGuardBehaviour guard = Standing(new Vector3(0f, 0f, 10f), LevelofDifficulty.VeryHard);
+			Host.FrameTime = frame;
+			Host.Seconds(1f);
+			Assert.InRange(guard.TargetVisibility, 0.55f, 0.65f);
+		}
 	}
 
-	// Behind it, the guard hears a running player within its audible distance (8 m very easy, 12 m normal) and searches.
+	// Behind it, the guard hears a running player within its audible distance (8 m very easy, 12 m normal) and searches;
+	// hearing builds by game time, here at 30 frames a second (10 m off, normal: 16 / (10² + 16) * 300 a second up to 150).
 	[Fact]
 	public void GuardHearsRunningPlayerWithinAudibleDistance()
 	{
@@ -158,6 +167,7 @@ public class GuardAndCompanionTests
 		{
 			SecurityGuardBehaviour guard = Standing(new Vector3(0f, 0f, -10f), c.level);
 			typeof(CharacterBehaviour).GetProperty("isRun").SetValue(GameManager.instance.player, true);
+			Host.FrameTime = 1f / 30f;
 			Host.Seconds(4f);
 			Assert.True(c.heard == (guard.Fsm.currState == AISecureGuard.State.Searching), c.level + " " + guard.Fsm.currState);
 		}
