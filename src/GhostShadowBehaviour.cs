@@ -425,6 +425,7 @@ public class GhostShadowBehaviour : MonoBehaviour {
 				}
 
 				StartCoroutine("CoroutineSight");
+				yield break;
             }
 
 
@@ -578,8 +579,7 @@ public class GhostShadowBehaviour : MonoBehaviour {
 			{
 				AIStart();
 				
-				yield return null;
-				continue;
+				yield break;
 			}
 			
 			yield return null;

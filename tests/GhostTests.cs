@@ -302,6 +302,30 @@ public class GhostTests
 		Assert.False(animator.GetBool("isAttack"), "hidden");
 		giant.SendMessage("OnEnd");
 		Assert.False(giant.lookAtEye.isRunning);
+
+		// Raised again on its own (no path), the shadow sights the standing player and follows; once he is out
+		// of its range it stands and watches.
+		Vector3 at = shadowGo.transform.position;
+		player.transform.position = at + new Vector3(0, 0, -2.5f);
+		shadowGo.SetActive(true);
+		shadow.SendMessage("GhostShadowSpawn");
+		Host.Seconds(1.5f);
+		Assert.True(shadowGo.transform.position.z < at.z, "sights and follows him");
+		player.transform.position += new Vector3(0, 0, -8f);
+		Host.Frames(2);
+		at = shadowGo.transform.position;
+		Host.Seconds(1f);
+		Assert.Equal(at, shadowGo.transform.position);
+
+		// Back within sight he is followed; crouching sends it searching, and a search that does not spot him ends
+		// with the shadow standing again.
+		player.transform.position = at + new Vector3(0, 0, -2.9f);
+		Assert.True(Host.Until(() => shadowGo.transform.position != at, 60), "follows him");
+		typeof(PlayerBehaviour).GetProperty("standingState").SetValue(player, PlayerBehaviour.StandingState.Crawling);
+		Host.Seconds(3.5f);
+		at = shadowGo.transform.position;
+		Host.Seconds(1f);
+		Assert.Equal(at, shadowGo.transform.position);
 	}
 
 
