@@ -570,7 +570,7 @@ public class GhostShadowBehaviour : MonoBehaviour {
 					if (Vector3.Angle(lookDir, targetDir) < sightAngleMin1 * 0.5f)
 					{
 						StartCoroutine("CoroutineJumpAttack");
-						yield return null;
+						yield break;
 					}
 				}
 			}

@@ -326,6 +326,17 @@ public class GhostTests
 		at = shadowGo.transform.position;
 		Host.Seconds(1f);
 		Assert.Equal(at, shadowGo.transform.position);
+
+		// Standing near, he is followed again; once the search spots him crouching, one jump attack runs at him at the
+		// shadow's speed.
+		player.transform.position = at + new Vector3(0, 0, -1.3f);
+		typeof(PlayerBehaviour).GetProperty("standingState").SetValue(player, PlayerBehaviour.StandingState.Standing);
+		Assert.True(Host.Until(() => shadowGo.transform.position != at, 60), "follows him again");
+		typeof(PlayerBehaviour).GetProperty("standingState").SetValue(player, PlayerBehaviour.StandingState.Crawling);
+		hp = Global.playerInfo.curHP;
+		Host.Seconds(1.5f);
+		Assert.Equal(hp, Global.playerInfo.curHP);
+		Assert.True(Host.Until(() => Global.playerInfo.curHP < hp, 120), "the jump attack hits");
 	}
 
 
