@@ -1112,10 +1112,14 @@ public class DoorBehaviour : MonoBehaviour
 
     IEnumerator CoroutineOpenDoorNew(bool a_OpenDir, bool a_mute, float a_DelayTime)
     {
+        // The guard paused for this door: others entering or leaving the trigger while he waits overwrite the tracked one.
+        SecurityGuardBehaviour guard = CurrentOpenSecurityGuard;
+
         // #31591 : 혼자 죽은 문제 수정
         // Closing Door Delay Fix.
         yield return new WaitForSeconds(a_DelayTime);
 
+        CurrentOpenSecurityGuard = guard;
         if (CurrentOpenSecurityGuard != null)
         {
             if (a_mute == false && string.IsNullOrEmpty(openSound) == false)

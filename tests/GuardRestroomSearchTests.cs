@@ -57,5 +57,30 @@ public class GuardRestroomSearchTests
 		Assert.Equal(Quaternion.identity, hiding.localRotation);
 		Assert.True(Host.Until(() => guard.Fsm.currState == AISecureGuard.State.Attack, 1200), "finds the player");
 		Assert.True(Host.Until(() => hiding.localRotation != Quaternion.identity, 60), "behind the opened door");
+
+		// Chasing, he meets a door (his opener, under the scene's Actors, enters its trigger) and waits for it to open;
+		// an NPC stepping into its doorway meanwhile neither keeps it shut nor him waiting.
+		guard.transform.SetParent(new GameObject("Actors").transform, true);
+		guard.gameObject.AddComponent<CharacterController>();
+		GameObject opener = new GameObject("DoorOpener");
+		opener.transform.SetParent(guard.transform, false);
+		opener.layer = LayerMask.NameToLayer("DoorOpener");
+		opener.tag = "Enemy";
+		Collider body = opener.AddComponent<BoxCollider>();
+		GameObject npc = new GameObject("NPC");
+		npc.layer = LayerMask.NameToLayer("DoorOpener");
+		npc.tag = "DoorOpener";
+		Collider npcBody = npc.AddComponent<BoxCollider>();
+		DoorBehaviour door = new GameObject("Door Controller").AddComponent<DoorBehaviour>();
+		door.doorLeft = new GameObject("Door").transform;
+		door.openedDoorParamLeft = new Vector3(0f, 90f, 0f);
+		Host.Frame();
+		door.SendMessage("OnTriggerEnter", body);
+		Assert.True(guard.GetNavMeshAgengt().isStopped, "waits");
+		door.SendMessage("OnTriggerEnter", npcBody);
+		Host.Seconds(4.5f);
+		Assert.Equal(90f, door.doorLeft.localEulerAngles.y, 1);
+		Assert.False(door.isBusy);
+		Assert.False(guard.GetNavMeshAgengt().isStopped, "goes on");
 	}
 }
