@@ -60,7 +60,7 @@ public class PluginsSaveAndLoadForEditor : PluginsSaveAndLoad
         Dictionary<byte[], byte[]> dicSaveData = new Dictionary<byte[], byte[]>(new ByteArrayComparer());
         bool bIsSuccess = false;
 
-        if (list != null && list.Length > 0)
+        if (isSuccess && list != null && list.Length > 0)
         {
             dicSaveData = (Dictionary<byte[], byte[]>)list[7];
 

@@ -75,7 +75,7 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
 
     void Save_LoadCallback(bool isSuccess, params object[] list)
     {
-        if (list != null && list.Length > 0)
+        if (isSuccess && list != null && list.Length > 0)
         {
             Dictionary<byte[], byte[]> bufDic = (Dictionary<byte[], byte[]>)list[7] as Dictionary<byte[], byte[]>;
 
@@ -84,6 +84,10 @@ public class PluginsSaveAndLoadForPS4 : PluginsSaveAndLoad
             string filename = GetFileName(SaveIndex);
             SaveAndLoadManager.SaveDelegate cb = new SaveAndLoadManager.SaveDelegate(SaveGetSaveDataInfoCallbackLoadCallback_SaveCallback);
             SaveDataFormat3000.Save(filename, ref bufDic, cb);
+        }
+        else if (Save_SecondCallback != null)
+        {
+            Save_SecondCallback(false, null);
         }
     }
 

@@ -104,7 +104,7 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
         Dictionary<byte[], byte[]> dic                      = new Dictionary<byte[], byte[]> (new ByteArrayComparer ());
         bool isLoadSuccess                                  = false;
 
-        if (list != null && list.Length > 0) {
+        if (isSuccess && list != null && list.Length > 0) {
             // Index 7 of the load result holds the decoded key/value dictionary.
             dic                                             = (Dictionary<byte[], byte[]>) list [7];
 
@@ -118,7 +118,7 @@ public class PluginsSaveAndLoadForSteam : PluginsSaveAndLoad
         } else {
             if (this.Save_SecondCallback != null) {
                 // isLoadSuccess is still false here, so the caller always sees failure when the
-                // load returned no list.
+                // load failed or returned no list.
                 this.Save_SecondCallback (isLoadSuccess, null);
             }
         }

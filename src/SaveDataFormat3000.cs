@@ -424,7 +424,7 @@ public static class SaveDataFormat3000
         {
             Utils.WDLogger.LogError("ERROR : SaveDataFormat3000 Load Invalid save data");
             list[3] = true;
-            Load_SecondCallback(isSuccess,list);
+            Load_SecondCallback(false,list);
             return;
         }
         list[7] = NewtempLevelInfos;
