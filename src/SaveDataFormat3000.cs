@@ -617,7 +617,6 @@ public static class SaveDataFormat3000
                     ptr += 4;
                     ptr ++;
                 }
-                Global.playerInfo.magicPens.Clear();
                 loopNum = BitConverter.ToInt32(byteArray, ptr);
                 ptr += 4;
                 for (int i = 0; i < loopNum; ++i)

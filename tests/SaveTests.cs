@@ -76,6 +76,7 @@ public class SaveTests
 		Assert.Equal(1, result[(int)ListObjectStatus.magicPen]);
 		SaveAndLoadManager.ContinuedAutoSave(Done);
 		Assert.True(ok);
+		Assert.True(Global.playerInfo.magicPens.ContainsKey(30010));
 		SaveAndLoadManager.IsAutoSaveContinuous(Done);
 		Assert.False(ok);
 
