@@ -113,30 +113,24 @@ public class SaveTests
 		SaveAndLoadManager.Load(0, Done);
 		Assert.False(ok);
 
-		// An autosave whose data does not add up: saving a slot on it answers false and writes nothing.
+		// An autosave whose data does not add up, and one of another format: saving a slot on either answers false
+		// (rather than never) and writes nothing, and loading it fails.
 		SaveAndLoadManager.Save(int.MaxValue, Done);
-		byte[] autosave = WDSlotDataManager.Instance.GetSlotInfolByteArray(int.MaxValue);
-		BitConverter.GetBytes(autosave.Length + 1).CopyTo(autosave, 0);
-		WDSlotDataManager.Instance.SetSlotInfo(int.MaxValue, autosave);
-		ok = true;
-		SaveAndLoadManager.Save(1, Done);
-		Assert.False(ok);
-		Assert.False(SaveAndLoadManager.IsExistSave(1));
-		ok = true;
-		SaveAndLoadManager.Load(int.MaxValue, Done);
-		Assert.False(ok);
-
-		// An autosave of another format: loading fails, and saving answers false rather than never.
+		byte[] corrupt = WDSlotDataManager.Instance.GetSlotInfolByteArray(int.MaxValue);
+		BitConverter.GetBytes(corrupt.Length + 1).CopyTo(corrupt, 0);
 		byte[] other = new byte[40];
 		BitConverter.GetBytes(2000).CopyTo(other, 4);
-		WDSlotDataManager.Instance.SetSlotInfo(int.MaxValue, other);
-		ok = true;
-		SaveAndLoadManager.Save(1, Done);
-		Assert.False(ok);
-		Assert.False(SaveAndLoadManager.IsExistSave(1));
-		ok = true;
-		SaveAndLoadManager.Load(int.MaxValue, Done);
-		Assert.False(ok);
+		foreach (byte[] autosave in new[] { corrupt, other })
+		{
+			WDSlotDataManager.Instance.SetSlotInfo(int.MaxValue, autosave);
+			ok = true;
+			SaveAndLoadManager.Save(1, Done);
+			Assert.False(ok);
+			Assert.False(SaveAndLoadManager.IsExistSave(1));
+			ok = true;
+			SaveAndLoadManager.Load(int.MaxValue, Done);
+			Assert.False(ok);
+		}
 	}
 
 	[Fact]
